@@ -8,6 +8,11 @@ namespace FenbeFen.Plugin.Directions.Enums
         WALKING,
         DRIVING,
         TRANSIT,
-        ANY
+        ANY,
+        WALK = WALKING,
+        Walking = WALKING,
+        Driving = DRIVING,
+        Car = DRIVING,
+        Bus = TRANSIT
     }
 }
