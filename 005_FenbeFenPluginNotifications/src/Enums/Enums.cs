@@ -5,22 +5,28 @@ namespace FenbeFen.Plugin.Notifications.Enums {
     public enum Styles {
         /// <summary>An Enum constant representing the danger option.</summary>
         [ColorValue("#d9534f")]
-        DANGER = 0,
+        Error = 0,
         /// <summary>An Enum constant representing the information option.</summary>
         [ColorValue("#8ab2d4")]
         INFORMATION = 1,
+        /// <summary>The information option under its short name.</summary>
+        [ColorValue("#8ab2d4")]
+        Info = INFORMATION,
         /// <summary>An Enum constant representing the success option.</summary>
         [ColorValue("#5cb85c")]
-        SUCCESS = 3,
+        Success = 3,
         /// <summary>An Enum constant representing the warning option.</summary>
         [ColorValue("#f0ad4e")]
-        WARNING = 4
+        Warning = 4,
+        /// <summary>An Enum constant representing the neutral option.</summary>
+        [ColorValue("#777777")]
+        Neutral = 5
     }
 
     /// <summary>Service types.</summary>
     public enum Service {
         /// <summary>An Enum constant representing the network option.</summary>
-        NETWORK,
+        Information,
         /// <summary>An Enum constant representing the camera option.</summary>
         CAMERA,
         /// <summary>An Enum constant representing the location option.</summary>
@@ -30,7 +36,13 @@ namespace FenbeFen.Plugin.Notifications.Enums {
         /// <summary>An Enum constant representing the custom option.</summary>
         CUSTOM,
         /// <summary>An Enum constant representing all option.</summary>
-        ALL
+        ALL,
+        /// <summary>All option under its short name.</summary>
+        Any = ALL,
+        /// <summary>An Enum constant representing the MvvmCross option.</summary>
+        MvvmCross,
+        /// <summary>An Enum constant representing the in-app banner option.</summary>
+        InAppBanner
     }
 
     /// <summary>Position where notifications should be displayed.</summary>
@@ -38,13 +50,15 @@ namespace FenbeFen.Plugin.Notifications.Enums {
         /// <summary>An Enum constant representing the bottom option.</summary>
         BOTTOM,
         /// <summary>An Enum constant representing the top option.</summary>
-        TOP
+        Top
     }
 
     /// <summary>Contains where notifications should be displayed.</summary>
     public enum Container {
         /// <summary>The notification will be shown only in the current viewmodel.</summary>
         VIEWMODEL,
+        /// <summary>The viewmodel container, the default one.</summary>
+        Default = VIEWMODEL,
         /// <summary>The notification will work over the whole application.</summary>
         APPLICATION
     }
