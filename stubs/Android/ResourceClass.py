@@ -3,7 +3,7 @@
 the C# `Resource` class.  Usage: ResourceClass.py R.java NAMESPACE OUT.cs"""
 import re, sys
 
-NAMES = {"attr": "Attribute", "dimen": "Dimension", "id": "Id", "xml": "Xml"}
+NAMES = {"anim": "Animation", "attr": "Attribute", "dimen": "Dimension", "id": "Id", "xml": "Xml"}
 
 java, namespace, out = sys.argv[1:4]
 source = open(java, encoding="utf-8").read()
