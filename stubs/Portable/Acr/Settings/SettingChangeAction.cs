@@ -1,0 +1,9 @@
+// Stands in for Acr.Settings' kinds of setting change.
+namespace Acr.Settings
+{
+    public enum SettingChangeAction
+    {
+        Add,
+        Update
+    }
+}

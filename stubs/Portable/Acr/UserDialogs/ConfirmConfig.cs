@@ -1,0 +1,14 @@
+// Stands in for Acr.UserDialogs' confirm dialog texts.
+namespace Acr.UserDialogs
+{
+    public class ConfirmConfig
+    {
+        public string Title { get; set; }
+
+        public string Message { get; set; }
+
+        public string OkText { get; set; }
+
+        public string CancelText { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+// Stands in for Plugin.MediaManager's kinds of media.
+namespace MediaManager.Library
+{
+    public enum MediaType
+    {
+        Default,
+        Audio,
+        Video
+    }
+}

@@ -1,0 +1,15 @@
+// Stands in for MvvmCross's event data carrying one value.
+using System;
+
+namespace MvvmCross.Base
+{
+    public class MvxValueEventArgs<T> : EventArgs
+    {
+        public MvxValueEventArgs(T value)
+        {
+            Value = value;
+        }
+
+        public T Value { get; }
+    }
+}

@@ -1,0 +1,15 @@
+// Stands in for MvvmCross's messenger contract.
+using System;
+
+namespace MvvmCross.Plugin.Messenger
+{
+    public interface IMvxMessenger
+    {
+        MvxSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak, string tag = null)
+            where TMessage : MvxMessage;
+
+        void Publish<TMessage>(TMessage message) where TMessage : MvxMessage;
+
+        void Publish(MvxMessage message);
+    }
+}

@@ -1,0 +1,11 @@
+// Stands in for Shiny's background job contract.
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Shiny.Jobs
+{
+    public interface IJob
+    {
+        Task Run(JobInfo jobInfo, CancellationToken cancelToken);
+    }
+}

@@ -1,0 +1,12 @@
+// Stands in for Xamarin.Essentials' permission states.
+namespace Xamarin.Essentials
+{
+    public enum PermissionStatus
+    {
+        Unknown,
+        Denied,
+        Disabled,
+        Granted,
+        Restricted
+    }
+}
