@@ -16,7 +16,6 @@ using MvvmCross.Plugin.Messenger;
 using Shiny;
 using Shiny.Jobs;
 using System;
-using Enums = DranoRio.Enumeration.Enums;
 
 namespace DranoRio
 {

@@ -3,6 +3,6 @@ namespace DranoRio.Enumeration.Enums {
     /// <summary>
     /// Values come from their order, with IDLE as 0.
     /// </summary>
-    public enum WebViewState { IDLE, LOADING, COMPLETED, ERROR }
+    public enum WebViewState { IDLE, LOADING, LOADED, LOADING_FAILED }
 
 }

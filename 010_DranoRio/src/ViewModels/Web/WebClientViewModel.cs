@@ -3,7 +3,6 @@ using DranoRio.Utils.Extensions;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
 using Xamarin.Essentials;
-using Enums = DranoRio.Enumeration.Enums;
 
 namespace DranoRio.ViewModels.Web
 {
@@ -31,7 +30,7 @@ namespace DranoRio.ViewModels.Web
         /// </summary>
         public override bool IsBusy => State == Enums.WebViewState.LOADING;
         public bool ShowBusyIndicator => IsBusy && IsBusyIndicatorEnabled;
-        public bool DetectedError => State == Enums.WebViewState.ERROR;
+        public bool DetectedError => State == Enums.WebViewState.LOADING_FAILED;
 
         public string RequestUrl
         {
@@ -63,7 +62,7 @@ namespace DranoRio.ViewModels.Web
         public virtual void ChangeState(Enums.WebViewState state)
         {
             // Keeps an error visible when the view still reports completion after a failed load.
-            if (state == Enums.WebViewState.COMPLETED && DetectedError) return;
+            if (state == Enums.WebViewState.LOADED && DetectedError) return;
 
             State = state;
             RaisePropertyChanged(() => State);

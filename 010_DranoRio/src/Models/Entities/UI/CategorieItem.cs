@@ -4,7 +4,7 @@ using DranoRio.Enumeration.Extensions;
 using DranoRio.Utils.Extensions;
 using MvvmCross;
 using MvvmCross.ViewModels;
-using static DranoRio.Enumeration.Enums;
+using DranoRio.Enumeration.Enums;
 
 namespace DranoRio.Models.Entities.UI
 {

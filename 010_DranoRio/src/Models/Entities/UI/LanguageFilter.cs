@@ -8,7 +8,7 @@ using MvvmCross;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using static DranoRio.Enumeration.Enums;
+using DranoRio.Enumeration.Enums;
 
 namespace DranoRio.Models.Entities.UI
 {

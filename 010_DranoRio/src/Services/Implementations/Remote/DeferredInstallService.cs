@@ -70,12 +70,12 @@ namespace DranoRio.Services.Implementations.Remote
                 var deferredLink = result.Result;
                 var metaResult = await MetaService.Extract(deferredLink.Meta);
 
-                if (metaResult.Type == MetaResultType.BRANDING || metaResult.Parameters.HasBrandingConflict)
+                if (metaResult.Type == Enums.PreviewType.BRANDING || metaResult.Parameters.HasBrandingConflict)
                 {
                     await BrandingService.Store(metaResult.Parameters.Branding);
                 }
 
-                return metaResult.Type == MetaResultType.BRANDING ? null : deferredLink;
+                return metaResult.Type == Enums.PreviewType.BRANDING ? null : deferredLink;
             }
             catch (Exception ex)
             {

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using DranoRio.Enumeration;
-using DranoRio.Framework.Mvx;
 using DranoRio.Framework.Navigation.Parameters;
 using DranoRio.Models.Entities.Stations;
 using DranoRio.Models.Entities.Translations;

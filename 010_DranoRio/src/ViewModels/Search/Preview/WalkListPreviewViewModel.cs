@@ -1,4 +1,3 @@
-using DranoRio.Framework.Mvx;
 using DranoRio.Framework.Navigation.Parameters;
 using DranoRio.Models.Entities.Stations;
 using DranoRio.Models.Entities.Walks;

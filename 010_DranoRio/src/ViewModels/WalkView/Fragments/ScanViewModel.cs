@@ -63,7 +63,7 @@ namespace DranoRio.ViewModels.WalkView.Fragments
             {
                 var result = await MetaService.Extract(metaValue);
 
-                if (result.Type == PreviewType.DISABLED)
+                if (result.Type == PreviewType.BRANDING)
                 {
                     NotificationService.Show("DisabledTypeTitle".Localize("", "ScanViewModel"), "DisabledBrandingType".Localize("", "ScanViewModel"), Styles.Error);
 

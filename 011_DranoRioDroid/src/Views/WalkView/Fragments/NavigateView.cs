@@ -211,7 +211,7 @@ namespace DranoRio.Droid.Views.WalkView.Fragments
 
         private void OnDirectionProgressChange(DirectionMessage m)
         {
-            if (m.State == Enumeration.Enums.DirectionProgressState.Done)
+            if (m.State == Enumeration.Enums.DirectionProgressState.COMPLETED)
             {
                 FollowBtn.Enabled = true;
             }

@@ -72,7 +72,7 @@ namespace DranoRio.Droid.Views.WalkView.Fragments.Station
             AreaTabLayout.AddOnTabSelectedListener(AreaTabListener);
 
             // initial tab
-            if (ViewModel.CurrentSelectedAreaTab != Enums.StationViewTabBarItem.Information)
+            if (ViewModel.CurrentSelectedAreaTab != Enums.StationViewTabBarItem.INFORMATION)
             {
                 AreaTabLayout.SelectTab((int)ViewModel.CurrentSelectedAreaTab);
             }

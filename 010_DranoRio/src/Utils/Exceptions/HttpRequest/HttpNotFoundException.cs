@@ -1,0 +1,9 @@
+using System;
+
+namespace DranoRio.Utils.Exceptions.HttpRequest
+{
+    public class HttpNotFoundException : Exception
+    {
+        public HttpNotFoundException(string message) : base(message) { }
+    }
+}
