@@ -27,7 +27,7 @@ namespace DranoRio.ViewModels
         /// Static, so every screen shares one cached branding; setting it on one model changes what
         /// the others return.
         /// </summary>
-        private static Branding _branding;
+        private static Models.Entities.Account.Branding _branding;
 
         protected IMatomo AnalyticsService { get; }
         protected INotificationService NotificationService { get; }
@@ -62,7 +62,7 @@ namespace DranoRio.ViewModels
             set => SetProperty(ref _isBusy, value);
         }
 
-        public virtual Branding Branding
+        public virtual Models.Entities.Account.Branding Branding
         {
             get
             {

@@ -121,7 +121,7 @@ namespace DranoRio.ViewModels.Search
 			}
 		}
 
-		protected virtual async Task<bool> HandleBrandingMeta(Branding branding)
+		protected virtual async Task<bool> HandleBrandingMeta(Models.Entities.Account.Branding branding)
 		{
 			var result = await NavigationService.Navigate<BrandingPreviewViewModel, BrandingPreviewParameters, bool>(new BrandingPreviewParameters(branding));
 

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using DranoRio.Enumeration.Enums;
 using DranoRio.Models.Entities.Account;
 using DranoRio.Models.Entities.Walks;
+using Translation = DranoRio.Models.Entities.Walks.Translation;
 using DranoRio.Models.Entities.Stations;
 using DranoRio.Models.Entities.UI.Offline;
 using DranoRio.Services.Interfaces;

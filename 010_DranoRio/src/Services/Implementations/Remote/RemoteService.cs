@@ -17,6 +17,7 @@ using DranoRio.Models.Entities.System;
 using DranoRio.Models.Entities.System.List;
 using DranoRio.Models.Entities.UI.Converter;
 using DranoRio.Models.Entities.Walks;
+using Translation = DranoRio.Models.Entities.Walks.Translation;
 using DranoRio.Services.Interfaces;
 using DranoRio.Services.Interfaces.Offline;
 using DranoRio.Services.Interfaces.Remote;

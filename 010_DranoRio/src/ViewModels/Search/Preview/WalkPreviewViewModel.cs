@@ -7,6 +7,7 @@ using DranoRio.Framework.Navigation.Parameters;
 using DranoRio.Models.Entities.Stations;
 using DranoRio.Models.Entities.Translations;
 using DranoRio.Models.Entities.Walks;
+using Translation = DranoRio.Models.Entities.Walks.Translation;
 using DranoRio.Services.Interfaces;
 using DranoRio.Services.Interfaces.Remote;
 using DranoRio.Utils.Extensions;

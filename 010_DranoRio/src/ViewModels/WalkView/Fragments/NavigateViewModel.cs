@@ -111,7 +111,7 @@ namespace DranoRio.ViewModels.WalkView.Fragments
         ///     Gets the destinations.
         /// </summary>
         /// <value>The destinations.</value>
-        public ObservableCollection<Station> Destinations =>
+        public ObservableCollection<DranoRio.Models.Entities.Stations.Station> Destinations =>
             new ObservableCollection<Station> { Destination };
 
         /// <summary>

@@ -38,7 +38,7 @@ namespace DranoRio.ViewModels.WalkView.Fragments
         private MvxSubscriptionToken StationTabChangeRequestToken { get; }
         private MvxSubscriptionToken TargetLocalizationChangedToken { get; }
 
-        public ObservableCollection<Station> Stations => Walk.Stations;
+        public ObservableCollection<DranoRio.Models.Entities.Stations.Station> Stations => Walk.Stations;
 
         public int CurrentIndex { get; private set; }
 
@@ -46,7 +46,7 @@ namespace DranoRio.ViewModels.WalkView.Fragments
         /// Throws if CurrentIndex is -1 or out of range, for example when the destination is not in
         /// Stations.
         /// </summary>
-        public Station CurrentViewedStation => Stations[CurrentIndex];
+        public DranoRio.Models.Entities.Stations.Station CurrentViewedStation => Stations[CurrentIndex];
 
         public bool IsWalkCompleted => Walk.Navigation.IsCompleted;
 
