@@ -14,7 +14,7 @@ namespace FenbeFen.Libraries.Droid.Compat
 {
     public static class Functions
     {
-        public static ISpanned FromHtml(string source)
+        public static ISpanned FromHtml(this string source)
         {
             // From API 24 the flags overload is used; ModeLegacy keeps the same block spacing that
             // the older overload gives.
@@ -31,7 +31,7 @@ namespace FenbeFen.Libraries.Droid.Compat
             }
         }
 
-        public static void SetColorFilter(Drawable drawable, Color color)
+        public static void SetColorFilter(this Drawable drawable, Color color)
         {
             // SrcIn replaces every non-transparent pixel with the colour and keeps the drawable's
             // alpha.
@@ -50,7 +50,7 @@ namespace FenbeFen.Libraries.Droid.Compat
             }
         }
 
-        public static void SetProgressBarTint(ProgressBar busyIndicator, Color color)
+        public static void SetProgressBarTint(this ProgressBar busyIndicator, Color color)
         {
             // Below Lollipop the tint goes through DrawableCompat; from Lollipop on a SrcIn colour
             // filter is applied directly.

@@ -1,0 +1,27 @@
+// Stands in for Mono.Android's Android.App.Activity: a window with a content view, and no UI
+// thread of its own, so work for the UI thread runs at once.
+using System;
+using Android.Views;
+using Android.Widget;
+
+namespace Android.App
+{
+    public class Activity : Android.Content.Context
+    {
+        private readonly ViewGroup _content = new FrameLayout { Id = Android.Resource.Id.Content };
+
+        public virtual bool HasWindowFocus { get; set; } = true;
+
+        public virtual Window Window { get; } = new Window();
+
+        public View FindViewById(int id)
+        {
+            return _content.FindViewById(id);
+        }
+
+        public void RunOnUiThread(Action action)
+        {
+            action();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+// Stands in for Mono.Android's Android.Content.ActivityFlags.
+using System;
+
+namespace Android.Content
+{
+    [Flags]
+    public enum ActivityFlags
+    {
+        NoHistory = 0x40000000,
+        NewTask = 0x10000000,
+        ExcludeFromRecents = 0x00800000
+    }
+}

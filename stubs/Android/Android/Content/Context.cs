@@ -1,0 +1,32 @@
+// Stands in for Mono.Android's Android.Content.Context. There is no device: starting an
+// activity prints the intent, and the location service is a LocationManager.
+using System;
+using System.Collections.Concurrent;
+using Android.Content.Res;
+using Android.Locations;
+
+namespace Android.Content
+{
+    public abstract class Context : Java.Lang.Object
+    {
+        public const string LocationService = "location";
+
+        private readonly ConcurrentDictionary<string, Java.Lang.Object> _services = new ConcurrentDictionary<string, Java.Lang.Object>();
+
+        public virtual string PackageName { get; set; } = "com.dranorio.droid";
+
+        public virtual Resources Resources { get; } = new Resources();
+
+        public virtual Resources.Theme Theme { get; } = new Resources.Theme();
+
+        public virtual Java.Lang.Object GetSystemService(string name)
+        {
+            return name == LocationService ? _services.GetOrAdd(name, _ => new LocationManager()) : null;
+        }
+
+        public virtual void StartActivity(Intent intent)
+        {
+            Console.WriteLine($"StartActivity: {intent}");
+        }
+    }
+}

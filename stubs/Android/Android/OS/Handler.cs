@@ -1,0 +1,19 @@
+// Stands in for Mono.Android's Android.OS.Handler. There is no UI thread to post to here, so a
+// posted action runs at once, on the caller's thread.
+using System;
+
+namespace Android.OS
+{
+    public class Handler : Java.Lang.Object
+    {
+        public Handler(Looper looper)
+        {
+        }
+
+        public bool Post(Action action)
+        {
+            action();
+            return true;
+        }
+    }
+}

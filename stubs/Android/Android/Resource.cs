@@ -1,0 +1,11 @@
+// Stands in for Mono.Android's Android.Resource: the framework's resource ids.
+namespace Android
+{
+    public partial class Resource
+    {
+        public partial class Id
+        {
+            public const int Content = 0x01020002;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for Mono.Android's Android.Text.ISpanned: text with markup.
+namespace Android.Text
+{
+    public interface ISpanned : Java.Lang.ICharSequence
+    {
+    }
+}

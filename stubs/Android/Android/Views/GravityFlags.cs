@@ -1,0 +1,11 @@
+// Stands in for Mono.Android's Android.Views.GravityFlags.
+using System;
+
+namespace Android.Views
+{
+    [Flags]
+    public enum GravityFlags
+    {
+        Top = 0x30
+    }
+}

@@ -1,0 +1,33 @@
+// Stands in for Mono.Android's Android.Views.ViewGroup: a view that holds child views.
+using System.Collections.Generic;
+
+namespace Android.Views
+{
+    public class ViewGroup : View
+    {
+        private readonly List<View> _children = new List<View>();
+
+        public void AddView(View child)
+        {
+            _children.Add(child);
+        }
+
+        public override View FindViewById(int id)
+        {
+            View found = base.FindViewById(id);
+            for (int i = 0; found == null && i < _children.Count; i++)
+            {
+                found = _children[i].FindViewById(id);
+            }
+            return found;
+        }
+
+        public class LayoutParams : Java.Lang.Object
+        {
+        }
+
+        public class MarginLayoutParams : LayoutParams
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stands in for Mono.Android's Android.Widget.ProgressBar.
+using Android.Graphics.Drawables;
+using Android.Views;
+
+namespace Android.Widget
+{
+    public class ProgressBar : View
+    {
+        public Drawable IndeterminateDrawable { get; set; } = new Drawable();
+    }
+}

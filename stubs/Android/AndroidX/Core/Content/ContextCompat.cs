@@ -1,0 +1,14 @@
+// Stands in for AndroidX.Core's ContextCompat. Compiled resources are not loaded here, so a
+// colour resource reads as 0.
+using Android.Content;
+
+namespace AndroidX.Core.Content
+{
+    public static class ContextCompat
+    {
+        public static int GetColor(Context context, int id)
+        {
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for AndroidX.Fragment's DialogFragment.
+namespace AndroidX.Fragment.App
+{
+    public class DialogFragment : Fragment
+    {
+    }
+}
