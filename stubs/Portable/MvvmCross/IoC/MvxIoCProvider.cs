@@ -66,13 +66,15 @@ namespace MvvmCross.IoC
         {
             // The constructor with the most parameters that can all be filled wins; a parameter
             // the container does not know may still take its default value.
-            var constructor = type.GetConstructors(BindingFlags.Public | BindingFlags.Instance)
+            var constructors = type.GetConstructors(BindingFlags.Public | BindingFlags.Instance)
                 .OrderByDescending(c => c.GetParameters().Length)
-                .FirstOrDefault(c => c.GetParameters().All(p => CanResolve(p.ParameterType) || p.HasDefaultValue));
+                .ToList();
+            var constructor = constructors.FirstOrDefault(c => c.GetParameters().All(p => CanResolve(p.ParameterType) || p.HasDefaultValue));
 
             if (constructor == null)
             {
-                throw new InvalidOperationException($"Failed to construct {type.FullName}: no constructor whose parameters can be resolved");
+                var missing = constructors.SelectMany(c => c.GetParameters()).Select(p => p.ParameterType).Where(t => !CanResolve(t)).Distinct();
+                throw new InvalidOperationException($"Failed to construct {type.FullName}: cannot resolve {string.Join(", ", missing.Select(t => t.Name))}");
             }
 
             var arguments = constructor.GetParameters()

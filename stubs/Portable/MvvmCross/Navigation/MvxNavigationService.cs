@@ -13,6 +13,20 @@ namespace MvvmCross.Navigation
 {
     public class MvxNavigationService : IMvxNavigationService
     {
+        private readonly IMvxViewModelLoader _viewModelLoader;
+
+        public MvxNavigationService() : this(null, new MvxViewModelLoader())
+        {
+        }
+
+        /// <summary>
+        /// There is no navigation cache here; the first argument is accepted and unused.
+        /// </summary>
+        public MvxNavigationService(object navigationCache, IMvxViewModelLoader viewModelLoader)
+        {
+            _viewModelLoader = viewModelLoader;
+        }
+
         private static IMvxViewPresenter Presenter
             => Mvx.IoCProvider.CanResolve<IMvxViewPresenter>() ? Mvx.IoCProvider.Resolve<IMvxViewPresenter>() : null;
 
@@ -86,7 +100,7 @@ namespace MvvmCross.Navigation
             return Close((IMvxViewModel)viewModel, cancellationToken);
         }
 
-        private static IMvxViewModel Build(Type viewModelType) => (IMvxViewModel)Mvx.IoCProvider.IoCConstruct(viewModelType);
+        private IMvxViewModel Build(Type viewModelType) => _viewModelLoader.LoadViewModel(viewModelType);
 
         private static async Task<bool> Show(IMvxViewModel viewModel, Action<IMvxViewModel> prepare, IMvxBundle presentationBundle)
         {
