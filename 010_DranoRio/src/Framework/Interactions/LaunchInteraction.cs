@@ -9,7 +9,7 @@ namespace DranoRio.Framework.Interactions
             private set;
         }
 
-        public LaunchInteraction(bool isAnimationEnabled)
+        public LaunchInteraction(bool isAnimationEnabled = true)
         {
             IsAnimationEnabled = isAnimationEnabled;
         }

@@ -100,13 +100,13 @@ namespace DranoRio.ViewModels.Offline
                 // the item not stored.
                 item.IsStored = true;
                 item.Size = await OfflineStorageService.CalculateSizeAsync(Walk.Uid, item.Translation.Locale);
-                NotificationService.Show("DownloadSuccessfull".Localize(string.Empty, nameof(OfflineDataViewModel)), Service : Service.MvvmCross);
+                NotificationService.Show("DownloadSuccessfull".Localize(string.Empty, nameof(OfflineDataViewModel)), service : Service.MvvmCross);
             }
 
             catch (OfflineStoreException ex)
             {
                 LogService.ErrorException("Unable to store offline version", ex);
-                NotificationService.Show("DownloadError".Localize(string.Empty, nameof(OfflineDataViewModel)), string.Empty, Styles : Styles.Error, Service: Service.MvvmCross);
+                NotificationService.Show("DownloadError".Localize(string.Empty, nameof(OfflineDataViewModel)), string.Empty, style : Styles.Error, service: Service.MvvmCross);
             }
 
             finally

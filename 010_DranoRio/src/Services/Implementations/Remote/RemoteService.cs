@@ -15,14 +15,12 @@ using DranoRio.Models.Entities.Account;
 using DranoRio.Models.Entities.Stations;
 using DranoRio.Models.Entities.System;
 using DranoRio.Models.Entities.System.List;
-using DranoRio.Models.Entities.UI.Converter;
 using DranoRio.Models.Entities.Walks;
 using Translation = DranoRio.Models.Entities.Walks.Translation;
 using DranoRio.Services.Interfaces;
 using DranoRio.Services.Interfaces.Offline;
 using DranoRio.Services.Interfaces.Remote;
 using DranoRio.Utils.Exceptions.HttpRequest;
-using DranoRio.Utils.Helpers;
 using MvvmCross.Logging;
 using Newtonsoft.Json.Linq;
 

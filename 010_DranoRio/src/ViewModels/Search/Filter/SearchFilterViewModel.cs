@@ -10,7 +10,6 @@ using DranoRio.Enumeration.Attributes;
 using DranoRio.Enumeration.Extensions;
 using DranoRio.Models.Entities.UI;
 using DranoRio.Models.Entities.Walks;
-using DranoRio.Services.Interfaces.Walks.Catalog;
 using DranoRio.ViewModels.Search.List;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;

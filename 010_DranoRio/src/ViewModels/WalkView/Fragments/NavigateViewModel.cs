@@ -112,7 +112,7 @@ namespace DranoRio.ViewModels.WalkView.Fragments
         /// </summary>
         /// <value>The destinations.</value>
         public ObservableCollection<DranoRio.Models.Entities.Stations.Station> Destinations =>
-            new ObservableCollection<Station> { Destination };
+            new ObservableCollection<DranoRio.Models.Entities.Stations.Station> { Destination };
 
         /// <summary>
         ///     Gets or sets the direction.
