@@ -64,7 +64,7 @@ namespace DranoRio.ViewModels.WalkView
         /// <summary>
         /// Close the screen with the selected locale as result.
         /// </summary>
-        public ICommand Apply => new MvxAsyncCommand(async () =>
+        public IMvxAsyncCommand Apply => new MvxAsyncCommand(async () =>
             await NavigationService.Close(this, Walk.Translations.ElementAt(CurrentSelected).Locale));
 
         /// <summary>

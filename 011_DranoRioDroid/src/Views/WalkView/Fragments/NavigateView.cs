@@ -115,7 +115,7 @@ namespace DranoRio.Droid.Views.WalkView.Fragments
 
             if (item.ItemId == Resource.Id.action_transport_walk)
             {
-                ViewModel.Transport = Plugin.Directions.TransportType.Walking;
+                ViewModel.Transport = (int)FenbeFen.Plugin.Directions.Enums.TransportType.WALKING;
                 // Alpha 255 marks the selected transport and 125 the other one, the same scale
                 // used when the menu is prepared.
                 item.Icon.Alpha = 255;
@@ -127,7 +127,7 @@ namespace DranoRio.Droid.Views.WalkView.Fragments
             }
             else if (item.ItemId == Resource.Id.action_transport_car)
             {
-                ViewModel.Transport = Plugin.Directions.TransportType.Driving;
+                ViewModel.Transport = (int)FenbeFen.Plugin.Directions.Enums.TransportType.DRIVING;
                 item.Icon.Alpha = 255;
 
                 using (IMenuItem walk = Menu.FindItem(Resource.Id.action_transport_walk))
