@@ -14,6 +14,7 @@ using FenbeFen.Plugin.Notifications;
 using FenbeFen.Plugin.Notifications.Enums;
 
 using DranoRio.Framework.Api.Interfaces;
+using DranoRio.Utils.Exceptions.HttpRequest;
 using DranoRio.Utils.Exceptions.Network;
 using DranoRio.Utils.Extensions;
 
@@ -75,7 +76,7 @@ namespace DranoRio.Services.Implementations.Remote
                         cached.Headers.TryAddWithoutValidation(header.Key, header.Value.ToObject<string[]>());
                     }
 
-                    return new HttpActionResult<T>(parse(ParseBody(entry.Value<string>("body")), cached.Headers));
+                    return new HttpActionResult<T>(HttpStatusCode.OK, parse(ParseBody(entry.Value<string>("body")), cached.Headers));
                 }
             }
 
@@ -138,7 +139,7 @@ namespace DranoRio.Services.Implementations.Remote
             catch (HttpRequestException ex)
             {
                 // No answer at all, e.g. the server is unreachable.
-                return Fail<T>(request, HttpStatusCode.ServiceUnavailable, ex);
+                return Fail<T>(request, HttpStatusCode.ServiceUnavailable, null, ex);
             }
 
             using (response)
@@ -147,13 +148,13 @@ namespace DranoRio.Services.Implementations.Remote
 
                 if (!response.IsSuccessStatusCode)
                 {
-                    return Fail<T>(request, response.StatusCode, new HttpResponseException(response.StatusCode, body));
+                    return Fail<T>(request, response.StatusCode, body, null);
                 }
 
                 var result = parse(ParseBody(body), response.Headers);
                 onSuccess?.Invoke(body, response.Headers);
 
-                return new HttpActionResult<T>(result);
+                return new HttpActionResult<T>(response.StatusCode, result);
             }
         }
 
@@ -161,9 +162,10 @@ namespace DranoRio.Services.Implementations.Remote
         /// Only server-side failures are shown to the user: a 4xx is an answer about the request
         /// that the calling service interprets itself, e.g. a 409 branding conflict or a 404.
         /// </summary>
-        private HttpActionResult<T> Fail<T>(HttpRequestMessage request, HttpStatusCode statusCode, Exception exception)
+        private HttpActionResult<T> Fail<T>(HttpRequestMessage request, HttpStatusCode statusCode, string body, Exception cause)
         {
-            LogService.ErrorException($"{request.Method} {request.RequestUri} failed with {(int)statusCode}", exception);
+            var exception = new HttpResponseException(statusCode, body);
+            LogService.ErrorException($"{request.Method} {request.RequestUri} failed with {(int)statusCode}", cause ?? exception);
 
             if (!SuppressNotifications && (int)statusCode >= 500)
             {
@@ -171,7 +173,7 @@ namespace DranoRio.Services.Implementations.Remote
                     "RequestFailedBody".Localize(string.Empty, nameof(BaseService)), Styles.DANGER, Service.SERVER);
             }
 
-            return new HttpActionResult<T>(statusCode, exception);
+            return new HttpActionResult<T>(statusCode, default, exception);
         }
 
         private static JToken ParseBody(string body)
