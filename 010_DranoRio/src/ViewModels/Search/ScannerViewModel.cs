@@ -20,7 +20,7 @@ using static DranoRio.Utils.Extensions.StringExtension;
 
 // A link (the custom scheme, or an https link of the app-link or the code host) opens the scanner,
 // which processes the link's query.
-[assembly: MvxNavigation(typeof(DranoRio.ViewModels.Search.ScannerViewModel), @"^(dradenex://[^?]*|https://www\.(city-tours|tourguide)\.example/app/open)\?(?<query>.+)$")]
+[assembly: MvvmCross.Navigation.MvxNavigation(typeof(DranoRio.ViewModels.Search.ScannerViewModel), @"^(dradenex://[^?]*|https://www\.(city-tours|tourguide)\.example/app/open)\?(?<query>.+)$")]
 
 namespace DranoRio.ViewModels.Search
 {

@@ -170,7 +170,7 @@ namespace DranoRio.Services.Implementations.Remote
             if (!SuppressNotifications && (int)statusCode >= 500)
             {
                 NotificationService.Show("RequestFailedTitle".Localize(string.Empty, nameof(BaseService)),
-                    "RequestFailedBody".Localize(string.Empty, nameof(BaseService)), Styles.DANGER, Service.SERVER);
+                    "RequestFailedBody".Localize(string.Empty, nameof(BaseService)), Styles.Error, Service.SERVER);
             }
 
             return new HttpActionResult<T>(statusCode, default, exception);

@@ -50,7 +50,7 @@ namespace DranoRio.ViewModels.Branding.Preview
             }
             else
             {
-                NotificationService.Show("StoreFailedTitle".Localize(), "StoreFailedBody".Localize(), Styles.WARNING);
+                NotificationService.Show("StoreFailedTitle".Localize(), "StoreFailedBody".Localize(), Styles.Warning);
             }
         }
 

@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using Acr.Settings;
+using DranoRio.Services.Implementations.Remote;
+using Stubs.Server;
+using Xamarin.Essentials;
+using Xunit;
+
+namespace DranoRio.Tests.Core
+{
+    /// <summary>
+    /// The app as the launcher starts it, once per test run: its own data and documents folders,
+    /// the stub server as backend, and the setup sequence run.
+    /// </summary>
+    public sealed class AppFixture : IDisposable
+    {
+        public AppFixture()
+        {
+            var root = Path.Combine(Path.GetTempPath(), "dranorio-tests-" + Guid.NewGuid().ToString("N"));
+            // MyDocuments, where the offline data lives, is HOME/Documents when that folder exists.
+            Directory.CreateDirectory(Path.Combine(root, "Documents"));
+            Environment.SetEnvironmentVariable("HOME", root);
+            Environment.SetEnvironmentVariable(FileSystem.DataDirectoryVariable, Path.Combine(root, "data"));
+
+            Server = new StubServer();
+            CrossSettings.Current.Set(BaseService.BASE_URL_KEY, Server.Start());
+
+            Setup = new TestSetup();
+            Setup.Initialize();
+        }
+
+        public StubServer Server { get; }
+
+        public TestSetup Setup { get; }
+
+        public void Dispose() => Server.Dispose();
+    }
+
+    [CollectionDefinition("App")]
+    public class AppCollection : ICollectionFixture<AppFixture>
+    {
+    }
+}
