@@ -2,8 +2,7 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using DranoRio.Services.Interfaces.Offline;
-using DranoRio.Tests.Matomo;
-using DranoRio.Tests.Notifications;
+using FenbeFen.Plugin.Matomo.Droid;
 using FenbeFen.Plugin.Matomo;
 using FenbeFen.Plugin.Notifications;
 using Microsoft.Extensions.DependencyInjection;
@@ -35,8 +34,8 @@ namespace DranoRio.Tests.Core
             // As BaseApplication starts Shiny with the Android plugins' services.
             ShinyHost.Init(new Startup(), services =>
             {
-                services.AddSingleton<IMatomo>(new TestTracker());
-                services.AddSingleton<INotificationService>(new FakeNotificationService());
+                services.AddSingleton<IMatomo, Analytics>();
+                services.AddSingleton<INotificationService, FenbeFen.Plugin.Notifications.Droid.NotificationService>();
             });
             var storage = ShinyHost.Resolve<IOfflineStorageService>();
             var resolver = ShinyHost.Resolve<IOfflineResolverService>();

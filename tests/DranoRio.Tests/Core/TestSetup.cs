@@ -1,10 +1,9 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
-using DranoRio.Tests.Matomo;
 using DranoRio.Tests.Notifications;
-using FenbeFen.Plugin.Matomo;
 using FenbeFen.Plugin.Notifications;
-using FenbeFen.Plugin.Referrer;
 using MvvmCross;
 using MvvmCross.Core;
 using MvvmCross.Presenters;
@@ -13,8 +12,8 @@ using MvvmCross.ViewModels;
 namespace DranoRio.Tests.Core
 {
     /// <summary>
-    /// The portable setup of App. It registers what the Android plugins (015, 006, 008) register,
-    /// and presents by recording each shown view model.
+    /// The portable setup of App with the Android plugins the app ships (Matomo, notifications,
+    /// referrer). Banners are recorded instead of shown, and so are the presented view models.
     /// </summary>
     public class TestSetup : MvxSetup<App>, IMvxViewPresenter
     {
@@ -22,12 +21,19 @@ namespace DranoRio.Tests.Core
 
         public FakeNotificationService Notifications { get; } = new FakeNotificationService();
 
+        protected override IEnumerable<Assembly> GetPluginAssemblies() => base.GetPluginAssemblies()
+            .Concat(new[]
+            {
+                typeof(FenbeFen.Plugin.Matomo.Droid.Plugin).Assembly,
+                typeof(FenbeFen.Plugin.Notifications.Droid.Plugin).Assembly,
+                typeof(FenbeFen.Plugin.Referrer.Droid.Plugin).Assembly
+            })
+            .Distinct();
+
         protected override void LoadPlugins()
         {
             base.LoadPlugins();
-            Mvx.IoCProvider.RegisterSingleton<IMatomo>(new TestTracker());
             Mvx.IoCProvider.RegisterSingleton<INotificationService>(Notifications);
-            Mvx.IoCProvider.RegisterSingleton<IReferrer>(new NoReferrer());
         }
 
         protected override IMvxViewPresenter CreateViewPresenter() => this;
