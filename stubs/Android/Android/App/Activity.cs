@@ -23,5 +23,24 @@ namespace Android.App
         {
             action();
         }
+
+        public bool IsFinishing { get; private set; }
+
+        protected virtual void OnCreate(Android.OS.Bundle savedInstanceState)
+        {
+        }
+
+        protected virtual void OnPause()
+        {
+        }
+
+        public void OverridePendingTransition(int enterAnim, int exitAnim)
+        {
+        }
+
+        public virtual void Finish()
+        {
+            IsFinishing = true;
+        }
     }
 }

@@ -4,14 +4,25 @@ using System;
 using System.Collections.Concurrent;
 using Android.Content.Res;
 using Android.Locations;
+using Android.Runtime;
+using Android.Views.InputMethods;
 
 namespace Android.Content
 {
     public abstract class Context : Java.Lang.Object
     {
         public const string LocationService = "location";
+        public const string InputMethodService = "input_method";
 
         private readonly ConcurrentDictionary<string, Java.Lang.Object> _services = new ConcurrentDictionary<string, Java.Lang.Object>();
+
+        protected Context()
+        {
+        }
+
+        protected Context(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
 
         public virtual string PackageName { get; set; } = "com.dranorio.droid";
 
@@ -21,7 +32,15 @@ namespace Android.Content
 
         public virtual Java.Lang.Object GetSystemService(string name)
         {
-            return name == LocationService ? _services.GetOrAdd(name, _ => new LocationManager()) : null;
+            switch (name)
+            {
+                case LocationService:
+                    return _services.GetOrAdd(name, _ => new LocationManager());
+                case InputMethodService:
+                    return _services.GetOrAdd(name, _ => new InputMethodManager());
+                default:
+                    return null;
+            }
         }
 
         public virtual void StartActivity(Intent intent)

@@ -1,4 +1,6 @@
-// Stands in for Mono.Android's Android.Widget.TextView. Nothing is drawn here.
+// Stands in for Mono.Android's Android.Widget.TextView. Nothing is drawn here; the text is kept, and
+// the keyboard's action key raises EditorAction.
+using System;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Views;
@@ -7,6 +9,14 @@ namespace Android.Widget
 {
     public class TextView : View
     {
+        public event EventHandler<EditorActionEventArgs> EditorAction;
+
+        public string Text { get; set; }
+
+        public void SetLinkTextColor(Color color)
+        {
+        }
+
         public Typeface Typeface { get; set; }
 
         public void SetMaxLines(int maxLines)
@@ -19,6 +29,18 @@ namespace Android.Widget
 
         public void SetCompoundDrawablesWithIntrinsicBounds(Drawable left, Drawable top, Drawable right, Drawable bottom)
         {
+        }
+    
+        public class EditorActionEventArgs : EventArgs
+        {
+            public EditorActionEventArgs(Android.Views.InputMethods.ImeAction actionId)
+            {
+                ActionId = actionId;
+            }
+
+            public Android.Views.InputMethods.ImeAction ActionId { get; }
+
+            public bool Handled { get; set; }
         }
     }
 }

@@ -1,0 +1,7 @@
+// Stands in for Mono.Android's Android.OS.IBinder, here only a window token.
+namespace Android.OS
+{
+    public interface IBinder
+    {
+    }
+}

@@ -1,0 +1,12 @@
+// Stands in for Mono.Android's Android.Views.InputMethods.HideSoftInputFlags.
+using System;
+
+namespace Android.Views.InputMethods
+{
+    [Flags]
+    public enum HideSoftInputFlags
+    {
+        None = 0,
+        ImplicitOnly = 1
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for Mono.Android's Android.Widget.Button.
+namespace Android.Widget
+{
+    public class Button : TextView
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for Mono.Android's Android.Widget.EditText.
+namespace Android.Widget
+{
+    public class EditText : TextView
+    {
+    }
+}

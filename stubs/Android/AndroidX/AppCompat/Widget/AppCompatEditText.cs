@@ -1,0 +1,7 @@
+// Stands in for AndroidX.AppCompat's AppCompatEditText.
+namespace AndroidX.AppCompat.Widget
+{
+    public class AppCompatEditText : Android.Widget.EditText
+    {
+    }
+}

@@ -1,0 +1,191 @@
+// Stands in for MvvmCross's Android view presenter. Nothing is drawn here, so the presenter keeps
+// the screen as the list of shown views. It finds the view of a view model in the view assemblies,
+// takes the view's presentation attribute (or the default for its kind: activity, fragment or
+// dialog) and hands the request to the show action registered for that attribute type, or for its
+// nearest registered base type. Activities stack up; a fragment replaces what its host's container
+// held unless it goes to the back stack; dialogs and tab pages are added to their host.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using AndroidX.Fragment.App;
+using MvvmCross.Logging;
+using MvvmCross.Platforms.Android.Presenters.Attributes;
+using MvvmCross.Presenters.Attributes;
+using MvvmCross.ViewModels;
+using MvvmCross.Views;
+
+namespace MvvmCross.Platforms.Android.Presenters
+{
+    public class MvxAndroidViewPresenter : IMvxAndroidViewPresenter
+    {
+        private readonly List<MvxShownView> _shownViews = new List<MvxShownView>();
+        private readonly Dictionary<Type, Func<Type, MvxBasePresentationAttribute, MvxViewModelRequest, Task<bool>>> _showActions
+            = new Dictionary<Type, Func<Type, MvxBasePresentationAttribute, MvxViewModelRequest, Task<bool>>>();
+
+        public MvxAndroidViewPresenter(IEnumerable<Assembly> androidViewAssemblies)
+        {
+            AndroidViewAssemblies = androidViewAssemblies;
+            ViewsContainer = new MvxViewsContainer(androidViewAssemblies);
+        }
+
+        public IEnumerable<Assembly> AndroidViewAssemblies { get; }
+
+        public IMvxViewsContainer ViewsContainer { get; }
+
+        /// <summary>
+        /// In the order shown; a view shown inside another comes after its host.
+        /// </summary>
+        public IReadOnlyList<MvxShownView> ShownViews => _shownViews;
+
+        protected MvxShownView CurrentActivity => _shownViews.LastOrDefault(v => v.Host == null);
+
+        /// <summary>
+        /// False when no view in the build shows the view model, or when the view's host is not
+        /// shown.
+        /// </summary>
+        public virtual Task<bool> Show(MvxViewModelRequest request)
+        {
+            var viewType = ViewsContainer.GetViewType(request.ViewModelType);
+            if (viewType == null)
+            {
+                Log($"No view shows {request.ViewModelType.Name}");
+                return Task.FromResult(false);
+            }
+            var attribute = GetPresentationAttribute(viewType, request.ViewModelType);
+            return ShowActionFor(attribute)(viewType, attribute, request);
+        }
+
+        /// <summary>
+        /// Closes the view of the view model with everything shown inside it; false when it is not
+        /// shown.
+        /// </summary>
+        public virtual Task<bool> Close(IMvxViewModel viewModel)
+        {
+            var shown = _shownViews.LastOrDefault(v => v.ViewModel == viewModel);
+            if (shown == null)
+            {
+                return Task.FromResult(false);
+            }
+            Remove(shown);
+            return Task.FromResult(true);
+        }
+
+        protected virtual void RegisterAttributeTypes()
+        {
+            Register<MvxActivityPresentationAttribute>(ShowActivity);
+            Register<MvxFragmentPresentationAttribute>(ShowFragment);
+            Register<MvxDialogFragmentPresentationAttribute>(ShowDialogFragment);
+            Register<MvxTabLayoutPresentationAttribute>(ShowTab);
+        }
+
+        protected void Register<TAttribute>(Func<Type, TAttribute, MvxViewModelRequest, Task<bool>> showAction)
+            where TAttribute : MvxBasePresentationAttribute
+        {
+            _showActions[typeof(TAttribute)] = (view, attribute, request) => showAction(view, (TAttribute)attribute, request);
+        }
+
+        protected virtual MvxBasePresentationAttribute GetPresentationAttribute(Type viewType, Type viewModelType)
+        {
+            var attribute = viewType.GetCustomAttribute<MvxBasePresentationAttribute>(true)
+                ?? (typeof(DialogFragment).IsAssignableFrom(viewType) ? new MvxDialogFragmentPresentationAttribute()
+                    : typeof(Fragment).IsAssignableFrom(viewType) ? new MvxFragmentPresentationAttribute()
+                    : new MvxActivityPresentationAttribute());
+            attribute.ViewType = viewType;
+            attribute.ViewModelType = viewModelType;
+            return attribute;
+        }
+
+        protected virtual Task<bool> ShowActivity(Type view, MvxActivityPresentationAttribute attribute, MvxViewModelRequest request)
+        {
+            _shownViews.Add(new MvxShownView(view, request.ViewModelInstance, attribute, null, 0));
+            return Task.FromResult(true);
+        }
+
+        protected virtual Task<bool> ShowFragment(Type view, MvxFragmentPresentationAttribute attribute, MvxViewModelRequest request)
+        {
+            var host = FindHost(attribute);
+            if (host == null)
+            {
+                return Task.FromResult(false);
+            }
+            if (!attribute.AddToBackStack)
+            {
+                foreach (var old in _shownViews.Where(v => v.Host == host && v.ContainerId == attribute.FragmentContentId).ToList())
+                {
+                    Remove(old);
+                }
+            }
+            _shownViews.Add(new MvxShownView(view, request.ViewModelInstance, attribute, host, attribute.FragmentContentId));
+            return Task.FromResult(true);
+        }
+
+        protected virtual Task<bool> ShowDialogFragment(Type view, MvxDialogFragmentPresentationAttribute attribute, MvxViewModelRequest request)
+        {
+            var host = CurrentActivity;
+            if (host == null)
+            {
+                Log($"No activity to show {view.Name} over");
+                return Task.FromResult(false);
+            }
+            _shownViews.Add(new MvxShownView(view, request.ViewModelInstance, attribute, host, 0));
+            return Task.FromResult(true);
+        }
+
+        protected virtual Task<bool> ShowTab(Type view, MvxTabLayoutPresentationAttribute attribute, MvxViewModelRequest request)
+        {
+            var host = FindHost(attribute);
+            if (host == null)
+            {
+                return Task.FromResult(false);
+            }
+            _shownViews.Add(new MvxShownView(view, request.ViewModelInstance, attribute, host, attribute.ViewPagerResourceId));
+            return Task.FromResult(true);
+        }
+
+        /// <summary>
+        /// The latest shown view of FragmentHostViewType when given, else the latest activity of
+        /// ActivityHostViewModelType when given, else the activity on top.
+        /// </summary>
+        protected MvxShownView FindHost(MvxFragmentPresentationAttribute attribute)
+        {
+            var host = attribute.FragmentHostViewType != null
+                ? _shownViews.LastOrDefault(v => attribute.FragmentHostViewType.IsAssignableFrom(v.ViewType))
+                : attribute.ActivityHostViewModelType != null
+                    ? _shownViews.LastOrDefault(v => v.Host == null && attribute.ActivityHostViewModelType.IsInstanceOfType(v.ViewModel))
+                    : CurrentActivity;
+            if (host == null)
+            {
+                Log($"The host of {attribute.ViewType.Name} is not shown");
+            }
+            return host;
+        }
+
+        protected void Remove(MvxShownView shown)
+        {
+            _shownViews.RemoveAll(v => v == shown || v.IsIn(shown));
+        }
+
+        private Func<Type, MvxBasePresentationAttribute, MvxViewModelRequest, Task<bool>> ShowActionFor(MvxBasePresentationAttribute attribute)
+        {
+            if (_showActions.Count == 0)
+            {
+                RegisterAttributeTypes();
+            }
+            for (var type = attribute.GetType(); type != null; type = type.BaseType)
+            {
+                if (_showActions.TryGetValue(type, out var action))
+                {
+                    return action;
+                }
+            }
+            throw new InvalidOperationException("No show action is registered for " + attribute.GetType().Name);
+        }
+
+        private static void Log(string message)
+        {
+            Mvx.IoCProvider.Resolve<IMvxLog>().Trace(message);
+        }
+    }
+}
