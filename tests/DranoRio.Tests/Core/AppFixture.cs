@@ -14,9 +14,11 @@ namespace DranoRio.Tests.Core
     /// </summary>
     public sealed class AppFixture : IDisposable
     {
+        private readonly string _root = Path.Combine(Path.GetTempPath(), "dranorio-tests-" + Guid.NewGuid().ToString("N"));
+
         public AppFixture()
         {
-            var root = Path.Combine(Path.GetTempPath(), "dranorio-tests-" + Guid.NewGuid().ToString("N"));
+            var root = _root;
             // MyDocuments, where the offline data lives, is HOME/Documents when that folder exists.
             Directory.CreateDirectory(Path.Combine(root, "Documents"));
             Environment.SetEnvironmentVariable("HOME", root);
@@ -33,7 +35,11 @@ namespace DranoRio.Tests.Core
 
         public TestSetup Setup { get; }
 
-        public void Dispose() => Server.Dispose();
+        public void Dispose()
+        {
+            Server.Dispose();
+            Directory.Delete(_root, true);
+        }
     }
 
     [CollectionDefinition("App")]
