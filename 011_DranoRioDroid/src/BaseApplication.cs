@@ -55,12 +55,12 @@ namespace DranoRio.Droid
             AndroidShinyHost.Init(this, new Startup(),
                 services =>
                 {
-                    services.AddSingleton<IMatomo, Analytics>();
+                    services.AddSingleton<IMatomo, FenbeFen.Plugin.Matomo.Droid.Analytics>();
                     services.AddSingleton<INotificationService, NotificationService>();
                 }
             );
             AppCenter.Start("YOUR_APPCENTER_APP_SECRET",
-                typeof(Analytics), typeof(Crashes));
+                typeof(Microsoft.AppCenter.Analytics.Analytics), typeof(Crashes));
         }
 
         public override void OnLowMemory()

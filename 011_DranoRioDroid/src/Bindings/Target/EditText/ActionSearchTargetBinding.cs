@@ -24,7 +24,7 @@ namespace DranoRio.Droid.Bindings.Target.EditText
             target.EditorAction += TargetEditorAction;
         }
 
-        void TargetEditorAction(object sender, TextView.EditorActionEventArgs e)
+        void TargetEditorAction(object sender, Android.Widget.TextView.EditorActionEventArgs e)
         {
             // Other editor actions are ignored.
             if (e.ActionId == Android.Views.InputMethods.ImeAction.Search)

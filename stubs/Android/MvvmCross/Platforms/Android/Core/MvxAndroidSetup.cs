@@ -24,14 +24,16 @@ namespace MvvmCross.Platforms.Android.Core
 
         /// <summary>
         /// Every assembly of the app ships in its package, so plugins are looked for in each
-        /// assembly beside the program that builds on MvvmCross, not only in those the code names.
+        /// assembly the app ships (those beside the program) that builds on MvvmCross, not only in
+        /// those the code names.
         /// </summary>
         protected override IEnumerable<Assembly> GetPluginAssemblies()
         {
             var mvvmCross = typeof(IMvxPlugin).Assembly.GetName().Name;
-            var shipped = Directory.GetFiles(AppContext.BaseDirectory, "*.dll")
-                .Select(LoadShipped)
-                .Where(a => a != null && a.GetReferencedAssemblies().Any(r => r.Name == mvvmCross));
+            var shipped = ((string)AppContext.GetData("TRUSTED_PLATFORM_ASSEMBLIES")).Split(Path.PathSeparator)
+                .Where(path => path.StartsWith(AppContext.BaseDirectory, StringComparison.Ordinal))
+                .Select(path => Assembly.Load(AssemblyName.GetAssemblyName(path)))
+                .Where(assembly => assembly.GetReferencedAssemblies().Any(r => r.Name == mvvmCross));
             return base.GetPluginAssemblies().Concat(shipped).Distinct();
         }
 
@@ -59,18 +61,6 @@ namespace MvvmCross.Platforms.Android.Core
         protected override IMvxAndroidViewPresenter CreateViewPresenter()
         {
             return new MvxAndroidViewPresenter(AndroidViewAssemblies);
-        }
-
-        private static Assembly LoadShipped(string path)
-        {
-            try
-            {
-                return Assembly.Load(AssemblyName.GetAssemblyName(path));
-            }
-            catch (Exception e) when (e is BadImageFormatException || e is FileLoadException)
-            {
-                return null;
-            }
         }
     }
 }

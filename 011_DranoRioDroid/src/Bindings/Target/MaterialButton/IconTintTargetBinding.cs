@@ -1,0 +1,28 @@
+using Android.Content.Res;
+using MvvmCross.Binding;
+using MvvmCross.Platforms.Android.Binding.Target;
+using System;
+
+namespace DranoRio.Droid.Bindings.Target.MaterialButton
+{
+    /// <summary>
+    /// Binds an Android.Graphics.Color to the button's icon tint.
+    /// </summary>
+    public class IconTintTargetBinding : MvxAndroidTargetBinding
+    {
+        public IconTintTargetBinding(Google.Android.Material.Button.MaterialButton target) : base(target) { }
+
+        public override Type TargetType => typeof(Android.Graphics.Color);
+
+        public override MvxBindingMode DefaultMode => MvxBindingMode.OneWay;
+
+        protected override void SetValueImpl(object target, object value)
+        {
+            if (!(target is Google.Android.Material.Button.MaterialButton button))
+                return;
+
+            // A null or non-Color value throws on the cast.
+            button.IconTint = ColorStateList.ValueOf((Android.Graphics.Color)value);
+        }
+    }
+}

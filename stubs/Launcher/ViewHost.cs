@@ -1,0 +1,42 @@
+// Stands in for the shown views, which cannot run here: it sits between the navigation and the
+// app's presenter, prints each view the presenter is asked to show with its view model, and runs
+// the view model's view lifecycle as the shown view would.
+using System.IO;
+using System.Threading.Tasks;
+using MvvmCross.Platforms.Android.Presenters;
+using MvvmCross.Presenters;
+using MvvmCross.ViewModels;
+
+namespace Stubs.Launcher
+{
+    public class ViewHost : IMvxViewPresenter
+    {
+        private readonly MvxAndroidViewPresenter _presenter;
+        private readonly TextWriter _output;
+
+        public ViewHost(MvxAndroidViewPresenter presenter, TextWriter output)
+        {
+            _presenter = presenter;
+            _output = output;
+        }
+
+        public async Task<bool> Show(MvxViewModelRequest request)
+        {
+            var view = _presenter.ViewsContainer.GetViewType(request.ViewModelType);
+            _output.WriteLine(view == null
+                ? $"show {request.ViewModelType.Name} (its view is not in the build yet)"
+                : $"show {request.ViewModelType.Name} in {view.Name}");
+
+            var shown = await _presenter.Show(request);
+            request.ViewModelInstance.ViewCreated();
+            request.ViewModelInstance.ViewAppearing();
+            request.ViewModelInstance.ViewAppeared();
+            return shown;
+        }
+
+        public Task<bool> Close(IMvxViewModel viewModel)
+        {
+            return _presenter.Close(viewModel);
+        }
+    }
+}
