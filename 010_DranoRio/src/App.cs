@@ -15,6 +15,11 @@ namespace DranoRio
     /// </summary>
     public class App : MvxApplication
     {
+        /// <summary>
+        /// Setting that holds the Matomo URL; without it the analytics address in the code is used.
+        /// </summary>
+        public const string MATOMO_URL_KEY = "__matomoUrl";
+
         public override void Initialize()
         {
             CreatableTypes()
@@ -33,7 +38,7 @@ namespace DranoRio
             var matomo = Mvx.IoCProvider.Resolve<IMatomo>();
             var branding = Mvx.IoCProvider.Resolve<IBrandingService>();
 
-            matomo.Init("https://analytics.example", 1);
+            matomo.Init(Acr.Settings.CrossSettings.Current.Get(MATOMO_URL_KEY, "https://analytics.example"), 1);
             // Branding.Current is read at startup, so its profile must already be available or
             // this throws.
             matomo.UpdateDimension(1, branding.Current.Profile.Uid.ToString());

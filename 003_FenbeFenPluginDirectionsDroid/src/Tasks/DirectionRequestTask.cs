@@ -17,6 +17,11 @@ namespace FenbeFen.Plugin.Directions.Droid.Tasks
     /// </summary>
     public class DirectionRequestTask
     {
+        /// <summary>
+        /// Setting that holds the Directions URL; without it the Google address in the code is used.
+        /// </summary>
+        public const string DIRECTIONS_URL_KEY = "__directionsUrl";
+
         private string _directionsUrl;
 
         public DirectionsRequest Request { get; private set; }
@@ -63,7 +68,7 @@ namespace FenbeFen.Plugin.Directions.Droid.Tasks
                 // reflected in it.
                 if (string.IsNullOrEmpty(_directionsUrl))
                 {
-                    System.Text.StringBuilder strBuilder = new System.Text.StringBuilder("https://maps.googleapis.com/maps/api/directions/json?key=YOUR_API_KEY&");
+                    System.Text.StringBuilder strBuilder = new System.Text.StringBuilder(Acr.Settings.CrossSettings.Current.Get(DIRECTIONS_URL_KEY, "https://maps.googleapis.com/maps/api/directions/json") + "?key=YOUR_API_KEY&");
 
                     strBuilder.AppendFormat("mode={0}", ConvertTransportType(this.Request.Type));
                     strBuilder.AppendFormat("&origin={0}", this.Request.Source.ToString());

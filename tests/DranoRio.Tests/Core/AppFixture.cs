@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Acr.Settings;
 using DranoRio.Services.Implementations.Remote;
+using FenbeFen.Plugin.Directions.Droid.Tasks;
 using Stubs.Server;
 using Xamarin.Essentials;
 using Xunit;
@@ -26,6 +27,8 @@ namespace DranoRio.Tests.Core
 
             Server = new StubServer();
             CrossSettings.Current.Set(BaseService.BASE_URL_KEY, Server.Start());
+            CrossSettings.Current.Set(App.MATOMO_URL_KEY, Server.BaseUrl);
+            CrossSettings.Current.Set(DirectionRequestTask.DIRECTIONS_URL_KEY, Server.DirectionsUrl);
 
             Setup = new TestSetup();
             Setup.Initialize();
