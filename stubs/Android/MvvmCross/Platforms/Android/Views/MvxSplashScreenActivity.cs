@@ -11,16 +11,13 @@ namespace MvvmCross.Platforms.Android.Views
         where TMvxAndroidSetup : MvxAndroidSetup<TApplication>, new()
         where TApplication : class, IMvxApplication
     {
+        /// <summary>
+        /// Nothing is drawn here, so the splash layout (0: the theme only) is not inflated.
+        /// </summary>
         protected MvxSplashScreenActivity(int resourceId = 0)
         {
-            ResourceId = resourceId;
             MvxAndroidSetupSingleton.RegisterSetupType<TMvxAndroidSetup>();
         }
-
-        /// <summary>
-        /// The splash layout; 0 shows only the theme.
-        /// </summary>
-        protected int ResourceId { get; }
 
         protected override async void OnCreate(Bundle bundle)
         {
