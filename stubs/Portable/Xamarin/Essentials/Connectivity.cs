@@ -1,5 +1,5 @@
-// Stands in for Xamarin.Essentials' Connectivity: the network counts as reachable; the profiles are
-// this machine's active interfaces.
+// Stands in for Xamarin.Essentials' Connectivity: the network counts as reachable until the device's
+// state is switched (tests switch it off and on); the profiles are this machine's active interfaces.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +9,24 @@ namespace Xamarin.Essentials
 {
     public static class Connectivity
     {
-        public static NetworkAccess NetworkAccess => NetworkAccess.Internet;
+        private static NetworkAccess _networkAccess = NetworkAccess.Internet;
+
+        /// <summary>
+        /// Setting it stands for the device going off or on line: a change raises ConnectivityChanged.
+        /// </summary>
+        public static NetworkAccess NetworkAccess
+        {
+            get => _networkAccess;
+            set
+            {
+                if (_networkAccess == value)
+                {
+                    return;
+                }
+                _networkAccess = value;
+                ConnectivityChanged?.Invoke(null, new ConnectivityChangedEventArgs(value, ConnectionProfiles));
+            }
+        }
 
         public static IEnumerable<ConnectionProfile> ConnectionProfiles =>
             NetworkInterface.GetAllNetworkInterfaces()
@@ -23,9 +40,6 @@ namespace Xamarin.Essentials
                 .Distinct()
                 .ToList();
 
-        /// <summary>
-        /// The machine's connectivity is taken as constant, so the event never fires.
-        /// </summary>
         public static event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged;
     }
 }
