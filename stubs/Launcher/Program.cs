@@ -1,13 +1,17 @@
 // Stands in for Android starting the app, and does no more than that: dotnet run --project
-// stubs/Launcher [-- --backend URL]. Without a URL it starts the stub server and points the app's
-// URL settings at it. Then it creates BaseApplication and calls OnCreate, and does what the
+// stubs/Launcher [-- --backend URL --matomo URL --directions URL]. For the URLs not given it starts
+// the stub server, and it points the app's three URL settings at them. Then it creates BaseApplication and calls OnCreate, and does what the
 // launcher activity SplashScreen does: the setup, then the app start.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Acr.Settings;
 using Android.Runtime;
+using DranoRio;
 using DranoRio.Droid;
 using DranoRio.Services.Implementations.Remote;
+using FenbeFen.Plugin.Directions.Droid.Tasks;
 using MvvmCross;
 using MvvmCross.Platforms.Android.Core;
 using MvvmCross.Platforms.Android.Presenters;
@@ -24,25 +28,27 @@ namespace Stubs.Launcher
     {
         public static async Task<int> Main(string[] args)
         {
-            string backend = null;
+            var urls = new Dictionary<string, string>();
             for (var i = 0; i < args.Length; i += 2)
             {
-                if (args[i] != "--backend" || i + 1 == args.Length)
+                if (!new[] { "--backend", "--matomo", "--directions" }.Contains(args[i]) || i + 1 == args.Length)
                 {
-                    Console.Error.WriteLine("usage: Stubs.Launcher [--backend URL]");
+                    Console.Error.WriteLine("usage: Stubs.Launcher [--backend URL] [--matomo URL] [--directions URL]");
                     return 2;
                 }
-                backend = args[i + 1];
+                urls[args[i]] = args[i + 1];
             }
 
-            using (var server = backend == null ? new StubServer() : null)
+            using (var server = urls.Count < 3 ? new StubServer() : null)
             {
                 if (server != null)
                 {
-                    backend = server.Start();
-                    Console.WriteLine($"stub server: {backend}");
+                    Console.WriteLine($"stub server: {server.Start()}");
                 }
-                CrossSettings.Current.Set(BaseService.BASE_URL_KEY, backend);
+                // The stub server answers the backend and Matomo at its base URL.
+                CrossSettings.Current.Set(BaseService.BASE_URL_KEY, urls.GetValueOrDefault("--backend", server?.BaseUrl));
+                CrossSettings.Current.Set(App.MATOMO_URL_KEY, urls.GetValueOrDefault("--matomo", server?.BaseUrl));
+                CrossSettings.Current.Set(DirectionRequestTask.DIRECTIONS_URL_KEY, urls.GetValueOrDefault("--directions", server?.DirectionsUrl));
 
                 var application = new BaseApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
                 application.OnCreate();
