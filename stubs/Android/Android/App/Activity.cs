@@ -26,6 +26,30 @@ namespace Android.App
 
         public bool IsFinishing { get; private set; }
 
+        public Android.Content.PM.ScreenOrientation RequestedOrientation { get; set; }
+
+        public string Title { get; set; }
+
+        /// <summary>
+        /// Layouts are not inflated here: the content stays empty.
+        /// </summary>
+        public virtual void SetContentView(int layoutResID)
+        {
+        }
+
+        protected virtual void OnResume()
+        {
+        }
+
+        public virtual bool OnOptionsItemSelected(IMenuItem item)
+        {
+            return false;
+        }
+
+        public virtual void OnBackPressed()
+        {
+        }
+
         protected virtual void OnCreate(Android.OS.Bundle savedInstanceState)
         {
         }

@@ -5,7 +5,7 @@ using Android.Content;
 
 namespace Android.App
 {
-    public class AlertDialog : Java.Lang.Object
+    public class AlertDialog : Dialog
     {
         private readonly string _title;
         private readonly string _message;
@@ -52,6 +52,11 @@ namespace Android.App
             public Builder SetMessage(string message)
             {
                 _message = message;
+                return this;
+            }
+
+            public Builder SetSingleChoiceItems(string[] items, int checkedItem, EventHandler<DialogClickEventArgs> handler)
+            {
                 return this;
             }
 

@@ -35,6 +35,10 @@ namespace Android.Views
             return FindViewById(id) as T;
         }
 
+        public void SendAccessibilityEvent(Android.Views.Accessibility.EventTypes eventType)
+        {
+        }
+
         public void SetBackgroundColor(Android.Graphics.Color color)
         {
         }

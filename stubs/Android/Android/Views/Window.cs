@@ -5,6 +5,8 @@ namespace Android.Views
     {
         public WindowManagerFlags Flags { get; private set; }
 
+        public View DecorView { get; } = new View();
+
         public void AddFlags(WindowManagerFlags flags)
         {
             Flags |= flags;
