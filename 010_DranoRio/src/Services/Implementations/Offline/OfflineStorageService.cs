@@ -97,7 +97,7 @@ namespace DranoRio.Services.Implementations.Offline
 
             try
             {
-                var walk = await DradeNexService.GetWalkByID(id, lang);
+                var walk = await DradeNexService.GetWalkByID(id, lang, includeStations: true, forceRemote: true, isStrictLanguage: true);
                 if (walk == null)
                 {
                     // This is thrown inside the try, so callers receive it wrapped in an

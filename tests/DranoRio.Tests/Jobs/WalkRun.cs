@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Acr.Settings;
+using DranoRio.Framework.Navigation.Parameters;
+using DranoRio.Services.Interfaces.Remote;
+using DranoRio.Tests.Core;
+using DranoRio.ViewModels.WalkView;
+using FenbeFen.Plugin.Matomo;
+using MvvmCross;
+using MvvmCross.Navigation;
+using MvvmCross.Plugin.Location;
+using MvvmCross.ViewModels;
+
+namespace DranoRio.Tests.Jobs
+{
+    /// <summary>
+    /// Starts a walk as the preview does and plays the shown views' lifecycle; sets the device
+    /// position; reads the tracking hits the server recorded.
+    /// </summary>
+    public static class WalkRun
+    {
+        public static async Task<FragmentViewModel> StartAsync(AppFixture app, int walkId, string locale = "de", int? stationId = null, int? brandingId = null)
+        {
+            // The walk views of an earlier walk are finished, as leaving it destroys them.
+            foreach (var shown in app.Setup.Shown.Where(vm => vm.GetType().Namespace.StartsWith("DranoRio.ViewModels.WalkView")).ToList())
+            {
+                shown.ViewDisappearing();
+                shown.ViewDisappeared();
+                shown.ViewDestroy(true);
+                app.Setup.Shown.Remove(shown);
+            }
+            var walk = await Mvx.IoCProvider.Resolve<IRemoteService>().GetWalkByID(walkId, locale, true, brandingId);
+            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<FragmentViewModel, WalkStartParameters>(
+                new WalkStartParameters(walk, walk.Navigation.GetStationById(stationId ?? 0), true));
+            var fragment = Shown<FragmentViewModel>(app);
+            fragment.ViewAppearing();
+            return fragment;
+        }
+
+        public static T Shown<T>(AppFixture app) where T : IMvxViewModel => app.Setup.Shown.OfType<T>().LastOrDefault();
+
+        /// <summary>Runs a shown view's lifecycle up to appeared.</summary>
+        public static T Appear<T>(T viewModel) where T : IMvxViewModel
+        {
+            viewModel.ViewCreated();
+            viewModel.ViewAppearing();
+            viewModel.ViewAppeared();
+            return viewModel;
+        }
+
+        public static void MoveTo(string position) => CrossSettings.Current.Set(MvxSettingsLocationWatcher.PositionKey, position);
+
+        /// <summary>Waits until the condition holds, as work after an await or a delay runs on.</summary>
+        public static async Task Until(Func<bool> condition)
+        {
+            for (var i = 0; i < 200 && !condition(); i++)
+            {
+                await Task.Delay(50);
+            }
+            if (!condition())
+            {
+                throw new TimeoutException();
+            }
+        }
+
+        /// <summary>Dispatches the tracker and waits for a hit that holds the text.</summary>
+        public static async Task<string> HitAsync(AppFixture app, string text)
+        {
+            Mvx.IoCProvider.Resolve<IMatomo>().Dispatch();
+            string hit = null;
+            await Until(() => (hit = File.Exists(app.Server.HitsFile) ? File.ReadAllLines(app.Server.HitsFile).LastOrDefault(l => l.Contains(text)) : null) != null);
+            return hit;
+        }
+    }
+}
