@@ -6,6 +6,7 @@ namespace Android
         public partial class Id
         {
             public const int Content = 0x01020002;
+            public const int Home = 0x0102002c;
         }
     }
 }

@@ -10,7 +10,6 @@ using AndroidX.Core.Content;
 using AndroidX.DrawerLayout.Widget;
 using DranoRio.Framework.Messages;
 using DranoRio.ViewModels.WalkView;
-using Google.Android.Material.Navigation;
 using MvvmCross;
 using MvvmCross.Plugin.Messenger;
 using System;

@@ -19,6 +19,11 @@ namespace Android.App
             return _content.FindViewById(id);
         }
 
+        public T FindViewById<T>(int id) where T : View
+        {
+            return _content.FindViewById(id) as T;
+        }
+
         public void RunOnUiThread(Action action)
         {
             action();

@@ -16,5 +16,7 @@ namespace Android.App
         public bool NoHistory { get; set; }
 
         public ScreenOrientation ScreenOrientation { get; set; }
+
+        public ConfigChanges ConfigurationChanges { get; set; }
     }
 }

@@ -6,6 +6,7 @@ namespace Android.Views
     [Flags]
     public enum GravityFlags
     {
-        Top = 0x30
+        Top = 0x30,
+        Start = 0x800003
     }
 }
