@@ -21,8 +21,15 @@ namespace Android.App
 
         public T FindViewById<T>(int id) where T : View
         {
-            return _content.FindViewById(id) as T;
+            return _content.FindViewById<T>(id);
         }
+
+        public MenuInflater MenuInflater { get; } = new MenuInflater();
+
+        /// <summary>
+        /// The intent that started the activity; a plain start carries no data.
+        /// </summary>
+        public Android.Content.Intent Intent { get; set; } = new Android.Content.Intent();
 
         public void RunOnUiThread(Action action)
         {
@@ -42,8 +49,26 @@ namespace Android.App
         {
         }
 
+        protected virtual void OnStart()
+        {
+        }
+
+        protected virtual void OnNewIntent(Android.Content.Intent intent)
+        {
+        }
+
         protected virtual void OnResume()
         {
+        }
+
+        public virtual bool OnCreateOptionsMenu(IMenu menu)
+        {
+            return true;
+        }
+
+        public virtual bool OnPrepareOptionsMenu(IMenu menu)
+        {
+            return true;
         }
 
         public virtual bool OnOptionsItemSelected(IMenuItem item)
@@ -60,6 +85,22 @@ namespace Android.App
         }
 
         protected virtual void OnPause()
+        {
+        }
+
+        /// <summary>
+        /// No other activity runs here, so no result comes back.
+        /// </summary>
+        public void StartActivityForResult(Android.Content.Intent intent, int requestCode)
+        {
+            StartActivity(intent);
+        }
+
+        protected virtual void OnActivityResult(int requestCode, Result resultCode, Android.Content.Intent data)
+        {
+        }
+
+        public virtual void OnDetachedFromWindow()
         {
         }
 

@@ -18,5 +18,16 @@ namespace Android.App
         public ScreenOrientation ScreenOrientation { get; set; }
 
         public ConfigChanges ConfigurationChanges { get; set; }
+
+        public bool ClearTaskOnLaunch { get; set; }
+
+        public LaunchMode LaunchMode { get; set; }
+
+        public Android.Views.SoftInput WindowSoftInputMode { get; set; }
+
+        /// <summary>
+        /// The activity that Up navigation returns to.
+        /// </summary>
+        public Type ParentActivity { get; set; }
     }
 }

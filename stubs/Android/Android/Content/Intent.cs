@@ -8,6 +8,7 @@ namespace Android.Content
     {
         public const string ActionView = "android.intent.action.VIEW";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
+        public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
 
         private readonly List<string> _categories = new List<string>();
 
@@ -24,6 +25,8 @@ namespace Android.Content
         public string Action { get; private set; }
 
         public Android.Net.Uri Data { get; private set; }
+
+        public string DataString => Data?.ToString();
 
         public ActivityFlags Flags { get; private set; }
 

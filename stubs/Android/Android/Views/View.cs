@@ -11,6 +11,10 @@ namespace Android.Views
 
         public Android.Content.Context Context => Android.App.Application.Context;
 
+        public ViewStates Visibility { get; set; }
+
+        public float Alpha { get; set; } = 1f;
+
         public int Width { get; set; }
 
         public int Height { get; set; }
@@ -37,6 +41,34 @@ namespace Android.Views
 
         public void SendAccessibilityEvent(Android.Views.Accessibility.EventTypes eventType)
         {
+        }
+
+        public float GetX()
+        {
+            return 0f;
+        }
+
+        public float GetY()
+        {
+            return 0f;
+        }
+
+        /// <summary>
+        /// Runs the action at once: there is no separate UI thread here.
+        /// </summary>
+        public bool Post(System.Action action)
+        {
+            action();
+            return true;
+        }
+
+        public void BringToFront()
+        {
+        }
+
+        public ViewPropertyAnimator Animate()
+        {
+            return new ViewPropertyAnimator(this);
         }
 
         public void SetBackgroundColor(Android.Graphics.Color color)

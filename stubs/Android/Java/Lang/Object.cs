@@ -22,6 +22,11 @@ namespace Java.Lang
 
         public IntPtr Handle { get; private set; }
 
+        /// <summary>
+        /// Valid until the object is disposed.
+        /// </summary>
+        public Java.Interop.JniObjectReference PeerReference => new Java.Interop.JniObjectReference(Handle);
+
         public void Dispose()
         {
             Dispose(true);

@@ -1,0 +1,19 @@
+// Stands in for MvvmCross's Material bottom sheet: a dialog fragment that slides up from the
+// bottom, with its view model in its binding context.
+using System;
+using global::Android.Runtime;
+using MvvmCross.Platforms.Android.Views.Fragments;
+
+namespace MvvmCross.DroidX.Material
+{
+    public class MvxBottomSheetDialogFragment : MvxDialogFragment
+    {
+        public MvxBottomSheetDialogFragment()
+        {
+        }
+
+        public MvxBottomSheetDialogFragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+    }
+}
