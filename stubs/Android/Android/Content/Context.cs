@@ -13,6 +13,7 @@ namespace Android.Content
     {
         public const string LocationService = "location";
         public const string InputMethodService = "input_method";
+        public const string AccessibilityService = "accessibility";
 
         private readonly ConcurrentDictionary<string, Java.Lang.Object> _services = new ConcurrentDictionary<string, Java.Lang.Object>();
 
@@ -38,6 +39,8 @@ namespace Android.Content
                     return _services.GetOrAdd(name, _ => new LocationManager());
                 case InputMethodService:
                     return _services.GetOrAdd(name, _ => new InputMethodManager());
+                case AccessibilityService:
+                    return _services.GetOrAdd(name, _ => new Android.Views.Accessibility.AccessibilityManager());
                 default:
                     return null;
             }

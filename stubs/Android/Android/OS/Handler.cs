@@ -6,6 +6,10 @@ namespace Android.OS
 {
     public class Handler : Java.Lang.Object
     {
+        public Handler()
+        {
+        }
+
         public Handler(Looper looper)
         {
         }
@@ -13,6 +17,15 @@ namespace Android.OS
         public bool Post(Action action)
         {
             action();
+            return true;
+        }
+
+        /// <summary>
+        /// The delay is not waited for either: the runnable runs at once.
+        /// </summary>
+        public bool PostDelayed(Java.Lang.IRunnable r, long delayMillis)
+        {
+            r.Run();
             return true;
         }
     }

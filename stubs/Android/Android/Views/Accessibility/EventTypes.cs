@@ -3,6 +3,7 @@ namespace Android.Views.Accessibility
 {
     public enum EventTypes
     {
-        WindowStateChanged = 32
+        WindowStateChanged = 32,
+        Announcement = 16384
     }
 }

@@ -1,0 +1,116 @@
+// Stands in for Google Play services Maps' GoogleMap. Nothing is drawn here: the map keeps its
+// markers, circles, listeners and camera. A camera update moves the camera at once; an animated one
+// then reports that it finished. The map has no size, so what it shows is worked out from the camera:
+// the bounds it was last fitted to, or a span of 360 / 2^zoom degrees around its target.
+using System;
+using System.Collections.Generic;
+using Android.Gms.Maps.Model;
+
+namespace Android.Gms.Maps
+{
+    public class GoogleMap : Java.Lang.Object
+    {
+        private readonly List<Marker> _markers = new List<Marker>();
+        private readonly List<Circle> _circles = new List<Circle>();
+
+        /// <summary>
+        /// Nobody taps the map here, so no marker is ever clicked.
+        /// </summary>
+        public event EventHandler<MarkerClickEventArgs> MarkerClick
+        {
+            add { }
+            remove { }
+        }
+
+        public UiSettings UiSettings { get; } = new UiSettings();
+
+        public bool MyLocationEnabled { get; set; }
+
+        public CameraPosition CameraPosition { get; private set; } = new CameraPosition(new LatLng(0, 0), 2);
+
+        public Projection Projection => new Projection(new VisibleRegion(_fittedBounds ?? SpanAround(CameraPosition)));
+
+        public Marker AddMarker(MarkerOptions options)
+        {
+            var marker = new Marker(options, m => _markers.Remove(m));
+            _markers.Add(marker);
+            return marker;
+        }
+
+        public Circle AddCircle(CircleOptions options)
+        {
+            var circle = new Circle(options, c => _circles.Remove(c));
+            _circles.Add(circle);
+            return circle;
+        }
+
+        public void MoveCamera(CameraUpdate update)
+        {
+            _fittedBounds = update.Bounds;
+            CameraPosition = update.Bounds != null ? new CameraPosition(update.Bounds.Center, CameraPosition.Zoom) : new CameraPosition(update.Target, update.Zoom);
+            _cameraIdleListener?.OnCameraIdle();
+        }
+
+        public void AnimateCamera(CameraUpdate update)
+        {
+            MoveCamera(update);
+        }
+
+        public void AnimateCamera(CameraUpdate update, ICancelableCallback callback)
+        {
+            MoveCamera(update);
+            callback?.OnFinish();
+        }
+
+        public void SetPadding(int left, int top, int right, int bottom)
+        {
+        }
+
+        public void SetOnCameraIdleListener(IOnCameraIdleListener listener)
+        {
+            _cameraIdleListener = listener;
+        }
+
+        public void SetOnMarkerClickListener(IOnMarkerClickListener listener)
+        {
+
+        }
+
+        private static LatLngBounds SpanAround(CameraPosition camera)
+        {
+            var half = 180 / Math.Pow(2, camera.Zoom);
+            return new LatLngBounds(new LatLng(camera.Target.Latitude - half, camera.Target.Longitude - half),
+                                    new LatLng(camera.Target.Latitude + half, camera.Target.Longitude + half));
+        }
+
+        private LatLngBounds _fittedBounds;
+        private IOnCameraIdleListener _cameraIdleListener;
+
+        public interface ICancelableCallback
+        {
+            void OnCancel();
+
+            void OnFinish();
+        }
+
+        public interface IOnCameraIdleListener
+        {
+            void OnCameraIdle();
+        }
+
+        public interface IOnMarkerClickListener
+        {
+            bool OnMarkerClick(Marker marker);
+        }
+
+        public class MarkerClickEventArgs : EventArgs
+        {
+            public MarkerClickEventArgs(Marker marker)
+            {
+                Marker = marker;
+            }
+
+            public Marker Marker { get; }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+// Stands in for Google Play services Maps' Circle: a circle on a map, until it is removed.
+using System;
+
+namespace Android.Gms.Maps.Model
+{
+    public class Circle : Java.Lang.Object
+    {
+        private readonly Action<Circle> _remove;
+
+        internal Circle(CircleOptions options, Action<Circle> remove)
+        {
+            _remove = remove;
+            Center = options.Center;
+            Radius = options.Radius;
+            StrokeColor = options.StrokeColor;
+            FillColor = options.FillColor;
+        }
+
+        public LatLng Center { get; set; }
+
+        /// <summary>
+        /// In metres.
+        /// </summary>
+        public double Radius { get; set; }
+
+        public int StrokeColor { get; }
+
+        public int FillColor { get; }
+
+        public void Remove()
+        {
+            _remove(this);
+        }
+    }
+}

@@ -1,0 +1,40 @@
+// Stands in for Google Play services Maps' Marker: a marker on a map, until it is removed.
+using System;
+
+namespace Android.Gms.Maps.Model
+{
+    public class Marker : Java.Lang.Object
+    {
+        private readonly Action<Marker> _remove;
+
+        internal Marker(MarkerOptions options, Action<Marker> remove)
+        {
+            _remove = remove;
+            Position = options.Position;
+            Title = options.Title;
+            Snippet = options.Snippet;
+            Icon = options.Icon;
+            Alpha = options.Alpha;
+        }
+
+        public LatLng Position { get; set; }
+
+        public string Title { get; set; }
+
+        public string Snippet { get; set; }
+
+        public BitmapDescriptor Icon { get; private set; }
+
+        public float Alpha { get; set; }
+
+        public void SetIcon(BitmapDescriptor icon)
+        {
+            Icon = icon;
+        }
+
+        public void Remove()
+        {
+            _remove(this);
+        }
+    }
+}
