@@ -15,6 +15,8 @@ namespace Android.Graphics
 
         public static Color White => new Color(unchecked((int)0xFFFFFFFF));
 
+        public static Color Transparent => new Color(0);
+
         public static implicit operator int(Color color) => color._argb;
 
         /// <summary>

@@ -21,6 +21,8 @@ namespace Android.Views
 
         public ColorStateList BackgroundTintList { get; set; }
 
+        public bool Enabled { get; set; } = true;
+
         public IBinder WindowToken => null;
 
         public void ClearFocus()

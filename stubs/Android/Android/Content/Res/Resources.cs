@@ -10,6 +10,14 @@ namespace Android.Content.Res
 {
     public class Resources : Java.Lang.Object
     {
+        /// <summary>
+        /// Dimensions are not loaded here, so every dimension reads as 0 pixels.
+        /// </summary>
+        public float GetDimension(int id)
+        {
+            return 0;
+        }
+
         public Drawable GetDrawable(int id, Theme theme)
         {
             return new Drawable();

@@ -3,6 +3,11 @@ namespace Android.Graphics.Drawables
 {
     public class Drawable : Java.Lang.Object
     {
+        /// <summary>
+        /// 0 (transparent) to 255 (opaque).
+        /// </summary>
+        public int Alpha { get; set; } = 255;
+
         public void SetColorFilter(ColorFilter colorFilter)
         {
         }
