@@ -30,7 +30,7 @@ namespace DranoRio.Tests.Start
                 Assert.True(process.WaitForExit(60000));
 
                 Assert.Equal(0, process.ExitCode);
-                Assert.Contains("show StartViewModel", output);
+                Assert.Contains("show StartViewModel in StartView", output);
             }
         }
     }

@@ -1,6 +1,8 @@
 // Stands in for AndroidX.Preference's PreferenceManager. The default shared preferences are the
-// Acr.Settings store, and a preference screen is read from the app's Resources/xml/<name>.xml,
+// Acr.Settings store, whose changes reach the registered listeners, and a preference screen is read from the app's Resources/xml/<name>.xml,
 // which the build copies beside the program.
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
 using Acr.Settings;
@@ -8,7 +10,7 @@ using Android.Content;
 
 namespace AndroidX.Preference
 {
-    public static class PreferenceManager
+    public class PreferenceManager : Java.Lang.Object
     {
         private static readonly XNamespace AndroidNamespace = "http://schemas.android.com/apk/res/android";
 
@@ -27,6 +29,29 @@ namespace AndroidX.Preference
                 if (key != null && defaultValue != null && !CrossSettings.Current.Contains(key))
                 {
                     CrossSettings.Current.Set(key, defaultValue);
+                }
+            }
+        }
+
+        public ISharedPreferences SharedPreferences { get; } = new SettingsPreferences();
+
+        private sealed class SettingsPreferences : ISharedPreferences
+        {
+            private readonly Dictionary<ISharedPreferencesOnSharedPreferenceChangeListener, EventHandler<SettingChangeEventArgs>> _handlers
+                = new Dictionary<ISharedPreferencesOnSharedPreferenceChangeListener, EventHandler<SettingChangeEventArgs>>();
+
+            public void RegisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener)
+            {
+                EventHandler<SettingChangeEventArgs> handler = (sender, e) => listener.OnSharedPreferenceChanged(this, e.Key);
+                _handlers[listener] = handler;
+                CrossSettings.Current.Changed += handler;
+            }
+
+            public void UnregisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener)
+            {
+                if (_handlers.Remove(listener, out var handler))
+                {
+                    CrossSettings.Current.Changed -= handler;
                 }
             }
         }
