@@ -3,6 +3,7 @@ using System.IO;
 using Acr.Settings;
 using DranoRio.Services.Implementations.Remote;
 using FenbeFen.Plugin.Directions.Droid.Tasks;
+using Newtonsoft.Json.Linq;
 using Stubs.Server;
 using Xamarin.Essentials;
 using Xunit;
@@ -37,6 +38,20 @@ namespace DranoRio.Tests.Core
         public StubServer Server { get; }
 
         public TestSetup Setup { get; }
+
+        /// <summary>
+        /// As if the app had never stored these settings (the app itself never removes one).
+        /// </summary>
+        public void ForgetSettings(params string[] keys)
+        {
+            var file = Path.Combine(FileSystem.AppDataDirectory, "settings.json");
+            var settings = JObject.Parse(File.ReadAllText(file));
+            foreach (var key in keys)
+            {
+                settings.Remove(key);
+            }
+            File.WriteAllText(file, settings.ToString());
+        }
 
         public void Dispose()
         {

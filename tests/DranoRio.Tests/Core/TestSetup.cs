@@ -1,8 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using DranoRio.Tests.Notifications;
+using DranoRio.ViewModels.Main;
 using FenbeFen.Plugin.Notifications;
 using MvvmCross;
 using MvvmCross.Core;
@@ -30,10 +32,11 @@ namespace DranoRio.Tests.Core
         protected override IEnumerable<Assembly> GetPluginAssemblies() => base.GetPluginAssemblies()
             .Concat(new[]
             {
+                typeof(FenbeFen.Plugin.Directions.Droid.Plugin).Assembly,
                 typeof(FenbeFen.Plugin.Matomo.Droid.Plugin).Assembly,
                 typeof(FenbeFen.Plugin.Notifications.Droid.Plugin).Assembly,
+                typeof(FenbeFen.Plugin.RateApp.Droid.Plugin).Assembly,
                 typeof(FenbeFen.Plugin.Referrer.Droid.Plugin).Assembly,
-                typeof(FenbeFen.Plugin.Directions.Droid.Plugin).Assembly,
                 typeof(FenbeFen.Plugin.SettingsDialog.Droid.Plugin).Assembly,
                 typeof(FenbeFen.Plugin.GeoLocator.Droid.Plugin).Assembly,
                 typeof(FenbeFen.Plugin.IdleTimer.Droid.Plugin).Assembly,
@@ -57,8 +60,41 @@ namespace DranoRio.Tests.Core
 
         public Task<bool> Show(MvxViewModelRequest request)
         {
-            Shown.Add(request.ViewModelInstance);
+            lock (Shown)
+            {
+                Shown.Add(request.ViewModelInstance);
+            }
             return Task.FromResult(true);
+        }
+
+        /// <summary>
+        /// The start screen, shown once per run by the app start.
+        /// </summary>
+        public async Task<StartViewModel> StartScreen()
+        {
+            await StartAsync();
+            return await WaitFor<StartViewModel>(0);
+        }
+
+        /// <summary>
+        /// The first view model of the type shown since the count was <paramref name="since"/>, as
+        /// soon as it is shown.
+        /// </summary>
+        public async Task<T> WaitFor<T>(int since) where T : class, IMvxViewModel
+        {
+            for (var i = 0; i < 200; i++)
+            {
+                lock (Shown)
+                {
+                    var shown = Shown.Skip(since).OfType<T>().FirstOrDefault();
+                    if (shown != null)
+                    {
+                        return shown;
+                    }
+                }
+                await Task.Delay(50);
+            }
+            throw new TimeoutException(typeof(T).Name + " was not shown");
         }
 
         public Task<bool> Close(IMvxViewModel viewModel)

@@ -1,18 +1,22 @@
 // Stands in for the Play Install Referrer library's InstallReferrerClient. There is no store on
-// this machine: the connection succeeds, and the store knows no referrer for the install.
+// this machine: the connection succeeds, and the install's referrer is the device setting
+// ReferrerKey, empty (no referrer known) unless set.
+using Acr.Settings;
 using global::Android.Content;
 
 namespace Com.Android.Installreferrer.Api
 {
     public class InstallReferrerClient : Java.Lang.Object
     {
+        public const string ReferrerKey = "device.install.referrer";
+
         private const int ResponseOk = 0;
 
         private InstallReferrerClient()
         {
         }
 
-        public ReferrerDetails InstallReferrer { get; } = new ReferrerDetails(string.Empty);
+        public ReferrerDetails InstallReferrer => new ReferrerDetails(CrossSettings.Current.Get(ReferrerKey, string.Empty));
 
         public static Builder NewBuilder(Context context)
         {

@@ -1,0 +1,140 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Acr.Settings;
+using Com.Android.Installreferrer.Api;
+using DranoRio.Services.Interfaces.Remote;
+using DranoRio.Tests.Core;
+using DranoRio.ViewModels.Branding;
+using DranoRio.ViewModels.Branding.Search;
+using DranoRio.ViewModels.Main;
+using DranoRio.ViewModels.Search;
+using DranoRio.ViewModels.Search.Preview;
+using MvvmCross;
+using MvvmCross.Navigation;
+using Xunit;
+
+namespace DranoRio.Tests.Jobs
+{
+    /// <summary>
+    /// A first launch is a new start screen with no branding stored; the install's referrer is the
+    /// device's.
+    /// </summary>
+    [Collection("App")]
+    public class J01To03LaunchTests
+    {
+        private readonly AppFixture _app;
+
+        public J01To03LaunchTests(AppFixture app)
+        {
+            _app = app;
+        }
+
+        private static IBrandingService Brandings => Mvx.IoCProvider.Resolve<IBrandingService>();
+
+        /// <summary>
+        /// A null referrer: the install was looked up already (the referrer client answers once
+        /// per process, and only J02 asks it).
+        /// </summary>
+        private async Task<StartViewModel> FirstLaunch(string referrer, int since)
+        {
+            await _app.Setup.StartScreen();
+            _app.ForgetSettings("__branding", "__hasLaunchedBefore", InstallReferrerClient.ReferrerKey);
+            if (referrer == null)
+            {
+                Mvx.IoCProvider.Resolve<IDeferredInstallService>().Lock();
+            }
+            else
+            {
+                CrossSettings.Current.Set(InstallReferrerClient.ReferrerKey, referrer);
+            }
+            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<StartViewModel>();
+            var start = await _app.Setup.WaitFor<StartViewModel>(since);
+            start.LaunchCommand.Execute(null);
+            return start;
+        }
+
+        [Fact]
+        public async Task J01_a_first_launch_without_a_link_stores_the_branding_chosen_from_the_list()
+        {
+            var since = _app.Setup.Shown.Count;
+            var start = await FirstLaunch(null, since);
+            var selection = await _app.Setup.WaitFor<BrandingViewModel>(since);
+            try
+            {
+                Assert.False(selection.IsBackEnabled);
+                await selection.ShowInitialViewModelsCommand.ExecuteAsync();
+                var list = await _app.Setup.WaitFor<BrandingListViewModel>(since);
+                await list.LoadBrandingsTask.Task;
+                Assert.Equal(new[] { 0, 5, 7 }, list.Brandings.Select(b => b.Profile.Uid));
+
+                list.SelectBrandingCommand.Execute(list.Brandings[1]);
+                await start.LaunchTask.Task;
+
+                var current = Brandings.Current;
+                Assert.Equal(5, current.Profile.Uid);
+                Assert.True(current.Logo.IsLocal);
+                Assert.All(start.MenuItems, tile => Assert.Equal(current.SecondaryColor, tile.Background));
+            }
+            finally
+            {
+                selection.ViewDestroy();
+                await Brandings.StoreDefault();
+            }
+        }
+
+        [Fact]
+        public async Task J02_a_first_launch_after_a_linked_install_opens_the_linked_walk()
+        {
+            var since = _app.Setup.Shown.Count;
+            try
+            {
+                await FirstLaunch("utm_source=plakat&referrer=an.altstadt-plakat", since);
+                var scanner = await _app.Setup.WaitFor<ScannerViewModel>(since);
+                // As the scanner view does when it resumes.
+                scanner.ProcessMetaCommand.Execute(scanner.InitMetaValue);
+
+                Assert.Equal(12, (await _app.Setup.WaitFor<WalkPreviewViewModel>(since)).Walk.Uid);
+                Assert.True(Brandings.Current.IsDefault);
+                Assert.True(Mvx.IoCProvider.Resolve<IDeferredInstallService>().IsLocked);
+            }
+            finally
+            {
+                _app.ForgetSettings(InstallReferrerClient.ReferrerKey);
+            }
+        }
+
+        [Fact]
+        public async Task J02_a_linked_branding_is_stored_and_no_link_is_left_to_open()
+        {
+            await Brandings.StoreDefault();
+            try
+            {
+                Assert.Null(await Mvx.IoCProvider.Resolve<IDeferredInstallService>().MatchReferrer("an.museum"));
+                Assert.Equal(7, Brandings.Current.Profile.Uid);
+            }
+            finally
+            {
+                await Brandings.StoreDefault();
+            }
+        }
+
+        [Theory]
+        [InlineData("dradenex://open?walk=12", typeof(WalkPreviewViewModel))]
+        [InlineData("https://www.city-tours.example/app/open?walk=12&station=102", typeof(StationPreviewViewModel))]
+        [InlineData("dradenex://open?station=102", typeof(WalkListPreviewViewModel))]
+        public async Task J03_a_link_opens_its_preview(string link, System.Type preview)
+        {
+            await Brandings.StoreDefault();
+            var start = await _app.Setup.StartScreen();
+            var since = _app.Setup.Shown.Count;
+
+            start.LaunchCommand.Execute(link);
+            await start.LaunchTask.Task;
+            var scanner = await _app.Setup.WaitFor<ScannerViewModel>(since);
+            scanner.ProcessMetaCommand.Execute(scanner.InitMetaValue);
+
+            await _app.Setup.WaitFor<BasePreviewViewModel>(since);
+            Assert.IsType(preview, _app.Setup.Shown.Last());
+        }
+    }
+}

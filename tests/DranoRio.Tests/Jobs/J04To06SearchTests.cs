@@ -1,0 +1,104 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Acr.Settings;
+using DranoRio.Models.Entities.Walks;
+using DranoRio.Services.Interfaces.Remote;
+using DranoRio.Tests.Core;
+using DranoRio.ViewModels.Main;
+using DranoRio.ViewModels.Search;
+using DranoRio.ViewModels.Search.Filter;
+using DranoRio.ViewModels.Search.List;
+using MvvmCross;
+using MvvmCross.Plugin.Location;
+using Xunit;
+
+namespace DranoRio.Tests.Jobs
+{
+    [Collection("App")]
+    public class J04To06SearchTests
+    {
+        private readonly AppFixture _app;
+
+        public J04To06SearchTests(AppFixture app)
+        {
+            _app = app;
+        }
+
+        private async Task<ExploreViewModel> Explore(string term)
+        {
+            await Mvx.IoCProvider.Resolve<IBrandingService>().StoreDefault();
+            var since = _app.Setup.Shown.Count;
+            var start = await _app.Setup.StartScreen();
+
+            await start.NavigateExploreCommand.ExecuteAsync(term);
+            await (await _app.Setup.WaitFor<ListSearchViewModel>(since)).ShowInitialViewModelsCommand.ExecuteAsync();
+            var explore = await _app.Setup.WaitFor<ExploreViewModel>(since);
+            await explore.LoadWalksTask.Task;
+            return explore;
+        }
+
+        [Theory]
+        [InlineData("stadt", new[] { 12, 16 })]
+        [InlineData("Rundgang", new[] { 12 })]
+        public async Task J04_a_term_from_the_start_screen_lists_the_matching_walks_newest_first(string term, int[] walks)
+        {
+            var explore = await Explore(term);
+
+            Assert.Equal(walks, explore.Walks.Select(w => w.Entity.Uid));
+            Assert.Equal(walks.Length, explore.TotalCount);
+        }
+
+        [Fact]
+        public async Task J05_a_category_switched_off_in_the_filter_leaves_its_walks_out_of_the_next_search()
+        {
+            var explore = await Explore(null);
+            var since = _app.Setup.Shown.Count;
+
+            var closed = explore.NavigateFilterCommand.ExecuteAsync();
+            var filter = await _app.Setup.WaitFor<SearchFilterViewModel>(since);
+            filter.ViewAppearing();
+            filter.Categories.Single(c => c.Categorie == DranoRio.Enumeration.Enums.WalkCategorie.CITY_GUIDE).IsSearchEnabled = false;
+            try
+            {
+                await filter.CloseCommand.ExecuteAsync();
+                await closed;
+                await explore.LoadWalksTask.Task;
+
+                Assert.Equal(new[] { 16 }, explore.Walks.Select(w => w.Entity.Uid));
+            }
+            finally
+            {
+                filter.Categories.Single(c => c.Categorie == DranoRio.Enumeration.Enums.WalkCategorie.CITY_GUIDE).IsSearchEnabled = true;
+                filter.ViewDisappeared();
+            }
+        }
+
+        [Fact]
+        public async Task J06_the_map_shows_the_walks_within_the_radius_of_the_position()
+        {
+            await Mvx.IoCProvider.Resolve<IBrandingService>().StoreDefault();
+            CrossSettings.Current.Set(MvxSettingsLocationWatcher.PositionKey, "51.05,13.74");
+            var since = _app.Setup.Shown.Count;
+            var start = await _app.Setup.StartScreen();
+
+            await start.NavigateMapSearchCommand.ExecuteAsync();
+            var map = await _app.Setup.WaitFor<MapSearchViewModel>(since);
+            map.ViewCreated();
+            map.ViewAppearing();
+            try
+            {
+                while (map.LoadWalksTask == null)
+                {
+                    await Task.Delay(20);
+                }
+                await map.LoadWalksTask.Task;
+
+                Assert.Equal(new[] { 12 }, map.Walks.Select(w => w.Uid));
+            }
+            finally
+            {
+                map.ViewDestroy();
+            }
+        }
+    }
+}
