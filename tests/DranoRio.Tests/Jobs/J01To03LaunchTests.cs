@@ -82,24 +82,29 @@ namespace DranoRio.Tests.Jobs
             }
         }
 
+        /// <summary>
+        /// The linked station's walk belongs to branding 5, so that branding is stored first.
+        /// </summary>
         [Fact]
-        public async Task J02_a_first_launch_after_a_linked_install_opens_the_linked_walk()
+        public async Task J02_a_first_launch_after_a_linked_install_opens_the_linked_station()
         {
             var since = _app.Setup.Shown.Count;
             try
             {
-                await FirstLaunch("utm_source=plakat&referrer=an.altstadt-plakat", since);
+                await FirstLaunch("utm_source=plakat&referrer=an.flussufer-station", since);
                 var scanner = await _app.Setup.WaitFor<ScannerViewModel>(since);
                 // As the scanner view does when it resumes.
                 scanner.ProcessMetaCommand.Execute(scanner.InitMetaValue);
 
-                Assert.Equal(12, (await _app.Setup.WaitFor<WalkPreviewViewModel>(since)).Walk.Uid);
-                Assert.True(Brandings.Current.IsDefault);
+                var preview = await _app.Setup.WaitFor<StationPreviewViewModel>(since);
+                Assert.Equal((14, 104), (preview.Walk.Uid, preview.Station.Uid));
+                Assert.Equal(5, Brandings.Current.Profile.Uid);
                 Assert.True(Mvx.IoCProvider.Resolve<IDeferredInstallService>().IsLocked);
             }
             finally
             {
                 _app.ForgetSettings(InstallReferrerClient.ReferrerKey);
+                await Brandings.StoreDefault();
             }
         }
 
