@@ -1,18 +1,15 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using Acr.Settings;
-using DranoRio.Services.Implementations.Remote;
 using DranoRio.Services.Interfaces.Offline;
-using DranoRio.Services.Interfaces.Remote;
 using DranoRio.Tests.Core;
 using MvvmCross;
+using Xamarin.Essentials;
 using Xunit;
 
 namespace DranoRio.Tests.Jobs
 {
-    /// <summary>The rules a walk rests on: its stations, and a stored walk without the network.</summary>
+    /// <summary>A walk stored for offline use is done without the network.</summary>
     [Collection("App")]
     public class WalkRuleTests
     {
@@ -27,8 +24,7 @@ namespace DranoRio.Tests.Jobs
         public async Task A_stored_walk_is_done_with_its_stations_and_media_without_the_network()
         {
             await Mvx.IoCProvider.Resolve<IOfflineStorageService>().StoreAsync(12, "en");
-            var backend = CrossSettings.Current.Get<string>(BaseService.BASE_URL_KEY);
-            CrossSettings.Current.Set(BaseService.BASE_URL_KEY, "http://127.0.0.1:9/");
+            Connectivity.NetworkAccess = NetworkAccess.None;
             try
             {
                 var walk = await WalkRun.StartAsync(_app, 12, "en");
@@ -38,7 +34,7 @@ namespace DranoRio.Tests.Jobs
             }
             finally
             {
-                CrossSettings.Current.Set(BaseService.BASE_URL_KEY, backend);
+                Connectivity.NetworkAccess = NetworkAccess.Internet;
             }
         }
     }
