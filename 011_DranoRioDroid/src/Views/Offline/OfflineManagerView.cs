@@ -8,7 +8,6 @@ using Android.Views;
 using MvvmCross.DroidX.RecyclerView;
 
 using DranoRio.Droid.Utils.Decorator;
-using Android.Telephony;
 namespace DranoRio.Droid.Views.Offline
 {
     /// <summary>

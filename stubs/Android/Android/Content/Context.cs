@@ -27,6 +27,8 @@ namespace Android.Content
 
         public virtual string PackageName { get; set; } = "com.dranorio.droid";
 
+        public virtual Android.Content.PM.PackageManager PackageManager { get; } = new Android.Content.PM.PackageManager();
+
         public virtual Resources Resources { get; } = new Resources();
 
         public virtual Resources.Theme Theme { get; } = new Resources.Theme();

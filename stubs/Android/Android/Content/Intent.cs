@@ -1,11 +1,17 @@
 // Stands in for Mono.Android's Android.Content.Intent: it only carries its action, data,
-// flags and categories.
+// flags and categories; type and extras are not kept.
 using System.Collections.Generic;
 
 namespace Android.Content
 {
-    public class Intent : Java.Lang.Object
+    public class Intent : Java.Lang.Object, Android.OS.IParcelable
     {
+        public const string ActionChooser = "android.intent.action.CHOOSER";
+        public const string ActionGetContent = "android.intent.action.GET_CONTENT";
+        public const string CategoryOpenable = "android.intent.category.OPENABLE";
+        public const string ExtraInitialIntents = "android.intent.extra.INITIAL_INTENTS";
+        public const string ExtraIntent = "android.intent.extra.INTENT";
+        public const string ExtraTitle = "android.intent.extra.TITLE";
         public const string ActionView = "android.intent.action.VIEW";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
         public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
@@ -14,6 +20,11 @@ namespace Android.Content
 
         public Intent()
         {
+        }
+
+        public Intent(string action)
+        {
+            Action = action;
         }
 
         public Intent(string action, Android.Net.Uri uri)
@@ -42,6 +53,34 @@ namespace Android.Content
         {
             Data = data;
             return this;
+        }
+
+        public Intent SetType(string type)
+        {
+            return this;
+        }
+
+        public Intent PutExtra(string name, string value)
+        {
+            return this;
+        }
+
+        public Intent PutExtra(string name, Android.OS.IParcelable value)
+        {
+            return this;
+        }
+
+        public Intent PutExtra(string name, Android.OS.IParcelable[] value)
+        {
+            return this;
+        }
+
+        /// <summary>
+        /// No other app is installed here, so nothing handles the intent.
+        /// </summary>
+        public ComponentName ResolveActivity(Android.Content.PM.PackageManager packageManager)
+        {
+            return null;
         }
 
         public Intent AddFlags(ActivityFlags flags)

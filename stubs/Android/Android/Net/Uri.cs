@@ -1,7 +1,7 @@
 // Stands in for Mono.Android's Android.Net.Uri: it keeps the text it was parsed from.
 namespace Android.Net
 {
-    public class Uri : Java.Lang.Object
+    public class Uri : Java.Lang.Object, Android.OS.IParcelable
     {
         private readonly string _uriString;
 
@@ -13,6 +13,11 @@ namespace Android.Net
         public static Uri Parse(string uriString)
         {
             return new Uri(uriString);
+        }
+
+        public static Uri FromFile(Java.IO.File file)
+        {
+            return new Uri("file://" + file.AbsolutePath);
         }
 
         public override string ToString()

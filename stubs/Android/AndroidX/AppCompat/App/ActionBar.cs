@@ -16,5 +16,9 @@ namespace AndroidX.AppCompat.App
         public void SetHomeAsUpIndicator(Drawable indicator)
         {
         }
+
+        public void SetHomeAsUpIndicator(int resId)
+        {
+        }
     }
 }

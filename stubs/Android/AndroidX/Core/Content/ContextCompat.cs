@@ -1,5 +1,5 @@
 // Stands in for AndroidX.Core's ContextCompat. Compiled resources are not loaded here, so a
-// colour resource reads as 0.
+// colour resource reads as 0; permissions count as granted.
 using Android.Content;
 
 namespace AndroidX.Core.Content
@@ -9,6 +9,11 @@ namespace AndroidX.Core.Content
         public static int GetColor(Context context, int id)
         {
             return 0;
+        }
+
+        public static Android.Content.PM.Permission CheckSelfPermission(Context context, string permission)
+        {
+            return Android.Content.PM.Permission.Granted;
         }
     }
 }

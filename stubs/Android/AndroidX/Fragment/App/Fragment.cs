@@ -19,6 +19,8 @@ namespace AndroidX.Fragment.App
 
         public Android.Views.View View { get; set; }
 
+        public int Id { get; set; }
+
         public FragmentActivity Activity { get; set; }
 
         public FragmentManager ChildFragmentManager { get; } = new FragmentManager();
@@ -26,6 +28,10 @@ namespace AndroidX.Fragment.App
         public Android.Content.Res.Resources Resources => Android.App.Application.Context.Resources;
 
         public bool HasOptionsMenu { get; set; }
+
+        public virtual void OnHiddenChanged(bool hidden)
+        {
+        }
 
         public virtual void OnAttach(Android.App.Activity activity)
         {
