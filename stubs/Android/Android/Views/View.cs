@@ -23,6 +23,15 @@ namespace Android.Views
 
         public bool Enabled { get; set; } = true;
 
+        /// <summary>
+        /// Nobody taps a view here, so it is never raised.
+        /// </summary>
+        public event System.EventHandler Click
+        {
+            add { }
+            remove { }
+        }
+
         public IBinder WindowToken => null;
 
         public void ClearFocus()

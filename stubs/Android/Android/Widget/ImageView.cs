@@ -5,6 +5,10 @@ namespace Android.Widget
 {
     public class ImageView : Android.Views.View
     {
+        public Android.Graphics.Drawables.Drawable Drawable { get; private set; }
+
+        public Android.Content.Res.ColorStateList ImageTintList { get; set; }
+
         public void SetImageResource(int resId)
         {
         }

@@ -7,7 +7,6 @@ using AndroidX.Core.Graphics.Drawable;
 using DranoRio.Droid.Components.UI.Map.Directions;
 using DranoRio.Droid.Components.UI.Map.ItemSources.Cluster;
 using DranoRio.Droid.Utils.Helpers;
-using DranoRio.Framework.Listeners;
 using DranoRio.Framework.Messages;
 using DranoRio.Models.Entities.Locations;
 using DranoRio.Utils.Extensions;

@@ -10,6 +10,8 @@ namespace Android.Content.Res
 {
     public class Resources : Java.Lang.Object
     {
+        public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics();
+
         /// <summary>
         /// Dimensions are not loaded here, so every dimension reads as 0 pixels.
         /// </summary>

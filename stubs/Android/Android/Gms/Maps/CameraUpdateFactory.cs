@@ -5,6 +5,11 @@ namespace Android.Gms.Maps
 {
     public static class CameraUpdateFactory
     {
+        public static CameraUpdate NewCameraPosition(CameraPosition cameraPosition)
+        {
+            return new CameraUpdate(cameraPosition.Target, cameraPosition.Zoom, null);
+        }
+
         public static CameraUpdate NewLatLngZoom(LatLng latLng, float zoom)
         {
             return new CameraUpdate(latLng, zoom, null);

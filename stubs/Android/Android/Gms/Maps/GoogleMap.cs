@@ -1,5 +1,5 @@
 // Stands in for Google Play services Maps' GoogleMap. Nothing is drawn here: the map keeps its
-// markers, circles, listeners and camera. A camera update moves the camera at once; an animated one
+// markers, circles, lines, listeners and camera. A camera update moves the camera at once; an animated one
 // then reports that it finished. The map has no size, so what it shows is worked out from the camera:
 // the bounds it was last fitted to, or a span of 360 / 2^zoom degrees around its target.
 using System;
@@ -12,6 +12,7 @@ namespace Android.Gms.Maps
     {
         private readonly List<Marker> _markers = new List<Marker>();
         private readonly List<Circle> _circles = new List<Circle>();
+        private readonly List<Polyline> _polylines = new List<Polyline>();
 
         /// <summary>
         /// Nobody taps the map here, so no marker is ever clicked.
@@ -21,6 +22,13 @@ namespace Android.Gms.Maps
             add { }
             remove { }
         }
+
+        /// <summary>
+        /// Raised on each camera update; here the app moves the camera, never a gesture.
+        /// </summary>
+        public event EventHandler<CameraMoveStartedEventArgs> CameraMoveStarted;
+
+        public event EventHandler CameraMove;
 
         public UiSettings UiSettings { get; } = new UiSettings();
 
@@ -44,10 +52,19 @@ namespace Android.Gms.Maps
             return circle;
         }
 
+        public virtual Polyline AddPolyline(PolylineOptions options)
+        {
+            var polyline = new Polyline(options, p => _polylines.Remove(p));
+            _polylines.Add(polyline);
+            return polyline;
+        }
+
         public void MoveCamera(CameraUpdate update)
         {
+            CameraMoveStarted?.Invoke(this, new CameraMoveStartedEventArgs(OnCameraMoveStartedListener.ReasonDeveloperAnimation));
             _fittedBounds = update.Bounds;
             CameraPosition = update.Bounds != null ? new CameraPosition(update.Bounds.Center, CameraPosition.Zoom) : new CameraPosition(update.Target, update.Zoom);
+            CameraMove?.Invoke(this, EventArgs.Empty);
             _cameraIdleListener?.OnCameraIdle();
         }
 
@@ -101,6 +118,22 @@ namespace Android.Gms.Maps
         public interface IOnMarkerClickListener
         {
             bool OnMarkerClick(Marker marker);
+        }
+
+        public static class OnCameraMoveStartedListener
+        {
+            public const int ReasonGesture = 1;
+            public const int ReasonDeveloperAnimation = 3;
+        }
+
+        public class CameraMoveStartedEventArgs : EventArgs
+        {
+            public CameraMoveStartedEventArgs(int reason)
+            {
+                Reason = reason;
+            }
+
+            public int Reason { get; }
         }
 
         public class MarkerClickEventArgs : EventArgs

@@ -4,5 +4,7 @@ namespace Android.Gms.Maps
     public class UiSettings : Java.Lang.Object
     {
         public bool MapToolbarEnabled { get; set; } = true;
+
+        public bool MyLocationButtonEnabled { get; set; } = true;
     }
 }

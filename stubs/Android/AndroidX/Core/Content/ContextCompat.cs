@@ -15,5 +15,10 @@ namespace AndroidX.Core.Content
         {
             return Android.Content.PM.Permission.Granted;
         }
+
+        public static Android.Content.Res.ColorStateList GetColorStateList(Context context, int id)
+        {
+            return Android.Content.Res.ColorStateList.ValueOf(new Android.Graphics.Color(GetColor(context, id)));
+        }
     }
 }

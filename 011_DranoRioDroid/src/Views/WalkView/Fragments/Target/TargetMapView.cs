@@ -9,7 +9,6 @@ using DranoRio.Droid.Utils.Helpers;
 using DranoRio.Framework;
 using DranoRio.Models.Interfaces;
 using DranoRio.ViewModels.WalkView.Fragments.Target;
-using DranoRio.ViewModels.WalkView.StationView.Fragments.Station;
 using Google.Android.Material.FloatingActionButton;
 using Google.Android.Material.Snackbar;
 using Java.Lang;

@@ -14,6 +14,10 @@ namespace AndroidX.Core.Graphics.Drawable
             return drawable;
         }
 
+        public static void SetTintList(Android.Graphics.Drawables.Drawable drawable, Android.Content.Res.ColorStateList tint)
+        {
+        }
+
         public static void SetTint(Android.Graphics.Drawables.Drawable drawable, int tint)
         {
         }

@@ -1,0 +1,33 @@
+// Stands in for Google Play services Maps' Polyline: a line on a map, shown until it is removed.
+using System;
+using System.Collections.Generic;
+
+namespace Android.Gms.Maps.Model
+{
+    public class Polyline : Java.Lang.Object
+    {
+        private readonly Action<Polyline> _remove;
+
+        internal Polyline(PolylineOptions options, Action<Polyline> remove)
+        {
+            _remove = remove;
+            Points = new List<LatLng>(options.Points);
+            Width = options.Width;
+            Color = options.Color;
+        }
+
+        public IList<LatLng> Points { get; }
+
+        public float Width { get; }
+
+        public int Color { get; }
+
+        public bool Visible { get; private set; } = true;
+
+        public void Remove()
+        {
+            Visible = false;
+            _remove(this);
+        }
+    }
+}
