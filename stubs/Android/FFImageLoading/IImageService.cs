@@ -12,5 +12,7 @@ namespace FFImageLoading
         TaskParameter LoadCompiledResource(string resourceName);
 
         void InvalidateMemoryCache();
+
+        void SetPauseWork(bool pauseWork);
     }
 }

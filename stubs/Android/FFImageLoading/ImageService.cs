@@ -26,5 +26,12 @@ namespace FFImageLoading
         public void InvalidateMemoryCache()
         {
         }
+
+        /// <summary>
+        /// Nothing is loaded in the background here, so there is no work to pause.
+        /// </summary>
+        public void SetPauseWork(bool pauseWork)
+        {
+        }
     }
 }

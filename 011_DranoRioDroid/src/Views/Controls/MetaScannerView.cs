@@ -7,7 +7,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
 using FenbeFen.Plugin.SettingsDialog;
-using DranoRio.Droid.Utils.LayoutManager;
 using DranoRio.Utils.Extensions;
 using Google.Android.Material.Button;
 using MvvmCross;

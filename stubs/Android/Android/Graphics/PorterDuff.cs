@@ -5,6 +5,7 @@ namespace Android.Graphics
     {
         public enum Mode
         {
+            Clear,
             SrcIn
         }
     }

@@ -7,6 +7,14 @@ namespace Android.Views
 {
     public class View : Java.Lang.Object
     {
+        public View()
+        {
+        }
+
+        public View(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
         public int Id { get; set; }
 
         public Android.Content.Context Context => Android.App.Application.Context;
@@ -22,6 +30,8 @@ namespace Android.Views
         public ColorStateList BackgroundTintList { get; set; }
 
         public bool Enabled { get; set; } = true;
+
+        public bool ClipToOutline { get; set; }
 
         /// <summary>
         /// Nobody taps a view here, so it is never raised.
@@ -80,6 +90,23 @@ namespace Android.Views
         public ViewPropertyAnimator Animate()
         {
             return new ViewPropertyAnimator(this);
+        }
+
+        /// <summary>
+        /// Nothing is measured here: the view keeps the size it is given.
+        /// </summary>
+        protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
+        {
+        }
+
+        protected void SetMeasuredDimension(int measuredWidth, int measuredHeight)
+        {
+            Width = measuredWidth;
+            Height = measuredHeight;
+        }
+
+        protected virtual void DispatchDraw(Android.Graphics.Canvas canvas)
+        {
         }
 
         public void SetBackgroundColor(Android.Graphics.Color color)

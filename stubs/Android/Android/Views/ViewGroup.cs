@@ -7,9 +7,40 @@ namespace Android.Views
     {
         private readonly List<View> _children = new List<View>();
 
+        public ViewGroup()
+        {
+        }
+
+        public ViewGroup(Android.Content.Context context)
+        {
+        }
+
+        public ViewGroup(Android.Content.Context context, Android.Util.IAttributeSet attrs)
+        {
+        }
+
+        public ViewGroup(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr)
+        {
+        }
+
+        public ViewGroup(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
+        public int ChildCount => _children.Count;
+
         public void AddView(View child)
         {
             _children.Add(child);
+        }
+
+        protected virtual void OnLayout(bool changed, int l, int t, int r, int b)
+        {
+        }
+
+        public virtual bool ShouldDelayChildPressedState()
+        {
+            return true;
         }
 
         public override View FindViewById(int id)

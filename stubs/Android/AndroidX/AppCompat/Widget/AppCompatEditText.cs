@@ -3,5 +3,12 @@ namespace AndroidX.AppCompat.Widget
 {
     public class AppCompatEditText : Android.Widget.EditText
     {
+        public AppCompatEditText()
+        {
+        }
+
+        public AppCompatEditText(Android.Content.Context context, Android.Util.IAttributeSet attrs)
+        {
+        }
     }
 }

@@ -15,6 +15,18 @@ namespace AndroidX.Fragment.App
         {
         }
 
+        public bool Cancelable { get; set; } = true;
+
+        public int Style { get; private set; }
+
+        public int Theme { get; private set; }
+
+        public void SetStyle(int style, int theme)
+        {
+            Style = style;
+            Theme = theme;
+        }
+
         public virtual Android.App.Dialog OnCreateDialog(Bundle savedInstanceState)
         {
             return null;

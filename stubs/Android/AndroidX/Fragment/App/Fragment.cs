@@ -29,6 +29,13 @@ namespace AndroidX.Fragment.App
 
         public bool HasOptionsMenu { get; set; }
 
+        public bool IsHidden { get; set; }
+
+        /// <summary>
+        /// A view pager sets this on the page that comes into view, and clears it on the others.
+        /// </summary>
+        public virtual bool UserVisibleHint { get; set; } = true;
+
         public virtual void OnHiddenChanged(bool hidden)
         {
         }

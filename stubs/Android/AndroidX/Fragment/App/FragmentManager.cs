@@ -16,5 +16,18 @@ namespace AndroidX.Fragment.App
         {
             return Fragments.FirstOrDefault(f => f.Id == id);
         }
+
+        public FragmentTransaction BeginTransaction()
+        {
+            return new FragmentTransaction(this);
+        }
+
+        /// <summary>
+        /// Transactions here are only committed at once, so none is ever pending.
+        /// </summary>
+        public bool ExecutePendingTransactions()
+        {
+            return false;
+        }
     }
 }

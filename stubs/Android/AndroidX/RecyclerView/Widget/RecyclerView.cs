@@ -8,7 +8,26 @@ namespace AndroidX.RecyclerView.Widget
 {
     public class RecyclerView : ViewGroup
     {
+        public const int ScrollStateIdle = 0;
+        public const int ScrollStateDragging = 1;
+        public const int ScrollStateSettling = 2;
+
         private readonly List<ItemDecoration> _itemDecorations = new List<ItemDecoration>();
+        private readonly List<OnScrollListener> _scrollListeners = new List<OnScrollListener>();
+
+        public bool HasFixedSize { get; set; }
+
+        /// <summary>
+        /// Nothing is laid out here, so the layout manager is not kept.
+        /// </summary>
+        public void SetLayoutManager(LayoutManager layout)
+        {
+        }
+
+        public void AddOnScrollListener(OnScrollListener listener)
+        {
+            _scrollListeners.Add(listener);
+        }
 
         public virtual Adapter GetAdapter()
         {
@@ -50,6 +69,36 @@ namespace AndroidX.RecyclerView.Widget
             public virtual void GetItemOffsets(Rect outRect, View view, RecyclerView parent, State state)
             {
             }
+        }
+
+        public abstract class LayoutManager : Java.Lang.Object
+        {
+            public virtual void OnInitializeAccessibilityNodeInfoForItem(Recycler recycler, State state, View host, AndroidX.Core.View.Accessibility.AccessibilityNodeInfoCompat info)
+            {
+            }
+        }
+
+        public abstract class OnScrollListener : Java.Lang.Object
+        {
+            protected OnScrollListener()
+            {
+            }
+
+            protected OnScrollListener(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
+            {
+            }
+
+            public virtual void OnScrolled(RecyclerView recyclerView, int dx, int dy)
+            {
+            }
+
+            public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState)
+            {
+            }
+        }
+
+        public sealed class Recycler : Java.Lang.Object
+        {
         }
 
         public class State : Java.Lang.Object

@@ -1,0 +1,51 @@
+using System;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using DranoRio.Droid;
+using DranoRio.Droid.Presenter;
+using DranoRio.Droid.Views.Search;
+using DranoRio.Droid.Views.Search.Filter;
+using DranoRio.Droid.Views.Search.List;
+using DranoRio.Droid.Views.Search.Preview;
+using DranoRio.ViewModels.Search;
+using DranoRio.ViewModels.Search.Filter;
+using DranoRio.ViewModels.Search.List;
+using DranoRio.ViewModels.Search.Preview;
+using MvvmCross.ViewModels;
+using Xunit;
+
+namespace DranoRio.Tests.Screens
+{
+    public class SearchScreenTests
+    {
+        /// <summary>
+        /// Each search screen is shown for its view model where its attributes put it: activities on
+        /// their own, tabs in the pager of the search host, dialogs over the activity on top.
+        /// </summary>
+        [Fact]
+        public async Task The_presenter_shows_each_search_screen_where_its_attributes_say()
+        {
+            var presenter = new ViewPresenter(new[] { typeof(Setup).Assembly });
+            Task<bool> Show(Type viewModel) => presenter.Show(new MvxViewModelRequest((IMvxViewModel)RuntimeHelpers.GetUninitializedObject(viewModel)));
+            string Where(Type view) => presenter.ShownViews.Where(v => v.ViewType == view).Select(v => v.Host?.ViewType.Name + ":" + v.ContainerId).Single();
+
+            foreach (var viewModel in new[] { typeof(ScannerViewModel), typeof(WalkPreviewViewModel), typeof(MapSearchViewModel), typeof(SearchFilterViewModel),
+                typeof(ListSearchViewModel), typeof(ExploreViewModel), typeof(FavouriteViewModel), typeof(HistoryViewModel), typeof(StationPreviewViewModel), typeof(WalkListPreviewViewModel) })
+            {
+                Assert.True(await Show(viewModel), viewModel.Name);
+            }
+
+            Assert.Equal(":0", Where(typeof(ScannerView)));
+            Assert.Equal("ScannerView:0", Where(typeof(WalkPreviewView)));
+            Assert.Equal("MapSearchView:0", Where(typeof(SearchFilterView)));
+            Assert.Equal(":0", Where(typeof(ListSearchView)));
+            foreach (var tab in new[] { typeof(ExploreView), typeof(FavouriteView), typeof(HistoryView) })
+            {
+                Assert.Equal("ListSearchView:" + Resource.Id.ViewPager_Search, Where(tab));
+            }
+            Assert.Equal("ListSearchView:0", Where(typeof(StationPreviewView)));
+            Assert.Equal("ListSearchView:0", Where(typeof(WalkListPreviewView)));
+        }
+    }
+}
