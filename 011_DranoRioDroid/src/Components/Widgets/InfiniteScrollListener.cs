@@ -69,10 +69,9 @@ namespace DranoRio.Droid.Components.Widgets
                 // 10 = 30 and 25 + 6 = 31, so more items are requested.
                 if (itemCount - count <= pos + VisibelThreshold)
                 {
-                    LoadMoreEvent(this, EventArgs.Empty);
-                    // This is set after the handlers return. A handler that finishes synchronously
-                    // and clears IsLoading is overridden back to true here.
+                    // Set before the handlers run, so a handler that finishes at once can clear it.
                     IsLoading = true;
+                    LoadMoreEvent(this, EventArgs.Empty);
                 }
             }
             catch (Exception e)
