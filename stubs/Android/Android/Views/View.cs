@@ -31,6 +31,13 @@ namespace Android.Views
 
         public bool Enabled { get; set; } = true;
 
+        public bool Clickable { get; set; }
+
+        public void StartAnimation(Android.Views.Animations.Animation animation)
+        {
+            animation.Run();
+        }
+
         public bool ClipToOutline { get; set; }
 
         /// <summary>
