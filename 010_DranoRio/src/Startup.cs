@@ -91,9 +91,7 @@ namespace DranoRio
                 Repeat = true,
                 Parameters = { { "storage", Enums.Storage.WALKS } }
             };
-            // Uses FlagOfflineUpdatesJob, not RefreshOfflineDataJob as the walks job above does,
-            // yet runs on the two-hour, mode-dependent schedule.
-            var updateOfflineBrandings = new JobInfo(typeof(FlagOfflineUpdatesJob), "UpdateOfflineBrandings")
+            var updateOfflineBrandings = new JobInfo(typeof(RefreshOfflineDataJob), "UpdateOfflineBrandings")
             {
                 BatteryNotLow = true,
                 DeviceCharging = false,

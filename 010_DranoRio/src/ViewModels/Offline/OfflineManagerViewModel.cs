@@ -220,7 +220,7 @@ namespace DranoRio.ViewModels.Offline
             // Ask user to verify deletion
             if (!await DialogService.ConfirmAsync(new ConfirmConfig
             {
-                Message = "AskRemoveMessageSpecific".Localize(nameof(OfflineDataViewModel),
+                Message = "AskRemoveMessageSpecific".Localize(nameof(OfflineDataViewModel), string.Empty,
                     item.Translation.Title, item.Translation.Locale.Localize("Language")),
                 OkText = "ActionYes".Localize(),
                 CancelText = "ActionNo".Localize(),

@@ -135,7 +135,7 @@ namespace DranoRio.Services.Implementations.Offline
                 //Store brand (if needed)
                 if (walk.Author.HasActiveBranding && !await IsLatestBrandingStored(walk.Author.Uid))
                 {
-                    var branding = await BrandingService.GetBrandingByProfile(walk.Author.Uid);
+                    var branding = await BrandingService.GetBrandingByProfile(walk.Author.Uid, forceRemote: true);
                     tasks.Add(StoreItemAsync(branding, Enums.Storage.BRANDINGS,
                         OfflineResolverService.LocalFilePath(Enums.Storage.BRANDINGS,
                             $"{tmpPrefix}_{branding.Profile.Uid}", null, true),
@@ -221,7 +221,7 @@ namespace DranoRio.Services.Implementations.Offline
                 var tmpPrefix = Path.GetRandomFileName();
 
                 //Resolve branding
-                var branding = await BrandingService.GetBrandingByProfile(id);
+                var branding = await BrandingService.GetBrandingByProfile(id, forceRemote: true);
 
                 //Store branding
                 if (!await StoreItemAsync(branding, Enums.Storage.BRANDINGS,
@@ -368,7 +368,7 @@ namespace DranoRio.Services.Implementations.Offline
             string tmpPrefix)
         {
             //Remove brand
-            var walkPath = OfflineResolverService.LocalPath(Enums.Storage.BRANDINGS, id, $"{tmpPrefix}_{id}", true);
+            var walkPath = OfflineResolverService.LocalPath(Enums.Storage.BRANDINGS, $"{tmpPrefix}_{id}", null, true);
             if (Directory.Exists(walkPath))
             {
                 Directory.Delete(walkPath, true);

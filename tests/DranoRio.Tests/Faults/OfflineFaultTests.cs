@@ -1,0 +1,87 @@
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using DranoRio.Services.Interfaces;
+using DranoRio.Services.Interfaces.Offline;
+using DranoRio.Tests.Core;
+using DranoRio.ViewModels.Offline;
+using FenbeFen.Plugin.Matomo;
+using FenbeFen.Plugin.Matomo.Droid;
+using FenbeFen.Plugin.Notifications;
+using Microsoft.Extensions.DependencyInjection;
+using MvvmCross.Commands;
+using MvvmCross.Logging;
+using Shiny;
+using Shiny.Jobs;
+using Xunit;
+using Storage = DranoRio.Enumeration.Enums.Storage;
+
+namespace DranoRio.Tests.Faults
+{
+    /// <summary>Faults in storing brandings and walks for offline use, and in the offline manager.</summary>
+    [Collection("App")]
+    public class OfflineFaultTests
+    {
+        private readonly IOfflineStorageService _storage;
+        private readonly IOfflineResolverService _resolver;
+
+        public OfflineFaultTests(AppFixture app)
+        {
+            ShinyHost.Init(new Startup(), services =>
+            {
+                services.AddSingleton<IMatomo, Analytics>();
+                services.AddSingleton<INotificationService, FenbeFen.Plugin.Notifications.Droid.NotificationService>();
+            });
+            _storage = ShinyHost.Resolve<IOfflineStorageService>();
+            _resolver = ShinyHost.Resolve<IOfflineResolverService>();
+        }
+
+        /// <summary>
+        /// The two-hourly "UpdateOfflineBrandings" job downloads a flagged branding again from the
+        /// server, and the new copy keeps its images.
+        /// </summary>
+        [Fact]
+        public async Task The_branding_update_job_downloads_a_flagged_branding_again()
+        {
+            await _storage.RemoveAllAsync();
+            Assert.True(await _storage.UpdateBrandingAsync(5));
+            var data = _resolver.LocalFilePath(Storage.BRANDINGS, 5, null, true);
+            File.WriteAllText(data, File.ReadAllText(data).Replace("Stadt Musterhausen", "Alt"));
+            ShinyHost.Resolve<IFileStorageService>().CreateFlag(_resolver.LocalPath(Storage.BRANDINGS, 5, null, true), "update");
+
+            await ShinyHost.Resolve<IJobManager>().Run("UpdateOfflineBrandings");
+
+            Assert.False(ShinyHost.Resolve<IOfflineAvaibilityService>().IsBrandingUpdateAvailable(5));
+            var branding = await ShinyHost.Resolve<IOfflineService>().LoadBrandingAsync(5);
+            Assert.StartsWith("Stadt Musterhausen", branding.LegalNotice);
+            Assert.True(File.Exists(branding.Logo.Resource));
+        }
+
+        [Fact]
+        public async Task A_failed_branding_update_leaves_no_temporary_folder()
+        {
+            await _storage.RemoveAllAsync();
+            Assert.True(await _storage.UpdateBrandingAsync(5));
+
+            Assert.False(await _storage.UpdateBrandingAsync(5, new CancellationToken(true)));
+
+            Assert.Equal(new[] { "5" }, Directory.GetDirectories(_resolver.RootPath(Storage.BRANDINGS, true)).Select(Path.GetFileName));
+        }
+
+        [Fact]
+        public async Task Removing_a_stored_walk_asks_with_its_title_and_language()
+        {
+            await _storage.RemoveAllAsync();
+            await _storage.StoreAsync(12, "de");
+            var dialogs = new RecordingDialogs();
+            var manager = new OfflineManagerViewModel(_storage, ShinyHost.Resolve<IOfflineService>(), dialogs, ShinyHost.Resolve<IMvxLog>());
+            await manager.RefreshAsync();
+            await manager.RefreshTask.Task;
+
+            await ((IMvxAsyncCommand)manager.ItemSource.Single().RemoveCommand).ExecuteAsync();
+
+            Assert.Equal("Die Offline-Daten von „Altstadt-Rundgang“ in Deutsch löschen?", dialogs.Asked.Message);
+        }
+    }
+}
