@@ -77,6 +77,21 @@ namespace DranoRio.Tests.Core
             Assert.Equal(isNavigationEnabled, walk.Navigation.Settings.IsNavigationEnabled);
         }
 
+        /// <summary>
+        /// The walk says 2 stations but only one is loaded: without navigation it is done once
+        /// every loaded station is viewed, as with navigation.
+        /// </summary>
+        [Fact]
+        public void A_walk_without_navigation_is_completed_when_its_loaded_stations_are_viewed()
+        {
+            var walk = JsonConvert.DeserializeObject<Walk>(Walk("[" + Station(12, false) + "]"));
+            Assert.False(walk.Navigation.IsCompleted);
+
+            walk.Stations[0].IsViewed = true;
+
+            Assert.True(walk.Navigation.IsCompleted);
+        }
+
         [Fact]
         public void Walk_translation_reads_a_stored_preview_asset()
         {

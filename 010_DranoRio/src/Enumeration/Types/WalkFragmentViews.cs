@@ -13,7 +13,7 @@ namespace DranoRio.Enumeration.Types
     {
         public static readonly WalkFragmentViews EMPTY = new WalkFragmentViews(0, null);
         public static readonly WalkFragmentViews CHANGE_TARGET_STATION = new WalkFragmentViews(1, typeof(SelectTargetViewModel));
-        public static readonly WalkFragmentViews SHOW_ROADMAP = new WalkFragmentViews(1, typeof(ViewModels.WalkView.Fragments.Target.TargetMapViewModel));
+        public static readonly WalkFragmentViews SHOW_ROADMAP = new WalkFragmentViews(6, typeof(ViewModels.WalkView.Fragments.Target.TargetMapViewModel));
         public static readonly WalkFragmentViews NAVIGATE_TARGET_STATION = new WalkFragmentViews(2, typeof(NavigateViewModel));
         public static readonly WalkFragmentViews VIEW_TARGET_STATION = new WalkFragmentViews(3, typeof(StationPagerViewModel));
         public static readonly WalkFragmentViews SCAN_QRCODE = new WalkFragmentViews(4, typeof(ScanViewModel));
@@ -31,8 +31,7 @@ namespace DranoRio.Enumeration.Types
         }
 
         /// <summary>
-        /// Equality and hashing use Code only, so CHANGE_TARGET_STATION and SHOW_ROADMAP, both
-        /// coded 1, compare equal and collide as dictionary keys.
+        /// Equality and hashing use Code only.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -71,23 +70,20 @@ namespace DranoRio.Enumeration.Types
         }
 
         /// <summary>
-        /// Matches public static field names exactly and case-sensitively. Returns true even when
-        /// none matches, leaving view null; returns false only when the lookup throws, as for a
-        /// null value.
+        /// Matches public static field names exactly and case-sensitively. Returns false when none
+        /// matches or the lookup throws, as for a null value, leaving view null.
         /// </summary>
         public static bool TryParse(string value, out WalkFragmentViews view)
         {
             try
             {
-                typeof(WalkFragmentViews)
+                return typeof(WalkFragmentViews)
                     .GetFields(BindingFlags.Static | BindingFlags.Public)
                     .Where(f => f.FieldType == typeof(WalkFragmentViews))
                     .ToDictionary(
                         f => f.Name,
                         f => (WalkFragmentViews)f.GetValue(null)
                     ).TryGetValue(value, out view);
-
-                return true;
             }
             catch (Exception)
             {

@@ -15,8 +15,7 @@ namespace DranoRio.Models.Converters
         {
             var jsonObj = JObject.Load(reader);
 
-            // The station count comes with the walk, so completion can be judged before the
-            // stations are loaded.
+            // The station count comes with the walk, before its stations are loaded.
             return new Entities.Walks.Locations.Navigation(
                 jsonObj.SelectToken("location").ToObject<Entities.Locations.Location>(serializer),
                 jsonObj.SelectToken("settings").ToObject<Entities.Walks.Locations.Settings>(serializer)

@@ -61,10 +61,9 @@ namespace DranoRio.Services.Implementations
                 if (list.Contains(item))
                     return true;
 
-                // Trims only the oldest entry (index 0), and only when Count is already above
-                // limit, before appending. With limit 3 and 4 stored ids, the list goes to 3, then
-                // back to 4.
-                if (limit != null && list.Count > limit)
+                // Trims the oldest entry (index 0) before appending, so the list keeps at most
+                // limit entries.
+                if (limit != null && list.Count >= limit)
                 {
                     list.RemoveAt(0);
                 }
@@ -93,15 +92,16 @@ namespace DranoRio.Services.Implementations
             {
                 var list = await Read(key);
 
-                // An existing item moves to index 0, while a new item is appended at the end.
+                // An existing item moves to the end (newest), a new item is appended; index 0 stays
+                // the oldest.
                 if (list.Contains(item))
                 {
                     list.Remove(item);
-                    list.Insert(0, item);
+                    list.Add(item);
                 }
                 else
                 {
-                    if (limit != null && list.Count > limit)
+                    if (limit != null && list.Count >= limit)
                     {
                         list.RemoveAt(0);
                     }

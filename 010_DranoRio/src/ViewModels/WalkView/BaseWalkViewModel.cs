@@ -59,7 +59,7 @@ namespace DranoRio.ViewModels.WalkView
             // until the read completes.
             get => _walk ?? (
                 _walk = Mvx.IoCProvider.Resolve<IFileStorageService>()
-                    .ReadEntityAsync<Walk>("active-walk.txt").Result
+                    .ReadEntityAsync<Walk>(Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "active-walk.txt")).Result
                 );
           
             set

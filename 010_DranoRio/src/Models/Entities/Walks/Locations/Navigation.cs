@@ -50,9 +50,8 @@ namespace DranoRio.Models.Entities.Walks.Locations
                 // viewed; every station must qualify.
                 if (Settings.IsNavigationEnabled)
                     return Stations.Where(s => (s.Navigation.Settings.IsNavigationEnabled && s.IsVisited) || (!s.Navigation.Settings.IsNavigationEnabled && s.IsViewed)).Count() == Stations.Count;
-                // Without navigation, completion compares against StationCount rather than
-                // Stations.Count, so it holds even when stations are not loaded.
-                return ViewedStationCount == StationCount;
+                // Without navigation, every station must be viewed.
+                return ViewedStationCount == Stations.Count;
             }
         }
 

@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using DranoRio.Enumeration.Enums;
+using DranoRio.Enumeration.Types;
+using DranoRio.Framework.Messages;
+using DranoRio.Services.Interfaces;
+using DranoRio.Tests.Core;
+using DranoRio.ViewModels.WalkView.Fragments;
+using MvvmCross;
+using MvvmCross.Plugin.Messenger;
+using MvvmCross.ViewModels;
+using Xunit;
+using static DranoRio.Tests.Jobs.WalkRun;
+
+namespace DranoRio.Tests.Faults
+{
+    /// <summary>Faults in the walk screens, their view codes, the saved walk and the history.</summary>
+    [Collection("App")]
+    public class WalkFaultTests
+    {
+        private readonly AppFixture _app;
+
+        public WalkFaultTests(AppFixture app)
+        {
+            _app = app;
+        }
+
+        /// <summary>
+        /// Choosing a target opens the selector on its list, the pager's roadmap on its map, and
+        /// each opens even while the other is current.
+        /// </summary>
+        [Fact]
+        public async Task Target_change_and_roadmap_open_the_selector_on_the_list_and_on_the_map()
+        {
+            await StartAsync(_app, 12);
+            var first = Shown<SelectTargetViewModel>(_app);
+            Assert.Equal(0, first.InitialVisibleIndex);
+
+            Mvx.IoCProvider.Resolve<IMvxMessenger>().Publish(new WalkViewChangeRequestMessage(this, WalkFragmentViews.SHOW_ROADMAP));
+            await Until(() => Shown<SelectTargetViewModel>(_app) != first);
+            Assert.Equal(1, Shown<SelectTargetViewModel>(_app).InitialVisibleIndex);
+        }
+
+        [Theory]
+        [InlineData("SHOW_ROADMAP", true)]
+        [InlineData("NO_SUCH_VIEW", false)]
+        public void TryParse_succeeds_only_for_a_view_name(string name, bool parsed)
+        {
+            Assert.Equal(parsed, WalkFragmentViews.TryParse(name, out var view));
+            Assert.Equal(parsed, view != null);
+        }
+
+        [Fact]
+        public async Task A_walk_lost_from_memory_is_read_back_from_the_saved_state()
+        {
+            var saved = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "active-walk.txt");
+            File.Delete(saved);
+            var walk = await StartAsync(_app, 12, "en");
+            walk.SaveState(new MvxBundle());
+            await Until(() => File.Exists(saved) && new FileInfo(saved).Length > 0);
+
+            walk.Walk = null;
+
+            Assert.Equal("Old Town Walk", walk.Walk.Translation.Title);
+        }
+
+        /// <summary>History and favourites hold at most their limit; a re-opened walk becomes the newest.</summary>
+        [Fact]
+        public async Task Lists_keep_at_most_their_limit_and_drop_the_oldest_entry_first()
+        {
+            var lists = Mvx.IoCProvider.Resolve<IListStorageService>();
+            var history = await Clear(lists, StorageList.HISTORY);
+            var favourites = await Clear(lists, StorageList.FAVOURITES);
+            try
+            {
+                foreach (var id in new[] { 12, 14, 15, 12, 16 })
+                {
+                    await lists.Update(StorageList.HISTORY, id, 3);
+                }
+                foreach (var id in new[] { 12, 14, 15, 16 })
+                {
+                    await lists.Add(StorageList.FAVOURITES, id, 3);
+                }
+
+                Assert.Equal(new[] { 15, 12, 16 }, await lists.Read(StorageList.HISTORY));
+                Assert.Equal(new[] { 14, 15, 16 }, await lists.Read(StorageList.FAVOURITES));
+            }
+            finally
+            {
+                await Clear(lists, StorageList.HISTORY);
+                await Clear(lists, StorageList.FAVOURITES);
+                foreach (var id in history)
+                {
+                    await lists.Add(StorageList.HISTORY, id);
+                }
+                foreach (var id in favourites)
+                {
+                    await lists.Add(StorageList.FAVOURITES, id);
+                }
+            }
+        }
+
+        private static async Task<List<int>> Clear(IListStorageService lists, StorageList key)
+        {
+            var stored = await lists.Read(key);
+            foreach (var id in stored)
+            {
+                await lists.Remove(key, id);
+            }
+            return stored;
+        }
+    }
+}
