@@ -16,9 +16,9 @@ namespace DranoRio.Services.Implementations
         private const string AbsolutePath = "/app/open";
 
         /// <summary>
-        /// Values are a time of day plus the expiry, not absolute dates.
+        /// Values are absolute expiry times.
         /// </summary>
-        private readonly Dictionary<string, TimeSpan> _timeout = new Dictionary<string, TimeSpan>();
+        private readonly Dictionary<string, DateTime> _timeout = new Dictionary<string, DateTime>();
 
         public MetaService(IPreviewService previewBuilderService)
         {
@@ -33,19 +33,18 @@ namespace DranoRio.Services.Implementations
         {
             // Re-adding a value replaces its expiry rather than extending it.
             if (_timeout.ContainsKey(value))
-                _timeout[value] = DateTime.Now.TimeOfDay.Add(expire);
+                _timeout[value] = DateTime.Now.Add(expire);
             else
-                _timeout.Add(value, DateTime.Now.TimeOfDay.Add(expire));
+                _timeout.Add(value, DateTime.Now.Add(expire));
         }
 
         public bool IsTimedOut(string value)
         {
             if (!_timeout.TryGetValue(value, out var t)) return false;
 
-            // Stays timed out while the current time of day is at or before the stored one. Added
-            // at 10:00:00 with 15 s, it blocks until 10:00:15. A one-day expiry gives a value
-            // above 24 h, which no time of day exceeds, so it blocks until replaced.
-            if (DateTime.Now.TimeOfDay.CompareTo(t) <= 0) return true;
+            // Stays timed out while the current time is at or before the stored one. Added at
+            // 10:00:00 with 15 s, it blocks until 10:00:15.
+            if (DateTime.Now.CompareTo(t) <= 0) return true;
 
             // Expired entries are dropped on the first check after expiry.
             _timeout.Remove(value);

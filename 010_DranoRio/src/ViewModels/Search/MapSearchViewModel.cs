@@ -24,7 +24,7 @@ namespace DranoRio.ViewModels.Search
 	public class MapSearchViewModel : BaseFilterableViewModel
 	{
 		/// <summary>
-		/// Distance in the units returned by GetDistance; the walks are reloaded only after the
+		/// Distance in metres; the walks are reloaded only after the
 		/// user has moved further than this.
 		/// </summary>
 		private const int DISTANCE_UPDATE = 100;
@@ -75,7 +75,7 @@ namespace DranoRio.ViewModels.Search
 			{
 				Refresh();
 			}
-			else if (LastLocationOnUpdate.GetDistance(UserLocation) > DISTANCE_UPDATE)
+			else if (LastLocationOnUpdate.GetDistance(UserLocation) * 1000 > DISTANCE_UPDATE)
 			{
 				Refresh();
 			}

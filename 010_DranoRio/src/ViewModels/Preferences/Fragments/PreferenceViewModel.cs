@@ -34,9 +34,8 @@ namespace DranoRio.ViewModels.Preferences.Fragments
                 // Runs in the background so that looking up and scheduling jobs does not block the
                 // caller.
                 Task.Run(async () => {
-                    // The stored mode is parsed as an integer. The fallback is the name of the
-                    // WLAN member, not a number, so int.Parse would throw if nothing were stored.
-                    Enums.OfflineDownloadMode downloadMode = (Enums.OfflineDownloadMode)int.Parse(CrossSettings.Current.Get(Enums.Preference.OFFLINE_DOWNLOAD_MODE.GetAttribute<SettingAttribute>().StorageKey, Enums.OfflineDownloadMode.WLAN.ToString()));
+                    // The stored mode is parsed as an integer; the fallback is WLAN, as in Startup.
+                    Enums.OfflineDownloadMode downloadMode = (Enums.OfflineDownloadMode)int.Parse(CrossSettings.Current.Get(Enums.Preference.OFFLINE_DOWNLOAD_MODE.GetAttribute<SettingAttribute>().StorageKey, ((int)Enums.OfflineDownloadMode.WLAN).ToString()));
                     var updateWalksJob = await ShinyHost.Resolve<IJobManager>().GetJob("UpdateOfflineWalks");
                     var updateBrandingsJob = await ShinyHost.Resolve<IJobManager>().GetJob("UpdateOfflineBrandings");
                     // WLAN mode limits both jobs to unmetered networks. Any other mode allows any
