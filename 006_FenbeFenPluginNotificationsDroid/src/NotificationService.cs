@@ -113,8 +113,8 @@ namespace FenbeFen.Plugin.Notifications.Droid
                     {
                         text.Typeface = CachedFont;
                         // Subtitles over 75 characters get a fourth line, so 80 characters show up
-                        // to 4 lines and 60 show 3.
-                        text.SetMaxLines(subtitle.Length > 75 ? 4 : 3);
+                        // to 4 lines and 60 show 3; a banner with no subtitle shows 3.
+                        text.SetMaxLines(subtitle?.Length > 75 ? 4 : 3);
 
                         snackbarView.SetBackgroundColor(Color.ParseColor(style.GetColorValue()));
                         text.SetTextColor(Color.White);
