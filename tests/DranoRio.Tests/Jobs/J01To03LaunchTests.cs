@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Acr.Settings;
@@ -10,7 +11,9 @@ using DranoRio.ViewModels.Main;
 using DranoRio.ViewModels.Search;
 using DranoRio.ViewModels.Search.Preview;
 using MvvmCross;
+using MonkeyCache.FileStore;
 using MvvmCross.Navigation;
+using Xamarin.Essentials;
 using Xunit;
 
 namespace DranoRio.Tests.Jobs
@@ -120,6 +123,35 @@ namespace DranoRio.Tests.Jobs
             finally
             {
                 await Brandings.StoreDefault();
+            }
+        }
+
+        /// <summary>
+        /// Answers are cached for a while: a fresh entry is served without network, an expired
+        /// one is asked for again.
+        /// </summary>
+        [Theory]
+        [InlineData(15, true)]
+        [InlineData(-1, false)]
+        public async Task J01_the_branding_list_is_served_from_the_cache_only_until_it_expires(int minutes, bool listed)
+        {
+            var list = Mvx.IoCProvider.IoCConstruct<BrandingListViewModel>();
+            await list.RefreshCommand.ExecuteAsync();
+            var key = "GET:" + _app.Server.BaseUrl + "brandings";
+            Barrel.Current.Add(key, Barrel.Current.Get<string>(key), TimeSpan.FromMinutes(minutes));
+            var before = _app.Setup.Notifications.Titles.Count;
+            Connectivity.NetworkAccess = NetworkAccess.None;
+            try
+            {
+                list.Brandings.Clear();
+                await list.RefreshCommand.ExecuteAsync();
+
+                Assert.Equal(listed, list.Brandings.Count == 3);
+                Assert.Equal(listed ? before : before + 1, _app.Setup.Notifications.Titles.Count);
+            }
+            finally
+            {
+                Connectivity.NetworkAccess = NetworkAccess.Internet;
             }
         }
 

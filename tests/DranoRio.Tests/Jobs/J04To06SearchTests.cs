@@ -4,12 +4,14 @@ using Acr.Settings;
 using DranoRio.Models.Entities.Walks;
 using DranoRio.Services.Interfaces.Remote;
 using DranoRio.Tests.Core;
+using DranoRio.Utils.Extensions;
 using DranoRio.ViewModels.Main;
 using DranoRio.ViewModels.Search;
 using DranoRio.ViewModels.Search.Filter;
 using DranoRio.ViewModels.Search.List;
 using MvvmCross;
 using MvvmCross.Plugin.Location;
+using Xamarin.Essentials;
 using Xunit;
 
 namespace DranoRio.Tests.Jobs
@@ -46,6 +48,30 @@ namespace DranoRio.Tests.Jobs
 
             Assert.Equal(walks, explore.Walks.Select(w => w.Entity.Uid));
             Assert.Equal(walks.Length, explore.TotalCount);
+        }
+
+        [Fact]
+        public async Task J04_a_search_without_network_warns_and_loads_once_the_network_is_back()
+        {
+            Connectivity.NetworkAccess = NetworkAccess.None;
+            ExploreViewModel explore = null;
+            try
+            {
+                explore = await Explore("Park");
+                explore.ViewAppearing();
+                Assert.Empty(explore.Walks);
+                Assert.Equal("NoConnectionTitle".Localize(string.Empty, "NetworkService"), _app.Setup.Notifications.Titles.Last());
+
+                Connectivity.NetworkAccess = NetworkAccess.Internet;
+                await explore.LoadWalksTask.Task;
+
+                Assert.Equal(new[] { 16 }, explore.Walks.Select(w => w.Entity.Uid));
+            }
+            finally
+            {
+                Connectivity.NetworkAccess = NetworkAccess.Internet;
+                explore?.ViewDisappearing();
+            }
         }
 
         [Fact]
@@ -97,6 +123,7 @@ namespace DranoRio.Tests.Jobs
             }
             finally
             {
+                map.ViewDisappearing();
                 map.ViewDestroy();
             }
         }

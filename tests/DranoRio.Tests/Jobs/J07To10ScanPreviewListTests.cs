@@ -182,6 +182,7 @@ namespace DranoRio.Tests.Jobs
             (await _app.Setup.WaitFor<WalkPreviewViewModel>(since)).StartCommand.Execute(null);
             var walk = await _app.Setup.WaitFor<FragmentViewModel>(since);
             walk.ViewAppearing();
+            walk.ViewDisappearing();
             var start = await _app.Setup.StartScreen();
 
             await start.NavigateHistoryCommand.ExecuteAsync();

@@ -1,0 +1,170 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using DranoRio.Enumeration.Enums;
+using DranoRio.Framework.Navigation.Parameters;
+using DranoRio.Services.Interfaces.Remote;
+using DranoRio.Tests.Core;
+using DranoRio.Utils.Extensions;
+using DranoRio.ViewModels.Main;
+using DranoRio.ViewModels.Web;
+using MvvmCross;
+using MvvmCross.Commands;
+using MvvmCross.Navigation;
+using Xamarin.Essentials;
+using Xunit;
+
+namespace DranoRio.Tests.Jobs
+{
+    /// <summary>
+    /// The start screen's "more" menu: support mail, imprint and the create-walk page; and the
+    /// walk's report and bug report mails.
+    /// </summary>
+    [Collection("App")]
+    public class J12J16J17MenuTests
+    {
+        private readonly AppFixture _app;
+
+        public J12J16J17MenuTests(AppFixture app)
+        {
+            _app = app;
+        }
+
+        private static IBrandingService Brandings => Mvx.IoCProvider.Resolve<IBrandingService>();
+
+        private async Task<SubMenuViewModel> Menu()
+        {
+            var since = _app.Setup.Shown.Count;
+            await (await _app.Setup.StartScreen()).ShowSubmenuCommand.ExecuteAsync();
+            return await _app.Setup.WaitFor<SubMenuViewModel>(since);
+        }
+
+        /// <summary>
+        /// The e-mail screen for a mail type, opened as the menu (support) or the walk (report,
+        /// bug report) opens it; the task gives the screen's result.
+        /// </summary>
+        private async Task<(EmailViewModel, Task<bool>)> Email(RemoteMailType type)
+        {
+            var since = _app.Setup.Shown.Count;
+            Task<bool> closed;
+            if (type == RemoteMailType.SUPPORT)
+            {
+                (await Menu()).SubmitBugCommand.Execute(null);
+                closed = null;
+            }
+            else
+            {
+                closed = Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<EmailViewModel, MailParameters, bool>(new MailParameters(type, "", "",
+                    false, new Dictionary<string, string> { { "walk", "12" }, { "localization", "en" } }));
+            }
+            return (await _app.Setup.WaitFor<EmailViewModel>(since), closed);
+        }
+
+        private string[] Mails() => Directory.Exists(_app.Server.MailFolder) ? Directory.GetFiles(_app.Server.MailFolder).OrderBy(f => f).ToArray() : new string[0];
+
+        [Theory]
+        [InlineData(RemoteMailType.SUPPORT, "Type: support", "To: DradeNex")]
+        [InlineData(RemoteMailType.REPORT, "Type: report", "To: Heimatverein Musterhausen")]
+        [InlineData(RemoteMailType.FEEDBACK, "Walk: 12", "Locale: en")]
+        public async Task J12_a_filled_form_is_posted_as_its_mail_type(RemoteMailType type, string header, string otherHeader)
+        {
+            var (email, closed) = await Email(type);
+            var before = Mails().Length;
+            email.Message = "Die Brücke ist gesperrt.";
+            email.Sender = "gast@example.org";
+
+            await ((IMvxAsyncCommand)email.SendCommand).ExecuteAsync();
+
+            var mail = File.ReadAllText(Mails().Last());
+            Assert.Equal(before + 1, Mails().Length);
+            Assert.Contains(header, mail);
+            Assert.Contains(otherHeader, mail);
+            Assert.Contains("From: gast@example.org", mail);
+            Assert.EndsWith("Die Brücke ist gesperrt.", mail.TrimEnd());
+            Assert.Equal("SuccessTitle".Localize(nameof(EmailViewModel)), _app.Setup.Notifications.Titles.Last());
+            Assert.Contains(email, _app.Setup.Closed);
+            Assert.True(closed == null || await closed);
+        }
+
+        [Theory]
+        [InlineData("", "gast@example.org", null)]
+        [InlineData("Die Brücke ist gesperrt.", "gast(at)example", "FailedValidationTitle")]
+        public async Task J12_a_form_without_a_message_or_with_a_bad_sender_is_not_posted(string message, string sender, string title)
+        {
+            var (email, _) = await Email(RemoteMailType.SUPPORT);
+            var before = (Mails().Length, _app.Setup.Notifications.Titles.Count);
+            email.Message = message;
+            email.Sender = sender;
+
+            await ((IMvxAsyncCommand)email.SendCommand).ExecuteAsync();
+
+            Assert.Equal(before.Length, Mails().Length);
+            Assert.DoesNotContain(email, _app.Setup.Closed);
+            if (title == null)
+            {
+                Assert.Equal(before.Count, _app.Setup.Notifications.Titles.Count);
+            }
+            else
+            {
+                Assert.Equal(title.Localize(nameof(EmailViewModel)), _app.Setup.Notifications.Titles.Last());
+            }
+        }
+
+        [Fact]
+        public async Task J16_the_imprint_is_the_current_brandings_legal_notice()
+        {
+            try
+            {
+                Assert.True(await Brandings.Store(await Brandings.GetBrandingByProfile(5)));
+                var since = _app.Setup.Shown.Count;
+                (await Menu()).ShowImprintCommand.Execute(null);
+                var imprint = await _app.Setup.WaitFor<ImprintViewModel>(since);
+                imprint.ViewAppearing();
+
+                Assert.Equal("Stadt Musterhausen, Marktplatz 1, 12345 Musterhausen", imprint.Branding.LegalNotice);
+                imprint.ViewDisappearing();
+            }
+            finally
+            {
+                await Brandings.StoreDefault();
+            }
+        }
+
+        /// <summary>
+        /// The page view reports its load state; a page that failed to load is loaded again once
+        /// the network is back.
+        /// </summary>
+        [Fact]
+        public async Task J17_a_web_page_from_the_menu_is_requested_and_reloaded_after_a_load_error_when_online_again()
+        {
+            await Brandings.StoreDefault();
+            var since = _app.Setup.Shown.Count;
+            var menu = await Menu();
+            Assert.Equal("SubItemCreateWalk".Localize(), menu.MenuItems[1].Title);
+            menu.MenuItems[1].ActionLink.Execute(null);
+            var page = await _app.Setup.WaitFor<WebPageViewModel>(since);
+            var reloads = 0;
+            page.Client.ReloadInteraction.Requested += (s, e) => reloads++;
+            page.ViewAppearing();
+            try
+            {
+                Assert.Equal("https://www.tourplanner.example", page.Client.RequestUrl);
+                page.Client.ChangeState(WebViewState.LOADING);
+                Connectivity.NetworkAccess = NetworkAccess.None;
+                page.Client.ChangeState(WebViewState.LOADING_FAILED);
+                page.Client.ChangeState(WebViewState.LOADED);
+                Assert.True(page.Client.DetectedError);
+
+                Connectivity.NetworkAccess = NetworkAccess.Internet;
+
+                Assert.Equal(1, reloads);
+            }
+            finally
+            {
+                Connectivity.NetworkAccess = NetworkAccess.Internet;
+                page.ViewDisappearing();
+            }
+        }
+    }
+}
