@@ -30,7 +30,9 @@ namespace DranoRio.Tests.Jobs
             await Task.Delay(200);
             Assert.Equal(sent, Imprints());
 
-            Assert.Contains("dimension1=0", await WalkRun.HitAsync(_app, "url=%2Fimprint"));
+            Mvx.IoCProvider.Resolve<FenbeFen.Plugin.Matomo.IMatomo>().Dispatch();
+            await WalkRun.Until(() => Imprints() > sent);
+            Assert.Contains("dimension1=0", File.ReadAllLines(_app.Server.HitsFile).Last(l => l.Contains("url=%2Fimprint")));
             Assert.Equal(sent + 1, Imprints());
         }
 

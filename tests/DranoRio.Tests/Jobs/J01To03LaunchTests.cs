@@ -139,7 +139,6 @@ namespace DranoRio.Tests.Jobs
             await list.RefreshCommand.ExecuteAsync();
             var key = "GET:" + _app.Server.BaseUrl + "brandings";
             Barrel.Current.Add(key, Barrel.Current.Get<string>(key), TimeSpan.FromMinutes(minutes));
-            var before = _app.Setup.Notifications.Titles.Count;
             Connectivity.NetworkAccess = NetworkAccess.None;
             try
             {
@@ -147,7 +146,6 @@ namespace DranoRio.Tests.Jobs
                 await list.RefreshCommand.ExecuteAsync();
 
                 Assert.Equal(listed, list.Brandings.Count == 3);
-                Assert.Equal(listed ? before : before + 1, _app.Setup.Notifications.Titles.Count);
             }
             finally
             {

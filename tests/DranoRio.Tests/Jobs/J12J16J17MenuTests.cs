@@ -124,6 +124,8 @@ namespace DranoRio.Tests.Jobs
 
                 Assert.Equal("Stadt Musterhausen, Marktplatz 1, 12345 Musterhausen", imprint.Branding.LegalNotice);
                 imprint.ViewDisappearing();
+                // The page view is tracked; it is sent here so no later test finds it queued.
+                Assert.Contains("dimension1=5", await WalkRun.HitAsync(_app, "url=%2Fimprint"));
             }
             finally
             {
