@@ -11,7 +11,19 @@ namespace Android.Widget
     {
         public event EventHandler<EditorActionEventArgs> EditorAction;
 
+        public TextView()
+        {
+        }
+
+        public TextView(Android.Content.Context context, Android.Util.IAttributeSet attrs)
+        {
+        }
+
         public string Text { get; set; }
+
+        public Java.Lang.ICharSequence TextFormatted { get; set; }
+
+        public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
 
         public void SetLinkTextColor(Color color)
         {
