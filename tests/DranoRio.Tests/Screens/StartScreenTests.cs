@@ -1,0 +1,61 @@
+using System;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using DranoRio.Droid;
+using DranoRio.Droid.Presenter;
+using DranoRio.Droid.Views.Branding;
+using DranoRio.Droid.Views.Branding.Preview;
+using DranoRio.Droid.Views.Branding.Search;
+using DranoRio.Droid.Views.Main;
+using DranoRio.Droid.Views.Offline;
+using DranoRio.Droid.Views.Preferences;
+using DranoRio.Droid.Views.Preferences.Fragments;
+using DranoRio.Droid.Views.Web;
+using DranoRio.ViewModels.Branding;
+using DranoRio.ViewModels.Branding.Preview;
+using DranoRio.ViewModels.Branding.Search;
+using DranoRio.ViewModels.Main;
+using DranoRio.ViewModels.Offline;
+using DranoRio.ViewModels.Preferences;
+using DranoRio.ViewModels.Preferences.Fragments;
+using DranoRio.ViewModels.Web;
+using MvvmCross.ViewModels;
+using Xunit;
+
+namespace DranoRio.Tests.Screens
+{
+    public class StartScreenTests
+    {
+        /// <summary>
+        /// The start, branding, settings, offline, e-mail, imprint and web screens are shown for
+        /// their view models where their attributes put them: the branding tabs in the selection's
+        /// pager, the preferences inside the settings page, dialogs over the activity on top.
+        /// </summary>
+        [Fact]
+        public async Task The_presenter_shows_each_start_screen_where_its_attributes_say()
+        {
+            var presenter = new ViewPresenter(new[] { typeof(Setup).Assembly });
+            Task<bool> Show(Type viewModel) => presenter.Show(new MvxViewModelRequest((IMvxViewModel)RuntimeHelpers.GetUninitializedObject(viewModel)));
+            string Where(Type view) => presenter.ShownViews.Where(v => v.ViewType == view).Select(v => v.Host?.ViewType.Name + ":" + v.ContainerId).Single();
+
+            foreach (var viewModel in new[] { typeof(StartViewModel), typeof(SubMenuViewModel), typeof(BrandingViewModel), typeof(BrandingListViewModel), typeof(BrandingScanViewModel),
+                typeof(BrandingPreviewViewModel), typeof(MainPreferenceViewModel), typeof(PreferenceViewModel), typeof(OfflineManagerViewModel), typeof(OfflineDataViewModel),
+                typeof(EmailViewModel), typeof(ImprintViewModel), typeof(WebPageViewModel) })
+            {
+                Assert.True(await Show(viewModel), viewModel.Name);
+            }
+
+            Assert.Equal("StartView:0", Where(typeof(SubMenuView)));
+            Assert.Equal("BrandingView:" + Resource.Id.ViewPager_Branding, Where(typeof(BrandingListView)));
+            Assert.Equal("BrandingView:" + Resource.Id.ViewPager_Branding, Where(typeof(BrandingScanView)));
+            Assert.Equal("BrandingView:0", Where(typeof(BrandingPreviewView)));
+            Assert.Equal("MainPreferenceView:" + Resource.Id.preference_content, Where(typeof(PreferenceView)));
+            Assert.Equal("OfflineManagerView:0", Where(typeof(OfflineDataView)));
+            foreach (var activity in new[] { typeof(StartView), typeof(BrandingView), typeof(MainPreferenceView), typeof(EmailView), typeof(ImprintView), typeof(WebPageView) })
+            {
+                Assert.Equal(":0", Where(activity));
+            }
+        }
+    }
+}
