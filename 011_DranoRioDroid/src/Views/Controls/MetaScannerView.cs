@@ -292,10 +292,8 @@ namespace DranoRio.Droid.Views.Controls
                 {
                     paint.SetXfermode(new PorterDuffXfermode(PorterDuff.Mode.Clear));
 
-                    // Integer division comes first: Width 1080 gives 1080/100 = 10, times 75 =
-                    // 750, not 810.
-                    int width = Width / 100 * 75;
-                    int height = Height / 100 * 50;
+                    int width = Width * 75 / 100;
+                    int height = Height * 50 / 100;
                     float xPosition = (Width - width) * 0.5f;
                     float yPosition = (Height - height) * 0.5f;
 
