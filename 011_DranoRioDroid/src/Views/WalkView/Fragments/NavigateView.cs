@@ -83,7 +83,7 @@ namespace DranoRio.Droid.Views.WalkView.Fragments
         /// <summary>
         /// Sets the initial look on every menu preparation: the item with id action_transport_walk
         /// is drawn at full alpha (255) and the one with id action_transport_car is dimmed (125).
-        /// Local variable names here do not match the item ids.
+        /// Local variable names here do not match the item ids; each item gets the icon of its id.
         /// </summary>
         public override void OnPrepareOptionsMenu(IMenu menu)
         {
@@ -91,11 +91,11 @@ namespace DranoRio.Droid.Views.WalkView.Fragments
             {
                 using (IMenuItem walk = menu.FindItem(Resource.Id.action_transport_car))
                 {
-                    walk.SetIcon(DrawableCompat.Wrap(AndroidX.AppCompat.Content.Res.AppCompatResources.GetDrawable(Activity, Resource.Mipmap.ic_transport_walk_foreground)));
+                    walk.SetIcon(DrawableCompat.Wrap(AndroidX.AppCompat.Content.Res.AppCompatResources.GetDrawable(Activity, Resource.Mipmap.ic_transport_car_foreground)));
                     walk.Icon.Alpha = 125;
                     walk.SetTitle("TransportCar".Localize("", "NavigateViewModel"));
 
-                    car.SetIcon(DrawableCompat.Wrap(AndroidX.AppCompat.Content.Res.AppCompatResources.GetDrawable(Activity, Resource.Mipmap.ic_transport_car_foreground)));
+                    car.SetIcon(DrawableCompat.Wrap(AndroidX.AppCompat.Content.Res.AppCompatResources.GetDrawable(Activity, Resource.Mipmap.ic_transport_walk_foreground)));
                     car.Icon.Alpha = 255;
                     car.SetTitle("TransportWalking".Localize("", "NavigateViewModel"));
                 }
