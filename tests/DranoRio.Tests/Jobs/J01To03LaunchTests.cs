@@ -8,6 +8,7 @@ using DranoRio.Tests.Core;
 using DranoRio.ViewModels.Branding;
 using DranoRio.ViewModels.Branding.Search;
 using DranoRio.ViewModels.Main;
+using DranoRio.ViewModels.Preferences;
 using DranoRio.ViewModels.Search;
 using DranoRio.ViewModels.Search.Preview;
 using MvvmCross;
@@ -88,6 +89,37 @@ namespace DranoRio.Tests.Jobs
         /// <summary>
         /// The linked station's walk belongs to branding 5, so that branding is stored first.
         /// </summary>
+        /// <summary>
+        /// Later, from the settings: a scanned walk of branding 5 switches to that branding and
+        /// closes the selection with the walk to open.
+        /// </summary>
+        [Fact]
+        public async Task J01_a_walk_code_scanned_in_the_selection_from_the_settings_switches_to_its_branding()
+        {
+            await Brandings.StoreDefault();
+            var since = _app.Setup.Shown.Count;
+            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<MainPreferenceViewModel>();
+            await (await _app.Setup.WaitFor<MainPreferenceViewModel>(since)).ShowBrandingSelectionCommand.ExecuteAsync();
+            var selection = await _app.Setup.WaitFor<BrandingViewModel>(since);
+            try
+            {
+                Assert.True(selection.IsBackEnabled);
+                await selection.ShowInitialViewModelsCommand.ExecuteAsync();
+                var scan = await _app.Setup.WaitFor<BrandingScanViewModel>(since);
+
+                Assert.True(await scan.ProcessMetaValue("dradenex://scan?walk=14&in=selection"));
+                await Task.Delay(200);
+
+                Assert.Equal(5, Brandings.Current.Profile.Uid);
+                Assert.Contains(selection, _app.Setup.Closed);
+            }
+            finally
+            {
+                selection.ViewDestroy();
+                await Brandings.StoreDefault();
+            }
+        }
+
         [Fact]
         public async Task J02_a_first_launch_after_a_linked_install_opens_the_linked_station()
         {

@@ -42,12 +42,15 @@ namespace DranoRio.Tests.Jobs
         [Theory]
         [InlineData("stadt", new[] { 12, 16 })]
         [InlineData("Rundgang", new[] { 12 })]
-        public async Task J04_a_term_from_the_start_screen_lists_the_matching_walks_newest_first(string term, int[] walks)
+        [InlineData("Zeppelin", new int[0])]
+        public async Task J04_a_term_from_the_start_screen_lists_the_matching_walks_newest_first_or_tells_of_none(string term, int[] walks)
         {
+            var banners = _app.Setup.Notifications.Titles.Count;
             var explore = await Explore(term);
 
             Assert.Equal(walks, explore.Walks.Select(w => w.Entity.Uid));
             Assert.Equal(walks.Length, explore.TotalCount);
+            Assert.Equal(walks.Length == 0, _app.Setup.Notifications.Titles.Skip(banners).Contains("NoResultTitle".Localize("", "SearchViewModel")));
         }
 
         [Fact]
