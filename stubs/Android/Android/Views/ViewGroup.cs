@@ -29,6 +29,11 @@ namespace Android.Views
 
         public int ChildCount => _children.Count;
 
+        /// <summary>
+        /// Children are not removed here, so this is never raised.
+        /// </summary>
+        public event System.EventHandler<ChildViewRemovedEventArgs> ChildViewRemoved;
+
         public void AddView(View child)
         {
             _children.Add(child);
@@ -51,6 +56,11 @@ namespace Android.Views
                 found = _children[i].FindViewById(id);
             }
             return found;
+        }
+
+        public class ChildViewRemovedEventArgs : System.EventArgs
+        {
+            public View Child { get; set; }
         }
 
         public class LayoutParams : Java.Lang.Object

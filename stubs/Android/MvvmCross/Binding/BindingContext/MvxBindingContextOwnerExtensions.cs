@@ -8,5 +8,12 @@ namespace MvvmCross.Binding.BindingContext
         {
             return new MvxFluentBindingDescriptionSet<TOwner, TSource>(owner);
         }
+
+        /// <summary>
+        /// The fluent set's bindings live as long as their source; nothing is held here to clear.
+        /// </summary>
+        public static void ClearAllBindings(this IMvxBindingContextOwner owner)
+        {
+        }
     }
 }
