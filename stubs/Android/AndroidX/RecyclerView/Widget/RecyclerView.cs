@@ -24,6 +24,10 @@ namespace AndroidX.RecyclerView.Widget
         {
         }
 
+        public void ScrollToPosition(int position)
+        {
+        }
+
         public void AddOnScrollListener(OnScrollListener listener)
         {
             _scrollListeners.Add(listener);
