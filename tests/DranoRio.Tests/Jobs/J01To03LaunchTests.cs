@@ -108,7 +108,7 @@ namespace DranoRio.Tests.Jobs
                 var scan = await _app.Setup.WaitFor<BrandingScanViewModel>(since);
 
                 Assert.True(await scan.ProcessMetaValue("dradenex://scan?walk=14&in=selection"));
-                await Task.Delay(200);
+                await WalkRun.Until(() => _app.Setup.Closed.Contains(selection));
 
                 Assert.Equal(5, Brandings.Current.Profile.Uid);
                 Assert.Contains(selection, _app.Setup.Closed);

@@ -160,7 +160,7 @@ namespace DranoRio.Tests.Jobs
 
             var star = explore.Walks.Single(w => w.Entity.Uid == 16);
             star.PrimaryCommand.Execute(star.Entity);
-            await Task.Delay(200);
+            await WalkRun.Until(() => star.Entity.IsFavourite);
             favourites.ViewAppearing();
             await favourites.LoadWalksTask.Task;
             Assert.True(star.Entity.IsFavourite);
@@ -168,7 +168,7 @@ namespace DranoRio.Tests.Jobs
 
             var unstar = favourites.Walks.Single(w => w.Entity.Uid == 16);
             unstar.PrimaryCommand.Execute(unstar.Entity);
-            await Task.Delay(200);
+            await WalkRun.Until(() => favourites.Walks.All(w => w.Entity.Uid != 16));
             Assert.DoesNotContain(16, favourites.Walks.Select(w => w.Entity.Uid));
             Assert.DoesNotContain(16, await Mvx.IoCProvider.Resolve<IListStorageService>().Read(StorageList.FAVOURITES));
             favourites.ViewDisappearing();

@@ -42,15 +42,6 @@ namespace DranoRio.Tests.Jobs
 
         private static void Answer(params string[] lines) => Console.SetIn(new StringReader(string.Join("\n", lines) + "\n"));
 
-        private static async Task Until(Func<bool> condition)
-        {
-            for (var i = 0; i < 200 && !condition(); i++)
-            {
-                await Task.Delay(50);
-            }
-            Assert.True(condition());
-        }
-
         [Fact]
         public async Task J13_a_walk_language_downloaded_from_its_preview_is_stored_with_its_media_and_started_offline_until_removed()
         {
@@ -67,7 +58,7 @@ namespace DranoRio.Tests.Jobs
 
             Answer("y");
             german.DownloadCommand.Execute(null);
-            await Until(() => german.IsStored && german.Size > 0);
+            await WalkRun.Until(() => german.IsStored && german.Size > 0);
 
             Assert.True(File.Exists(Stored("12", "de", "data.json")));
             Assert.True(File.Exists(Stored("12", "de", "walk-12.png")));
@@ -87,7 +78,7 @@ namespace DranoRio.Tests.Jobs
 
             Answer("y");
             german.RemoveCommand.Execute(null);
-            await Until(() => !german.IsStored);
+            await WalkRun.Until(() => !german.IsStored);
             Assert.False(Directory.Exists(Stored("12", "de")));
         }
 
