@@ -10,7 +10,6 @@ using AndroidX.CardView.Widget;
 using AndroidX.ConstraintLayout.Widget;
 using AndroidX.RecyclerView.Widget;
 using AndroidX.SwipeRefreshLayout.Widget;
-using DranoRio.Core;
 using DranoRio.Droid.Components.Controls;
 using MvvmCross;
 using MvvmCross.Base;

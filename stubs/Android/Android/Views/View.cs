@@ -33,6 +33,16 @@ namespace Android.Views
 
         public bool Clickable { get; set; }
 
+        public bool Activated { get; set; }
+
+        public string ContentDescription { get; set; }
+
+        public event System.EventHandler LongClick
+        {
+            add { }
+            remove { }
+        }
+
         public void StartAnimation(Android.Views.Animations.Animation animation)
         {
             animation.Run();

@@ -21,6 +21,28 @@ namespace Android.Widget
 
         public string Text { get; set; }
 
+        public string Hint { get; set; }
+
+        /// <summary>
+        /// Nobody types here, so the text-change events are never raised.
+        /// </summary>
+        public event EventHandler TextChanged
+        {
+            add { }
+            remove { }
+        }
+
+        public event EventHandler AfterTextChanged
+        {
+            add { }
+            remove { }
+        }
+
+        public void SetText(string text, BufferType type)
+        {
+            Text = text;
+        }
+
         public Java.Lang.ICharSequence TextFormatted { get; set; }
 
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
@@ -43,6 +65,15 @@ namespace Android.Widget
         {
         }
     
+        public sealed class BufferType : Java.Lang.Object
+        {
+            private BufferType()
+            {
+            }
+
+            public static BufferType Normal { get; } = new BufferType();
+        }
+
         public class EditorActionEventArgs : EventArgs
         {
             public EditorActionEventArgs(Android.Views.InputMethods.ImeAction actionId)

@@ -8,6 +8,21 @@ namespace MvvmCross.DroidX.RecyclerView
     {
         public MvxRecyclerAdapter Adapter { get; set; }
 
+        /// <summary>
+        /// The adapter's items; without an adapter there are none.
+        /// </summary>
+        public System.Collections.IEnumerable ItemsSource
+        {
+            get => Adapter?.ItemsSource;
+            set
+            {
+                if (Adapter != null)
+                {
+                    Adapter.ItemsSource = value;
+                }
+            }
+        }
+
         public override Adapter GetAdapter()
         {
             return Adapter;

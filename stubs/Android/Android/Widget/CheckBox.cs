@@ -1,0 +1,7 @@
+// Stands in for Mono.Android's Android.Widget.CheckBox.
+namespace Android.Widget
+{
+    public class CheckBox : CompoundButton
+    {
+    }
+}

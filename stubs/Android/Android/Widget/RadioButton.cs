@@ -1,0 +1,7 @@
+// Stands in for Mono.Android's Android.Widget.RadioButton.
+namespace Android.Widget
+{
+    public class RadioButton : CompoundButton
+    {
+    }
+}
