@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using Android.App;
+using Android.Content;
 using DranoRio.Enumeration.Enums;
 using DranoRio.Framework.Navigation.Parameters;
 using DranoRio.Services.Interfaces.Remote;
@@ -12,21 +14,22 @@ using DranoRio.ViewModels.Web;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
+using MvvmCross.Platforms.Android;
 using Xamarin.Essentials;
 using Xunit;
 
 namespace DranoRio.Tests.Jobs
 {
     /// <summary>
-    /// The start screen's "more" menu: support mail, imprint and the create-walk page; and the
+    /// The start screen's "more" menu: support mail, imprint, the create-walk page and rating the app; and the
     /// walk's report and bug report mails.
     /// </summary>
     [Collection("App")]
-    public class J12J16J17MenuTests
+    public class J12J16To18MenuTests
     {
         private readonly AppFixture _app;
 
-        public J12J16J17MenuTests(AppFixture app)
+        public J12J16To18MenuTests(AppFixture app)
         {
             _app = app;
         }
@@ -168,5 +171,34 @@ namespace DranoRio.Tests.Jobs
                 page.ViewDisappearing();
             }
         }
-    }
+
+        [Fact]
+        public async Task J18_rating_opens_the_store_page_of_the_app()
+        {
+            var menu = await Menu();
+            var top = (MvxAndroidCurrentTopActivity)Mvx.IoCProvider.Resolve<IMvxAndroidCurrentTopActivity>();
+            var shown = top.Activity;
+            var activity = new StartedActivity();
+            top.Activity = activity;
+            try
+            {
+                menu.RateAppCommand.Execute(null);
+            }
+            finally
+            {
+                top.Activity = shown;
+            }
+
+            var intent = Assert.Single(activity.Started);
+            Assert.Equal(Intent.ActionView, intent.Action);
+            Assert.Equal("market://details?id=" + Application.Context.PackageName, intent.DataString);
+        }
+
+        private class StartedActivity : AndroidX.Fragment.App.FragmentActivity
+        {
+            public List<Intent> Started { get; } = new List<Intent>();
+
+            public override void StartActivity(Intent intent) => Started.Add(intent);
+        }
+}
 }
