@@ -13,6 +13,7 @@ using DranoRio.Droid;
 using DranoRio.Services.Implementations.Remote;
 using FenbeFen.Plugin.Directions.Droid.Tasks;
 using MvvmCross;
+using MvvmCross.Platforms.Android;
 using MvvmCross.Platforms.Android.Core;
 using MvvmCross.Platforms.Android.Presenters;
 using MvvmCross.Presenters;
@@ -21,8 +22,8 @@ using Stubs.Server;
 namespace Stubs.Launcher
 {
     /// <summary>
-    /// Prints the stub server's URL, then one line per view shown, and exits once the app has
-    /// started.
+    /// Prints the stub server's URL, then one line per view shown, and once the app has started the
+    /// activity on top; then it exits.
     /// </summary>
     public static class Program
     {
@@ -58,6 +59,7 @@ namespace Stubs.Launcher
                 var presenter = (MvxAndroidViewPresenter)Mvx.IoCProvider.Resolve<IMvxViewPresenter>();
                 Mvx.IoCProvider.RegisterSingleton<IMvxViewPresenter>(new ViewHost(presenter, Console.Out));
                 await setup.RunAppStartAsync();
+                Console.WriteLine($"on top: {Mvx.IoCProvider.Resolve<IMvxAndroidCurrentTopActivity>().Activity?.GetType().Name}");
             }
             return 0;
         }

@@ -1,8 +1,21 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using Acr.Settings;
+using Android.App;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using DranoRio.Droid;
 using DranoRio.Services.Implementations.Remote;
 using FenbeFen.Plugin.Directions.Droid.Tasks;
+using FenbeFen.Plugin.Notifications;
+using Google.Android.Material.Snackbar;
+using MvvmCross;
+using MvvmCross.Platforms.Android;
+using MvvmCross.Platforms.Android.Core;
+using MvvmCross.Presenters;
 using Newtonsoft.Json.Linq;
 using Stubs.Server;
 using Xamarin.Essentials;
@@ -12,7 +25,8 @@ namespace DranoRio.Tests.Core
 {
     /// <summary>
     /// The app as the launcher starts it, once per test run: its own data and documents folders,
-    /// the stub server as backend, and the setup sequence run.
+    /// the stub server as backend, BaseApplication and its OnCreate, the Setup, then the app start,
+    /// with the presenter wrapped to record what is shown.
     /// </summary>
     public sealed class AppFixture : IDisposable
     {
@@ -31,13 +45,36 @@ namespace DranoRio.Tests.Core
             CrossSettings.Current.Set(App.MATOMO_URL_KEY, Server.BaseUrl);
             CrossSettings.Current.Set(DirectionRequestTask.DIRECTIONS_URL_KEY, Server.DirectionsUrl);
 
-            Setup = new TestSetup();
-            Setup.Initialize();
+            var application = new BaseApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
+            application.OnCreate();
+            var setup = MvxAndroidSetupSingleton.EnsureSingletonAvailable(application);
+            setup.EnsureInitialized();
+            Views = new ViewRecorder((Droid.Presenter.ViewPresenter)Mvx.IoCProvider.Resolve<IMvxViewPresenter>());
+            Mvx.IoCProvider.RegisterSingleton<IMvxViewPresenter>(Views);
+            Task.Run(() => setup.RunAppStartAsync()).Wait();
         }
 
         public StubServer Server { get; }
 
-        public TestSetup Setup { get; }
+        public ViewRecorder Views { get; }
+
+        public Activity TopActivity => Mvx.IoCProvider.Resolve<IMvxAndroidCurrentTopActivity>().Activity;
+
+        /// <summary>
+        /// The title of the banner shown on the activity (by default the one on top), or null: 006
+        /// shows it as a Snackbar in the activity's content view.
+        /// </summary>
+        public string Banner(Activity activity = null)
+        {
+            var content = (ViewGroup)(activity ?? TopActivity).FindViewById(Android.Resource.Id.Content);
+            var banner = Enumerable.Range(0, content.ChildCount).Select(content.GetChildAt).OfType<Snackbar.SnackbarLayout>().LastOrDefault();
+            return ((TextView)banner?.GetChildAt(0))?.Text.Split('\n')[0];
+        }
+
+        /// <summary>
+        /// Closes the banner shown, so that a banner read later is a new one.
+        /// </summary>
+        public void DismissBanner() => Mvx.IoCProvider.Resolve<INotificationService>().Dismiss();
 
         /// <summary>
         /// As if the app had never stored these settings (the app itself never removes one).

@@ -1,8 +1,11 @@
 using System.Linq;
 using System.Threading.Tasks;
+using DranoRio.Droid.Views.Search;
 using DranoRio.Utils.Extensions;
 using DranoRio.ViewModels.Main;
 using DranoRio.ViewModels.Search;
+using MvvmCross;
+using MvvmCross.Navigation;
 using Xunit;
 
 namespace DranoRio.Tests.Core
@@ -17,12 +20,20 @@ namespace DranoRio.Tests.Core
             _app = app;
         }
 
+        /// <summary>
+        /// An activity shown is the activity on top, with its view model, until it is closed.
+        /// </summary>
         [Fact]
-        public async Task The_app_start_shows_the_start_screen()
+        public async Task The_search_tile_puts_the_search_on_top_until_it_is_closed()
         {
-            await _app.Setup.StartAsync();
+            var below = _app.TopActivity;
+            var since = _app.Views.Shown.Count;
+            await (await _app.Views.StartScreen()).NavigateExploreCommand.ExecuteAsync("Park");
+            var search = await _app.Views.WaitFor<ListSearchViewModel>(since);
 
-            Assert.IsType<StartViewModel>(_app.Setup.Shown.First());
+            Assert.Same(search, Assert.IsType<ListSearchView>(_app.TopActivity).ViewModel);
+            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Close(search);
+            Assert.Same(below, _app.TopActivity);
         }
 
         [Theory]
@@ -30,13 +41,12 @@ namespace DranoRio.Tests.Core
         [InlineData("https://www.city-tours.example/app/open?walk=12")]
         public async Task A_link_launch_opens_the_scanner_with_the_links_query(string link)
         {
-            await _app.Setup.StartAsync();
-            var start = (StartViewModel)_app.Setup.Shown.First();
+            var start = (StartViewModel)_app.Views.Shown.First();
 
             start.LaunchCommand.Execute(link);
             await start.LaunchTask.Task;
 
-            var scanner = Assert.IsType<ScannerViewModel>(_app.Setup.Shown.Last());
+            var scanner = Assert.IsType<ScannerViewModel>(_app.Views.Shown.Last());
             Assert.Equal("https://www.tourguide.example/app/open?walk=12", scanner.InitMetaValue);
         }
 

@@ -58,8 +58,7 @@ namespace DranoRio.Tests.Core
         [Fact]
         public async Task Failed_requests_give_no_result_and_only_an_unsuppressed_server_failure_is_shown()
         {
-            var banners = _app.Setup.Notifications.Built;
-            var before = banners.Count;
+            _app.DismissBanner();
 
             Assert.Null(await Brandings.GetBrandingByProfile(999));
 
@@ -68,10 +67,10 @@ namespace DranoRio.Tests.Core
             try
             {
                 Assert.Null(await Mvx.IoCProvider.Resolve<IDeferredInstallService>().MatchReferrer("an.museum"));
-                Assert.Equal(before, banners.Count);
+                Assert.Null(_app.Banner());
 
                 Assert.Null(await Brandings.GetBrandings());
-                Assert.Equal(before + 1, banners.Count);
+                Assert.NotNull(_app.Banner());
             }
             finally
             {

@@ -2,10 +2,6 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using DranoRio.Services.Interfaces.Offline;
-using FenbeFen.Plugin.Matomo.Droid;
-using FenbeFen.Plugin.Matomo;
-using FenbeFen.Plugin.Notifications;
-using Microsoft.Extensions.DependencyInjection;
 using Shiny;
 using Shiny.Jobs;
 using Xunit;
@@ -31,12 +27,6 @@ namespace DranoRio.Tests.Core
         [InlineData("FlagOfflineUpdatesForBrandings", false, true)]
         public async Task The_flag_job_flags_the_storage_its_parameter_names(string job, bool walkFlagged, bool brandingFlagged)
         {
-            // As BaseApplication starts Shiny with the Android plugins' services.
-            ShinyHost.Init(new Startup(), services =>
-            {
-                services.AddSingleton<IMatomo, Analytics>();
-                services.AddSingleton<INotificationService, FenbeFen.Plugin.Notifications.Droid.NotificationService>();
-            });
             var storage = ShinyHost.Resolve<IOfflineStorageService>();
             var resolver = ShinyHost.Resolve<IOfflineResolverService>();
 

@@ -6,10 +6,6 @@ using DranoRio.Services.Interfaces;
 using DranoRio.Services.Interfaces.Offline;
 using DranoRio.Tests.Core;
 using DranoRio.ViewModels.Offline;
-using FenbeFen.Plugin.Matomo;
-using FenbeFen.Plugin.Matomo.Droid;
-using FenbeFen.Plugin.Notifications;
-using Microsoft.Extensions.DependencyInjection;
 using MvvmCross.Commands;
 using MvvmCross.Logging;
 using Shiny;
@@ -28,11 +24,6 @@ namespace DranoRio.Tests.Faults
 
         public OfflineFaultTests(AppFixture app)
         {
-            ShinyHost.Init(new Startup(), services =>
-            {
-                services.AddSingleton<IMatomo, Analytics>();
-                services.AddSingleton<INotificationService, FenbeFen.Plugin.Notifications.Droid.NotificationService>();
-            });
             _storage = ShinyHost.Resolve<IOfflineStorageService>();
             _resolver = ShinyHost.Resolve<IOfflineResolverService>();
         }

@@ -10,10 +10,6 @@ using DranoRio.Services.Interfaces.Remote;
 using DranoRio.Tests.Core;
 using DranoRio.ViewModels.Preferences.Fragments;
 using DranoRio.ViewModels.Search;
-using FenbeFen.Plugin.Matomo;
-using FenbeFen.Plugin.Matomo.Droid;
-using FenbeFen.Plugin.Notifications;
-using Microsoft.Extensions.DependencyInjection;
 using MvvmCross;
 using Shiny;
 using Shiny.Jobs;
@@ -39,9 +35,9 @@ namespace DranoRio.Tests.Faults
         {
             await Mvx.IoCProvider.Resolve<IBrandingService>().StoreDefault();
             MoveTo("51.05,13.74");
-            var since = _app.Setup.Shown.Count;
-            await (await _app.Setup.StartScreen()).NavigateMapSearchCommand.ExecuteAsync();
-            var map = await _app.Setup.WaitFor<MapSearchViewModel>(since);
+            var since = _app.Views.Shown.Count;
+            await (await _app.Views.StartScreen()).NavigateMapSearchCommand.ExecuteAsync();
+            var map = await _app.Views.WaitFor<MapSearchViewModel>(since);
             map.ViewCreated();
             map.ViewAppearing();
             try
@@ -91,11 +87,6 @@ namespace DranoRio.Tests.Faults
         {
             var key = Preference.OFFLINE_DOWNLOAD_MODE.GetAttribute<SettingAttribute>().StorageKey;
             CrossSettings.Current.Set(key, ((int)OfflineDownloadMode.ALWAYS).ToString());
-            ShinyHost.Init(new Startup(), services =>
-            {
-                services.AddSingleton<IMatomo, Analytics>();
-                services.AddSingleton<INotificationService, FenbeFen.Plugin.Notifications.Droid.NotificationService>();
-            });
             var jobs = ShinyHost.Resolve<IJobManager>();
             _app.ForgetSettings(key);
 

@@ -6,10 +6,6 @@ using DranoRio.Framework.Messages;
 using DranoRio.Services.Interfaces.Offline;
 using DranoRio.Services.Interfaces.Remote;
 using DranoRio.Tests.Core;
-using FenbeFen.Plugin.Matomo;
-using FenbeFen.Plugin.Matomo.Droid;
-using FenbeFen.Plugin.Notifications;
-using Microsoft.Extensions.DependencyInjection;
 using MvvmCross.Plugin.Messenger;
 using Shiny;
 using Shiny.Jobs;
@@ -23,12 +19,6 @@ namespace DranoRio.Tests.Jobs
     {
         public BackgroundJobTests(AppFixture app)
         {
-            // As BaseApplication starts Shiny with the Android plugins' services.
-            ShinyHost.Init(new Startup(), services =>
-            {
-                services.AddSingleton<IMatomo, Analytics>();
-                services.AddSingleton<INotificationService, FenbeFen.Plugin.Notifications.Droid.NotificationService>();
-            });
         }
 
         /// <summary>The stored current branding was fetched before the server's last change.</summary>

@@ -6,10 +6,10 @@ using Android.Views;
 using DranoRio.Framework.Messages;
 using DranoRio.Services.Interfaces;
 using DranoRio.Tests.Core;
+using DranoRio.Utils.Extensions;
 using DranoRio.ViewModels.WalkView.Fragments;
 using DranoRio.ViewModels.WalkView.Fragments.Station;
 using DranoRio.ViewModels.WalkView.Fragments.Target;
-using FenbeFen.Plugin.Notifications;
 using FenbeFen.Plugin.Referrer;
 using FenbeFen.Plugin.SettingsDialog;
 using MvvmCross;
@@ -34,21 +34,18 @@ namespace DranoRio.Tests.Jobs
         [Fact]
         public async Task Going_offline_in_a_walk_shows_the_network_banner_and_coming_back_dismisses_it()
         {
-            var banners = new FenbeFen.Plugin.Notifications.Droid.NotificationService();
-            Mvx.IoCProvider.RegisterSingleton<INotificationService>(banners);
             try
             {
                 await StartAsync(_app, 12, stationId: 101);
 
                 Connectivity.NetworkAccess = NetworkAccess.None;
-                Assert.True(banners.IsNotificationVisible);
+                Assert.Equal("NoConnectionTitle".Localize(string.Empty, "NetworkService"), _app.Banner());
                 Connectivity.NetworkAccess = NetworkAccess.Internet;
-                Assert.False(banners.IsNotificationVisible);
+                Assert.Null(_app.Banner());
             }
             finally
             {
                 Connectivity.NetworkAccess = NetworkAccess.Internet;
-                Mvx.IoCProvider.RegisterSingleton<INotificationService>(_app.Setup.Notifications);
             }
         }
 
@@ -100,11 +97,11 @@ namespace DranoRio.Tests.Jobs
             walk.NavigateTargetStationCommand.Execute(null);
             var navigate = Appear(Shown<NavigateViewModel>(_app));
 
-            Assert.Equal(WindowManagerFlags.KeepScreenOn, _app.Setup.Activity.Window.Flags);
+            Assert.Equal(WindowManagerFlags.KeepScreenOn, _app.TopActivity.Window.Flags);
             navigate.ViewDisappearing();
             navigate.ViewDestroy();
 
-            Assert.Equal(0, (int)_app.Setup.Activity.Window.Flags);
+            Assert.Equal(0, (int)_app.TopActivity.Window.Flags);
         }
 
         [Fact]

@@ -41,7 +41,7 @@ namespace DranoRio.Tests.Jobs
         /// </summary>
         private async Task<StartViewModel> FirstLaunch(string referrer, int since)
         {
-            await _app.Setup.StartScreen();
+            await _app.Views.StartScreen();
             _app.ForgetSettings("__branding", "__hasLaunchedBefore", InstallReferrerClient.ReferrerKey);
             if (referrer == null)
             {
@@ -52,7 +52,7 @@ namespace DranoRio.Tests.Jobs
                 CrossSettings.Current.Set(InstallReferrerClient.ReferrerKey, referrer);
             }
             await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<StartViewModel>();
-            var start = await _app.Setup.WaitFor<StartViewModel>(since);
+            var start = await _app.Views.WaitFor<StartViewModel>(since);
             start.LaunchCommand.Execute(null);
             return start;
         }
@@ -60,14 +60,14 @@ namespace DranoRio.Tests.Jobs
         [Fact]
         public async Task J01_a_first_launch_without_a_link_stores_the_branding_chosen_from_the_list()
         {
-            var since = _app.Setup.Shown.Count;
+            var since = _app.Views.Shown.Count;
             var start = await FirstLaunch(null, since);
-            var selection = await _app.Setup.WaitFor<BrandingViewModel>(since);
+            var selection = await _app.Views.WaitFor<BrandingViewModel>(since);
             try
             {
                 Assert.False(selection.IsBackEnabled);
                 await selection.ShowInitialViewModelsCommand.ExecuteAsync();
-                var list = await _app.Setup.WaitFor<BrandingListViewModel>(since);
+                var list = await _app.Views.WaitFor<BrandingListViewModel>(since);
                 await list.LoadBrandingsTask.Task;
                 Assert.Equal(new[] { 0, 5, 7 }, list.Brandings.Select(b => b.Profile.Uid));
 
@@ -97,21 +97,21 @@ namespace DranoRio.Tests.Jobs
         public async Task J01_a_walk_code_scanned_in_the_selection_from_the_settings_switches_to_its_branding()
         {
             await Brandings.StoreDefault();
-            var since = _app.Setup.Shown.Count;
+            var since = _app.Views.Shown.Count;
             await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<MainPreferenceViewModel>();
-            await (await _app.Setup.WaitFor<MainPreferenceViewModel>(since)).ShowBrandingSelectionCommand.ExecuteAsync();
-            var selection = await _app.Setup.WaitFor<BrandingViewModel>(since);
+            await (await _app.Views.WaitFor<MainPreferenceViewModel>(since)).ShowBrandingSelectionCommand.ExecuteAsync();
+            var selection = await _app.Views.WaitFor<BrandingViewModel>(since);
             try
             {
                 Assert.True(selection.IsBackEnabled);
                 await selection.ShowInitialViewModelsCommand.ExecuteAsync();
-                var scan = await _app.Setup.WaitFor<BrandingScanViewModel>(since);
+                var scan = await _app.Views.WaitFor<BrandingScanViewModel>(since);
 
                 Assert.True(await scan.ProcessMetaValue("dradenex://scan?walk=14&in=selection"));
-                await WalkRun.Until(() => _app.Setup.Closed.Contains(selection));
+                await WalkRun.Until(() => _app.Views.Closed.Contains(selection));
 
                 Assert.Equal(5, Brandings.Current.Profile.Uid);
-                Assert.Contains(selection, _app.Setup.Closed);
+                Assert.Contains(selection, _app.Views.Closed);
             }
             finally
             {
@@ -123,15 +123,15 @@ namespace DranoRio.Tests.Jobs
         [Fact]
         public async Task J02_a_first_launch_after_a_linked_install_opens_the_linked_station()
         {
-            var since = _app.Setup.Shown.Count;
+            var since = _app.Views.Shown.Count;
             try
             {
                 await FirstLaunch("utm_source=plakat&referrer=an.flussufer-station", since);
-                var scanner = await _app.Setup.WaitFor<ScannerViewModel>(since);
+                var scanner = await _app.Views.WaitFor<ScannerViewModel>(since);
                 // As the scanner view does when it resumes.
                 scanner.ProcessMetaCommand.Execute(scanner.InitMetaValue);
 
-                var preview = await _app.Setup.WaitFor<StationPreviewViewModel>(since);
+                var preview = await _app.Views.WaitFor<StationPreviewViewModel>(since);
                 Assert.Equal((14, 104), (preview.Walk.Uid, preview.Station.Uid));
                 Assert.Equal(5, Brandings.Current.Profile.Uid);
                 Assert.True(Mvx.IoCProvider.Resolve<IDeferredInstallService>().IsLocked);
@@ -192,16 +192,16 @@ namespace DranoRio.Tests.Jobs
         public async Task J03_a_link_opens_its_preview(string link, System.Type preview)
         {
             await Brandings.StoreDefault();
-            var start = await _app.Setup.StartScreen();
-            var since = _app.Setup.Shown.Count;
+            var start = await _app.Views.StartScreen();
+            var since = _app.Views.Shown.Count;
 
             start.LaunchCommand.Execute(link);
             await start.LaunchTask.Task;
-            var scanner = await _app.Setup.WaitFor<ScannerViewModel>(since);
+            var scanner = await _app.Views.WaitFor<ScannerViewModel>(since);
             scanner.ProcessMetaCommand.Execute(scanner.InitMetaValue);
 
-            await _app.Setup.WaitFor<BasePreviewViewModel>(since);
-            Assert.IsType(preview, _app.Setup.Shown.Last());
+            await _app.Views.WaitFor<BasePreviewViewModel>(since);
+            Assert.IsType(preview, _app.Views.Shown.Last());
         }
     }
 }

@@ -29,12 +29,12 @@ namespace DranoRio.Tests.Jobs
         private async Task<ExploreViewModel> Explore(string term)
         {
             await Mvx.IoCProvider.Resolve<IBrandingService>().StoreDefault();
-            var since = _app.Setup.Shown.Count;
-            var start = await _app.Setup.StartScreen();
+            var since = _app.Views.Shown.Count;
+            var start = await _app.Views.StartScreen();
 
             await start.NavigateExploreCommand.ExecuteAsync(term);
-            await (await _app.Setup.WaitFor<ListSearchViewModel>(since)).ShowInitialViewModelsCommand.ExecuteAsync();
-            var explore = await _app.Setup.WaitFor<ExploreViewModel>(since);
+            await (await _app.Views.WaitFor<ListSearchViewModel>(since)).ShowInitialViewModelsCommand.ExecuteAsync();
+            var explore = await _app.Views.WaitFor<ExploreViewModel>(since);
             await explore.LoadWalksTask.Task;
             return explore;
         }
@@ -45,25 +45,27 @@ namespace DranoRio.Tests.Jobs
         [InlineData("Zeppelin", new int[0])]
         public async Task J04_a_term_from_the_start_screen_lists_the_matching_walks_newest_first_or_tells_of_none(string term, int[] walks)
         {
-            var banners = _app.Setup.Notifications.Titles.Count;
+            _app.DismissBanner();
             var explore = await Explore(term);
 
             Assert.Equal(walks, explore.Walks.Select(w => w.Entity.Uid));
             Assert.Equal(walks.Length, explore.TotalCount);
-            Assert.Equal(walks.Length == 0, _app.Setup.Notifications.Titles.Skip(banners).Contains("NoResultTitle".Localize("", "SearchViewModel")));
+            Assert.Equal(walks.Length == 0 ? "NoResultTitle".Localize("", "SearchViewModel") : null, _app.Banner());
         }
 
         [Fact]
         public async Task J04_a_search_without_network_warns_and_loads_once_the_network_is_back()
         {
             Connectivity.NetworkAccess = NetworkAccess.None;
+            // The screens earlier tests left appeared warn first, on the screen then on top.
+            _app.DismissBanner();
             ExploreViewModel explore = null;
             try
             {
                 explore = await Explore("Park");
                 explore.ViewAppearing();
                 Assert.Empty(explore.Walks);
-                Assert.Equal("NoConnectionTitle".Localize(string.Empty, "NetworkService"), _app.Setup.Notifications.Titles.Last());
+                Assert.Equal("NoConnectionTitle".Localize(string.Empty, "NetworkService"), _app.Banner());
 
                 Connectivity.NetworkAccess = NetworkAccess.Internet;
                 await explore.LoadWalksTask.Task;
@@ -81,10 +83,10 @@ namespace DranoRio.Tests.Jobs
         public async Task J05_a_category_switched_off_in_the_filter_leaves_its_walks_out_of_the_next_search()
         {
             var explore = await Explore(null);
-            var since = _app.Setup.Shown.Count;
+            var since = _app.Views.Shown.Count;
 
             var closed = explore.NavigateFilterCommand.ExecuteAsync();
-            var filter = await _app.Setup.WaitFor<SearchFilterViewModel>(since);
+            var filter = await _app.Views.WaitFor<SearchFilterViewModel>(since);
             filter.ViewAppearing();
             filter.Categories.Single(c => c.Categorie == DranoRio.Enumeration.Enums.WalkCategorie.CITY_GUIDE).IsSearchEnabled = false;
             try
@@ -107,11 +109,11 @@ namespace DranoRio.Tests.Jobs
         {
             await Mvx.IoCProvider.Resolve<IBrandingService>().StoreDefault();
             CrossSettings.Current.Set(MvxSettingsLocationWatcher.PositionKey, "51.05,13.74");
-            var since = _app.Setup.Shown.Count;
-            var start = await _app.Setup.StartScreen();
+            var since = _app.Views.Shown.Count;
+            var start = await _app.Views.StartScreen();
 
             await start.NavigateMapSearchCommand.ExecuteAsync();
-            var map = await _app.Setup.WaitFor<MapSearchViewModel>(since);
+            var map = await _app.Views.WaitFor<MapSearchViewModel>(since);
             map.ViewCreated();
             map.ViewAppearing();
             try

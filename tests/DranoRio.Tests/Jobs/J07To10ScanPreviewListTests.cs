@@ -33,9 +33,11 @@ namespace DranoRio.Tests.Jobs
         private async Task<ScannerViewModel> Scan(string code, int since)
         {
             await Brandings.StoreDefault();
-            var start = await _app.Setup.StartScreen();
+            // A screen dismisses its banner as it disappears; the earlier scanners here never did.
+            _app.DismissBanner();
+            var start = await _app.Views.StartScreen();
             await start.NavigateQRSearchCommand.ExecuteAsync();
-            var scanner = await _app.Setup.WaitFor<ScannerViewModel>(since);
+            var scanner = await _app.Views.WaitFor<ScannerViewModel>(since);
             scanner.ProcessMetaCommand.Execute(code);
             return scanner;
         }
@@ -43,13 +45,13 @@ namespace DranoRio.Tests.Jobs
         [Fact]
         public async Task J07_J08_a_scanned_walk_code_previews_the_walk_in_the_chosen_language_and_starts_it()
         {
-            var since = _app.Setup.Shown.Count;
+            var since = _app.Views.Shown.Count;
             var scanner = await Scan("dradenex://scan?walk=16", since);
-            var preview = await _app.Setup.WaitFor<WalkPreviewViewModel>(since);
+            var preview = await _app.Views.WaitFor<WalkPreviewViewModel>(since);
 
             preview.StartCommand.Execute(null);
 
-            var walk = await _app.Setup.WaitFor<FragmentViewModel>(since);
+            var walk = await _app.Views.WaitFor<FragmentViewModel>(since);
             Assert.True(await scanner.ProcessMetaTask.Task);
             Assert.Equal(16, walk.Walk.Uid);
             Assert.Equal(new[] { 108 }, walk.Walk.Navigation.Stations.Select(s => s.Uid));
@@ -58,9 +60,9 @@ namespace DranoRio.Tests.Jobs
         [Fact]
         public async Task J08_a_walk_preview_loads_another_language_and_closing_it_starts_nothing()
         {
-            var since = _app.Setup.Shown.Count;
+            var since = _app.Views.Shown.Count;
             var scanner = await Scan("dradenex://scan?walk=12&lang=x", since);
-            var preview = await _app.Setup.WaitFor<WalkPreviewViewModel>(since);
+            var preview = await _app.Views.WaitFor<WalkPreviewViewModel>(since);
 
             preview.ChangeTranslationCommand.Execute(preview.Walk.Translations.Single(t => t.Locale == "en"));
             await preview.LoadTranslationTask.Task;
@@ -68,7 +70,7 @@ namespace DranoRio.Tests.Jobs
             await preview.CloseCommand.ExecuteAsync();
 
             Assert.False(await scanner.ProcessMetaTask.Task);
-            Assert.Empty(_app.Setup.Shown.Skip(since).OfType<FragmentViewModel>());
+            Assert.Empty(_app.Views.Shown.Skip(since).OfType<FragmentViewModel>());
         }
 
         [Theory]
@@ -76,13 +78,13 @@ namespace DranoRio.Tests.Jobs
         [InlineData("dradenex://scan?station=103", 12, 103)]
         public async Task J07_J08_a_scanned_station_starts_its_walk_there(string code, int walkId, int stationId)
         {
-            var since = _app.Setup.Shown.Count;
+            var since = _app.Views.Shown.Count;
             await Scan(code, since);
-            var preview = await _app.Setup.WaitFor<BasePreviewViewModel>(since);
+            var preview = await _app.Views.WaitFor<BasePreviewViewModel>(since);
 
             preview.StartCommand.Execute((preview as WalkListPreviewViewModel)?.Walks.Single());
 
-            var walk = await _app.Setup.WaitFor<FragmentViewModel>(since);
+            var walk = await _app.Views.WaitFor<FragmentViewModel>(since);
             Assert.Equal((walkId, stationId), (walk.Walk.Uid, walk.Destination.Uid));
         }
 
@@ -93,16 +95,16 @@ namespace DranoRio.Tests.Jobs
         [Fact]
         public async Task J08_a_station_of_another_branding_is_previewed_after_its_branding_is_confirmed()
         {
-            var since = _app.Setup.Shown.Count;
+            var since = _app.Views.Shown.Count;
             try
             {
                 await Scan("dradenex://scan?walk=14&station=104", since);
-                var conflict = await _app.Setup.WaitFor<BrandingPreviewViewModel>(since);
+                var conflict = await _app.Views.WaitFor<BrandingPreviewViewModel>(since);
                 Assert.Equal(5, conflict.Preview.Profile.Uid);
 
                 await conflict.ConfirmCommand.ExecuteAsync();
 
-                var preview = await _app.Setup.WaitFor<StationPreviewViewModel>(since);
+                var preview = await _app.Views.WaitFor<StationPreviewViewModel>(since);
                 Assert.Equal((14, 104), (preview.Walk.Uid, preview.Station.Uid));
                 Assert.Equal(5, Brandings.Current.Profile.Uid);
             }
@@ -115,15 +117,15 @@ namespace DranoRio.Tests.Jobs
         [Fact]
         public async Task J07_a_scanned_branding_code_is_stored_once_confirmed()
         {
-            var since = _app.Setup.Shown.Count;
+            var since = _app.Views.Shown.Count;
             try
             {
                 var scanner = await Scan("dradenex://scan?profile=7", since);
-                await (await _app.Setup.WaitFor<BrandingPreviewViewModel>(since)).ConfirmCommand.ExecuteAsync();
+                await (await _app.Views.WaitFor<BrandingPreviewViewModel>(since)).ConfirmCommand.ExecuteAsync();
 
                 Assert.True(await scanner.ProcessMetaTask.Task);
                 Assert.Equal(7, Brandings.Current.Profile.Uid);
-                Assert.Equal("BrandingChangedTitle".Localize("", nameof(ScannerViewModel)), _app.Setup.Notifications.Titles.Last());
+                Assert.Equal("BrandingChangedTitle".Localize("", nameof(ScannerViewModel)), _app.Banner());
             }
             finally
             {
@@ -138,24 +140,24 @@ namespace DranoRio.Tests.Jobs
         [InlineData("dradenex://scan?profile=8", "ProcessError")]
         public async Task J07_a_bad_code_is_answered_with_a_message_and_no_preview(string code, string title)
         {
-            var since = _app.Setup.Shown.Count;
+            var since = _app.Views.Shown.Count;
             var scanner = await Scan(code, since);
 
             Assert.False(await scanner.ProcessMetaTask.Task);
-            Assert.Equal(title.Localize("", nameof(ScannerViewModel)), _app.Setup.Notifications.Titles.Last());
-            Assert.Equal(scanner, _app.Setup.Shown.Last());
+            Assert.Equal(title.Localize("", nameof(ScannerViewModel)), _app.Banner());
+            Assert.Equal(scanner, _app.Views.Shown.Last());
         }
 
         [Fact]
         public async Task J09_a_walk_starred_in_the_search_is_listed_in_the_favourites_until_unstarred_there()
         {
             await Brandings.StoreDefault();
-            var start = await _app.Setup.StartScreen();
-            var since = _app.Setup.Shown.Count;
+            var start = await _app.Views.StartScreen();
+            var since = _app.Views.Shown.Count;
             await start.NavigateExploreCommand.ExecuteAsync(null);
-            await (await _app.Setup.WaitFor<ListSearchViewModel>(since)).ShowInitialViewModelsCommand.ExecuteAsync();
-            var explore = await _app.Setup.WaitFor<ExploreViewModel>(since);
-            var favourites = await _app.Setup.WaitFor<FavouriteViewModel>(since);
+            await (await _app.Views.WaitFor<ListSearchViewModel>(since)).ShowInitialViewModelsCommand.ExecuteAsync();
+            var explore = await _app.Views.WaitFor<ExploreViewModel>(since);
+            var favourites = await _app.Views.WaitFor<FavouriteViewModel>(since);
             await explore.LoadWalksTask.Task;
 
             var star = explore.Walks.Single(w => w.Entity.Uid == 16);
@@ -177,17 +179,17 @@ namespace DranoRio.Tests.Jobs
         [Fact]
         public async Task J10_a_started_walk_is_listed_in_the_history()
         {
-            var since = _app.Setup.Shown.Count;
+            var since = _app.Views.Shown.Count;
             await Scan("dradenex://scan?walk=16&from=history", since);
-            (await _app.Setup.WaitFor<WalkPreviewViewModel>(since)).StartCommand.Execute(null);
-            var walk = await _app.Setup.WaitFor<FragmentViewModel>(since);
+            (await _app.Views.WaitFor<WalkPreviewViewModel>(since)).StartCommand.Execute(null);
+            var walk = await _app.Views.WaitFor<FragmentViewModel>(since);
             walk.ViewAppearing();
             walk.ViewDisappearing();
-            var start = await _app.Setup.StartScreen();
+            var start = await _app.Views.StartScreen();
 
             await start.NavigateHistoryCommand.ExecuteAsync();
-            await (await _app.Setup.WaitFor<ListSearchViewModel>(since)).ShowInitialViewModelsCommand.ExecuteAsync();
-            var history = await _app.Setup.WaitFor<HistoryViewModel>(since);
+            await (await _app.Views.WaitFor<ListSearchViewModel>(since)).ShowInitialViewModelsCommand.ExecuteAsync();
+            var history = await _app.Views.WaitFor<HistoryViewModel>(since);
             await history.LoadWalksTask.Task;
 
             Assert.Contains(16, await Mvx.IoCProvider.Resolve<IListStorageService>().Read(StorageList.HISTORY));

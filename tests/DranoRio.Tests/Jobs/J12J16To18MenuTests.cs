@@ -38,9 +38,9 @@ namespace DranoRio.Tests.Jobs
 
         private async Task<SubMenuViewModel> Menu()
         {
-            var since = _app.Setup.Shown.Count;
-            await (await _app.Setup.StartScreen()).ShowSubmenuCommand.ExecuteAsync();
-            return await _app.Setup.WaitFor<SubMenuViewModel>(since);
+            var since = _app.Views.Shown.Count;
+            await (await _app.Views.StartScreen()).ShowSubmenuCommand.ExecuteAsync();
+            return await _app.Views.WaitFor<SubMenuViewModel>(since);
         }
 
         /// <summary>
@@ -49,7 +49,9 @@ namespace DranoRio.Tests.Jobs
         /// </summary>
         private async Task<(EmailViewModel, Task<bool>)> Email(RemoteMailType type)
         {
-            var since = _app.Setup.Shown.Count;
+            // A screen dismisses its banner as it disappears; the earlier ones here never did.
+            _app.DismissBanner();
+            var since = _app.Views.Shown.Count;
             Task<bool> closed;
             if (type == RemoteMailType.SUPPORT)
             {
@@ -61,7 +63,7 @@ namespace DranoRio.Tests.Jobs
                 closed = Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<EmailViewModel, MailParameters, bool>(new MailParameters(type, "", "",
                     false, new Dictionary<string, string> { { "walk", "12" }, { "localization", "en" } }));
             }
-            return (await _app.Setup.WaitFor<EmailViewModel>(since), closed);
+            return (await _app.Views.WaitFor<EmailViewModel>(since), closed);
         }
 
         private string[] Mails() => Directory.Exists(_app.Server.MailFolder) ? Directory.GetFiles(_app.Server.MailFolder).OrderBy(f => f).ToArray() : new string[0];
@@ -73,7 +75,7 @@ namespace DranoRio.Tests.Jobs
         public async Task J12_a_filled_form_is_posted_as_its_mail_type(RemoteMailType type, string header, string otherHeader)
         {
             var (email, closed) = await Email(type);
-            var before = Mails().Length;
+            var (before, view) = (Mails().Length, _app.TopActivity);
             email.Message = "Die Brücke ist gesperrt.";
             email.Sender = "gast@example.org";
 
@@ -85,8 +87,8 @@ namespace DranoRio.Tests.Jobs
             Assert.Contains(otherHeader, mail);
             Assert.Contains("From: gast@example.org", mail);
             Assert.EndsWith("Die Brücke ist gesperrt.", mail.TrimEnd());
-            Assert.Equal("SuccessTitle".Localize(nameof(EmailViewModel)), _app.Setup.Notifications.Titles.Last());
-            Assert.Contains(email, _app.Setup.Closed);
+            Assert.Equal("SuccessTitle".Localize(nameof(EmailViewModel)), _app.Banner(view));
+            Assert.Contains(email, _app.Views.Closed);
             Assert.True(closed == null || await closed);
         }
 
@@ -96,22 +98,15 @@ namespace DranoRio.Tests.Jobs
         public async Task J12_a_form_without_a_message_or_with_a_bad_sender_is_not_posted(string message, string sender, string title)
         {
             var (email, _) = await Email(RemoteMailType.SUPPORT);
-            var before = (Mails().Length, _app.Setup.Notifications.Titles.Count);
+            var before = Mails().Length;
             email.Message = message;
             email.Sender = sender;
 
             await ((IMvxAsyncCommand)email.SendCommand).ExecuteAsync();
 
-            Assert.Equal(before.Length, Mails().Length);
-            Assert.DoesNotContain(email, _app.Setup.Closed);
-            if (title == null)
-            {
-                Assert.Equal(before.Count, _app.Setup.Notifications.Titles.Count);
-            }
-            else
-            {
-                Assert.Equal(title.Localize(nameof(EmailViewModel)), _app.Setup.Notifications.Titles.Last());
-            }
+            Assert.Equal(before, Mails().Length);
+            Assert.DoesNotContain(email, _app.Views.Closed);
+            Assert.Equal(title?.Localize(nameof(EmailViewModel)), _app.Banner());
         }
 
         [Fact]
@@ -120,9 +115,9 @@ namespace DranoRio.Tests.Jobs
             try
             {
                 Assert.True(await Brandings.Store(await Brandings.GetBrandingByProfile(5)));
-                var since = _app.Setup.Shown.Count;
+                var since = _app.Views.Shown.Count;
                 (await Menu()).ShowImprintCommand.Execute(null);
-                var imprint = await _app.Setup.WaitFor<ImprintViewModel>(since);
+                var imprint = await _app.Views.WaitFor<ImprintViewModel>(since);
                 imprint.ViewAppearing();
 
                 Assert.Equal("Stadt Musterhausen, Marktplatz 1, 12345 Musterhausen", imprint.Branding.LegalNotice);
@@ -144,11 +139,11 @@ namespace DranoRio.Tests.Jobs
         public async Task J17_a_web_page_from_the_menu_is_requested_and_reloaded_after_a_load_error_when_online_again()
         {
             await Brandings.StoreDefault();
-            var since = _app.Setup.Shown.Count;
+            var since = _app.Views.Shown.Count;
             var menu = await Menu();
             Assert.Equal("SubItemCreateWalk".Localize(), menu.MenuItems[1].Title);
             menu.MenuItems[1].ActionLink.Execute(null);
-            var page = await _app.Setup.WaitFor<WebPageViewModel>(since);
+            var page = await _app.Views.WaitFor<WebPageViewModel>(since);
             var reloads = 0;
             page.Client.ReloadInteraction.Requested += (s, e) => reloads++;
             page.ViewAppearing();
@@ -191,7 +186,7 @@ namespace DranoRio.Tests.Jobs
 
             var intent = Assert.Single(activity.Started);
             Assert.Equal(Intent.ActionView, intent.Action);
-            Assert.Equal("market://details?id=" + Application.Context.PackageName, intent.DataString);
+            Assert.Equal("market://details?id=DranoRio.Droid", intent.DataString);
         }
 
         private class StartedActivity : AndroidX.Fragment.App.FragmentActivity

@@ -47,12 +47,12 @@ namespace DranoRio.Tests.Jobs
         {
             await Mvx.IoCProvider.Resolve<IBrandingService>().StoreDefault();
             await Storage.RemoveAllAsync();
-            var since = _app.Setup.Shown.Count;
-            await (await _app.Setup.StartScreen()).NavigateQRSearchCommand.ExecuteAsync();
-            (await _app.Setup.WaitFor<ScannerViewModel>(since)).ProcessMetaCommand.Execute("dradenex://scan?walk=12&for=offline");
-            var preview = await _app.Setup.WaitFor<WalkPreviewViewModel>(since);
+            var since = _app.Views.Shown.Count;
+            await (await _app.Views.StartScreen()).NavigateQRSearchCommand.ExecuteAsync();
+            (await _app.Views.WaitFor<ScannerViewModel>(since)).ProcessMetaCommand.Execute("dradenex://scan?walk=12&for=offline");
+            var preview = await _app.Views.WaitFor<WalkPreviewViewModel>(since);
             await preview.NavigateToDownloadmanagerCommand.ExecuteAsync();
-            var offline = await _app.Setup.WaitFor<OfflineDataViewModel>(since);
+            var offline = await _app.Views.WaitFor<OfflineDataViewModel>(since);
             var german = offline.ItemSource.Single(i => i.Translation.Locale == "de");
             Assert.Equal(new[] { false, false }, offline.ItemSource.Select(i => i.IsStored));
 
@@ -67,7 +67,7 @@ namespace DranoRio.Tests.Jobs
             try
             {
                 preview.StartCommand.Execute(null);
-                var walk = await _app.Setup.WaitFor<FragmentViewModel>(since);
+                var walk = await _app.Views.WaitFor<FragmentViewModel>(since);
                 Assert.Equal(new[] { 101, 102, 103 }, walk.Walk.Navigation.Stations.Select(s => s.Uid));
                 Assert.True(walk.Walk.Navigation.Stations[0].Translation.Media.Audio.IsLocal);
             }
@@ -98,7 +98,7 @@ namespace DranoRio.Tests.Jobs
             Answer("y");
             await ((IMvxAsyncCommand<OfflineManagerItem>)manager.RefreshItemCommand).ExecuteAsync(manager.ItemSource.Single());
 
-            Assert.Equal("NoUpdateInfo".Localize(nameof(OfflineDataViewModel)), _app.Setup.Notifications.Titles.Last());
+            Assert.Equal("NoUpdateInfo".Localize(nameof(OfflineDataViewModel)), _app.Banner());
             Assert.True(File.Exists(Stored("99", "de", "data.json")));
             await Storage.RemoveAllAsync();
         }
@@ -109,19 +109,19 @@ namespace DranoRio.Tests.Jobs
             await Storage.RemoveAllAsync();
             await Storage.StoreAsync(12, "de");
             await Storage.StoreAsync(12, "en");
-            var since = _app.Setup.Shown.Count;
-            await (await _app.Setup.StartScreen()).ShowSubmenuCommand.ExecuteAsync();
-            (await _app.Setup.WaitFor<SubMenuViewModel>(since)).ShowSettingsCommand.Execute(null);
-            var settings = await _app.Setup.WaitFor<MainPreferenceViewModel>(since);
+            var since = _app.Views.Shown.Count;
+            await (await _app.Views.StartScreen()).ShowSubmenuCommand.ExecuteAsync();
+            (await _app.Views.WaitFor<SubMenuViewModel>(since)).ShowSettingsCommand.Execute(null);
+            var settings = await _app.Views.WaitFor<MainPreferenceViewModel>(since);
             await settings.CalculateOfflineDataSizeTask.Task;
             Assert.Equal(await Storage.CalculateSizeAsync(), settings.OfflineDataSize);
             Assert.True(settings.OfflineDataSize > 0);
             Assert.False(string.IsNullOrEmpty(settings.AppVersion));
             await settings.ShowInitialSettingsCommand.ExecuteAsync();
-            await _app.Setup.WaitFor<PreferenceViewModel>(since);
+            await _app.Views.WaitFor<PreferenceViewModel>(since);
 
             await settings.ShowOfflineManagerCommand.ExecuteAsync();
-            var manager = await _app.Setup.WaitFor<OfflineManagerViewModel>(since);
+            var manager = await _app.Views.WaitFor<OfflineManagerViewModel>(since);
             await manager.RefreshTask.Task;
             Assert.Equal(new[] { "de", "en" }, manager.ItemSource.Where(i => i.WalkUid == 12).Select(i => i.Translation.Locale).OrderBy(l => l));
             Assert.All(manager.ItemSource, i => Assert.True(i.Size > 0));
@@ -129,7 +129,7 @@ namespace DranoRio.Tests.Jobs
             File.SetLastWriteTimeUtc(Stored("12", "de", "data.json"), new DateTime(2000, 1, 1));
             Answer("y");
             await ((IMvxAsyncCommand<OfflineManagerItem>)manager.RefreshItemCommand).ExecuteAsync(manager.ItemSource.Single(i => i.Translation.Locale == "de"));
-            Assert.Equal("UpdateSuccessInfo".Localize(nameof(OfflineDataViewModel)), _app.Setup.Notifications.Titles.Last());
+            Assert.Equal("UpdateSuccessInfo".Localize(nameof(OfflineDataViewModel)), _app.Banner());
             Assert.True(File.GetLastWriteTimeUtc(Stored("12", "de", "data.json")) > new DateTime(2001, 1, 1));
 
             await manager.RefreshTask.Task;

@@ -24,12 +24,12 @@ namespace DranoRio.Tests.Jobs
         public static async Task<FragmentViewModel> StartAsync(AppFixture app, int walkId, string locale = "de", int? stationId = null, int? brandingId = null)
         {
             // The walk views of an earlier walk are finished, as leaving it destroys them.
-            foreach (var shown in app.Setup.Shown.Where(vm => vm.GetType().Namespace.StartsWith("DranoRio.ViewModels.WalkView")).ToList())
+            foreach (var shown in app.Views.Shown.Where(vm => vm.GetType().Namespace.StartsWith("DranoRio.ViewModels.WalkView")).ToList())
             {
                 shown.ViewDisappearing();
                 shown.ViewDisappeared();
                 shown.ViewDestroy(true);
-                app.Setup.Shown.Remove(shown);
+                app.Views.Shown.Remove(shown);
             }
             var walk = await Mvx.IoCProvider.Resolve<IRemoteService>().GetWalkByID(walkId, locale, true, brandingId);
             await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<FragmentViewModel, WalkStartParameters>(
@@ -39,7 +39,7 @@ namespace DranoRio.Tests.Jobs
             return fragment;
         }
 
-        public static T Shown<T>(AppFixture app) where T : IMvxViewModel => app.Setup.Shown.OfType<T>().LastOrDefault();
+        public static T Shown<T>(AppFixture app) where T : IMvxViewModel => app.Views.Shown.OfType<T>().LastOrDefault();
 
         /// <summary>Runs a shown view's lifecycle up to appeared.</summary>
         public static T Appear<T>(T viewModel) where T : IMvxViewModel

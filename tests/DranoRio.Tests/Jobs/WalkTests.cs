@@ -141,12 +141,12 @@ namespace DranoRio.Tests.Jobs
             var walk = await StartAsync(_app, 12, stationId: 101);
             walk.NavigateQRScanCommand.Execute(null);
             var scan = Appear(Shown<ScanViewModel>(_app));
-            var banners = _app.Setup.Notifications.Built.Count;
+            _app.DismissBanner();
 
             Assert.Equal(handled, await scan.ProcessMetaValue(code));
 
             Assert.Equal(destination, walk.Destination.Uid);
-            Assert.Equal(banner == null ? banners : banners + 1, _app.Setup.Notifications.Built.Count);
+            Assert.Equal(banner == null, _app.Banner() == null);
         }
 
         [Fact]
@@ -203,7 +203,7 @@ namespace DranoRio.Tests.Jobs
             Assert.NotNull(Shown<FinishViewModel>(_app));
             walk.CloseCommand.Execute(null);
 
-            Assert.Contains(walk, _app.Setup.Closed);
+            Assert.Contains(walk, _app.Views.Closed);
             Assert.Contains("e_n=Altstadt-Rundgang", await HitAsync(_app, "e_a=Close"));
         }
     }

@@ -10,8 +10,6 @@ namespace DranoRio.Tests.Notifications
     {
         public List<FakeNotification> Built { get; } = new List<FakeNotification>();
 
-        public List<string> Titles { get; } = new List<string>();
-
         public bool BuildNothing { get; set; }
 
         protected override INotification BuildAndShow(string title, string subtitle, Styles style, Service service, bool canUserDismiss, int duration, Position position, Container container)
@@ -21,7 +19,6 @@ namespace DranoRio.Tests.Notifications
                 return null;
             }
 
-            Titles.Add(title);
             var banner = new FakeNotification($"{title}{subtitle}".GetHashCode(), service, container);
             Built.Add(banner);
             return banner;

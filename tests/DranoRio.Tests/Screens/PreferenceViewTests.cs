@@ -7,10 +7,6 @@ using DranoRio.Enumeration.Enums;
 using DranoRio.Enumeration.Extensions;
 using DranoRio.Tests.Core;
 using DranoRio.ViewModels.Preferences.Fragments;
-using FenbeFen.Plugin.Matomo;
-using FenbeFen.Plugin.Matomo.Droid;
-using FenbeFen.Plugin.Notifications;
-using Microsoft.Extensions.DependencyInjection;
 using MvvmCross;
 using Shiny;
 using Shiny.Jobs;
@@ -34,11 +30,6 @@ namespace DranoRio.Tests.Screens
         {
             var key = Preference.OFFLINE_DOWNLOAD_MODE.GetAttribute<SettingAttribute>().StorageKey;
             CrossSettings.Current.Set(key, ((int)OfflineDownloadMode.WLAN).ToString());
-            ShinyHost.Init(new Startup(), services =>
-            {
-                services.AddSingleton<IMatomo, Analytics>();
-                services.AddSingleton<INotificationService, FenbeFen.Plugin.Notifications.Droid.NotificationService>();
-            });
             var jobs = ShinyHost.Resolve<IJobManager>();
             var view = new PreferenceView { ViewModel = Mvx.IoCProvider.IoCConstruct<PreferenceViewModel>() };
 

@@ -3,11 +3,11 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using DranoRio.Droid;
-using DranoRio.Droid.Presenter;
 using DranoRio.Droid.Views.Search;
 using DranoRio.Droid.Views.Search.Filter;
 using DranoRio.Droid.Views.Search.List;
 using DranoRio.Droid.Views.Search.Preview;
+using DranoRio.Tests.Core;
 using DranoRio.ViewModels.Search;
 using DranoRio.ViewModels.Search.Filter;
 using DranoRio.ViewModels.Search.List;
@@ -17,8 +17,16 @@ using Xunit;
 
 namespace DranoRio.Tests.Screens
 {
+    [Collection("App")]
     public class SearchScreenTests
     {
+        private readonly AppFixture _app;
+
+        public SearchScreenTests(AppFixture app)
+        {
+            _app = app;
+        }
+
         /// <summary>
         /// Each search screen is shown for its view model where its attributes put it: activities on
         /// their own, tabs in the pager of the search host, dialogs over the activity on top.
@@ -26,9 +34,10 @@ namespace DranoRio.Tests.Screens
         [Fact]
         public async Task The_presenter_shows_each_search_screen_where_its_attributes_say()
         {
-            var presenter = new ViewPresenter(new[] { typeof(Setup).Assembly });
+            var presenter = _app.Views.Presenter;
+            var before = presenter.ShownViews.Count;
             Task<bool> Show(Type viewModel) => presenter.Show(new MvxViewModelRequest((IMvxViewModel)RuntimeHelpers.GetUninitializedObject(viewModel)));
-            string Where(Type view) => presenter.ShownViews.Where(v => v.ViewType == view).Select(v => v.Host?.ViewType.Name + ":" + v.ContainerId).Single();
+            string Where(Type view) => presenter.ShownViews.Skip(before).Where(v => v.ViewType == view).Select(v => v.Host?.ViewType.Name + ":" + v.ContainerId).Single();
 
             foreach (var viewModel in new[] { typeof(ScannerViewModel), typeof(WalkPreviewViewModel), typeof(MapSearchViewModel), typeof(SearchFilterViewModel),
                 typeof(ListSearchViewModel), typeof(ExploreViewModel), typeof(FavouriteViewModel), typeof(HistoryViewModel), typeof(StationPreviewViewModel), typeof(WalkListPreviewViewModel) })
@@ -46,6 +55,10 @@ namespace DranoRio.Tests.Screens
             }
             Assert.Equal("ListSearchView:0", Where(typeof(StationPreviewView)));
             Assert.Equal("ListSearchView:0", Where(typeof(WalkListPreviewView)));
+            foreach (var activity in presenter.ShownViews.Skip(before).Where(v => v.Host == null).ToList())
+            {
+                await presenter.Close(activity.ViewModel);
+            }
         }
     }
 }

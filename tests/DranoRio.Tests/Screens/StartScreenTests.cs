@@ -3,7 +3,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using DranoRio.Droid;
-using DranoRio.Droid.Presenter;
 using DranoRio.Droid.Views.Branding;
 using DranoRio.Droid.Views.Branding.Preview;
 using DranoRio.Droid.Views.Branding.Search;
@@ -12,6 +11,7 @@ using DranoRio.Droid.Views.Offline;
 using DranoRio.Droid.Views.Preferences;
 using DranoRio.Droid.Views.Preferences.Fragments;
 using DranoRio.Droid.Views.Web;
+using DranoRio.Tests.Core;
 using DranoRio.ViewModels.Branding;
 using DranoRio.ViewModels.Branding.Preview;
 using DranoRio.ViewModels.Branding.Search;
@@ -25,8 +25,16 @@ using Xunit;
 
 namespace DranoRio.Tests.Screens
 {
+    [Collection("App")]
     public class StartScreenTests
     {
+        private readonly AppFixture _app;
+
+        public StartScreenTests(AppFixture app)
+        {
+            _app = app;
+        }
+
         /// <summary>
         /// The start, branding, settings, offline, e-mail, imprint and web screens are shown for
         /// their view models where their attributes put them: the branding tabs in the selection's
@@ -35,9 +43,10 @@ namespace DranoRio.Tests.Screens
         [Fact]
         public async Task The_presenter_shows_each_start_screen_where_its_attributes_say()
         {
-            var presenter = new ViewPresenter(new[] { typeof(Setup).Assembly });
+            var presenter = _app.Views.Presenter;
+            var before = presenter.ShownViews.Count;
             Task<bool> Show(Type viewModel) => presenter.Show(new MvxViewModelRequest((IMvxViewModel)RuntimeHelpers.GetUninitializedObject(viewModel)));
-            string Where(Type view) => presenter.ShownViews.Where(v => v.ViewType == view).Select(v => v.Host?.ViewType.Name + ":" + v.ContainerId).Single();
+            string Where(Type view) => presenter.ShownViews.Skip(before).Where(v => v.ViewType == view).Select(v => v.Host?.ViewType.Name + ":" + v.ContainerId).Single();
 
             foreach (var viewModel in new[] { typeof(StartViewModel), typeof(SubMenuViewModel), typeof(BrandingViewModel), typeof(BrandingListViewModel), typeof(BrandingScanViewModel),
                 typeof(BrandingPreviewViewModel), typeof(MainPreferenceViewModel), typeof(PreferenceViewModel), typeof(OfflineManagerViewModel), typeof(OfflineDataViewModel),
@@ -55,6 +64,10 @@ namespace DranoRio.Tests.Screens
             foreach (var activity in new[] { typeof(StartView), typeof(BrandingView), typeof(MainPreferenceView), typeof(EmailView), typeof(ImprintView), typeof(WebPageView) })
             {
                 Assert.Equal(":0", Where(activity));
+            }
+            foreach (var activity in presenter.ShownViews.Skip(before).Where(v => v.Host == null).ToList())
+            {
+                await presenter.Close(activity.ViewModel);
             }
         }
     }

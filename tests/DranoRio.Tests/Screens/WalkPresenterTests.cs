@@ -26,10 +26,11 @@ namespace DranoRio.Tests.Screens
     [Collection("App")]
     public class WalkPresenterTests
     {
-        private readonly ViewPresenter _presenter = new ViewPresenter(new[] { typeof(Setup).Assembly });
+        private readonly ViewPresenter _presenter;
 
         public WalkPresenterTests(AppFixture app)
         {
+            _presenter = app.Views.Presenter;
         }
 
         private async Task<MvxShownView> Show<TViewModel>() where TViewModel : class, IMvxViewModel

@@ -31,6 +31,7 @@ namespace DranoRio.Tests.Start
 
                 Assert.Equal(0, process.ExitCode);
                 Assert.Contains("show StartViewModel in StartView", output);
+                Assert.Contains("on top: StartView", output);
             }
         }
     }

@@ -1,7 +1,10 @@
 // Stands in for Mono.Android's Android.Content.Context. There is no device: starting an
-// activity prints the intent, and the location service is a LocationManager.
+// activity prints the intent, and the location service is a LocationManager. The package is the
+// one the app's AndroidManifest.xml (copied beside the program) declares.
 using System;
 using System.Collections.Concurrent;
+using System.IO;
+using System.Xml.Linq;
 using Android.Content.Res;
 using Android.Locations;
 using Android.Runtime;
@@ -15,6 +18,9 @@ namespace Android.Content
         public const string InputMethodService = "input_method";
         public const string AccessibilityService = "accessibility";
 
+        private static readonly Lazy<string> ManifestPackage = new Lazy<string>(
+            () => XDocument.Load(Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml")).Root.Attribute("package").Value);
+
         private readonly ConcurrentDictionary<string, Java.Lang.Object> _services = new ConcurrentDictionary<string, Java.Lang.Object>();
 
         protected Context()
@@ -25,7 +31,7 @@ namespace Android.Content
         {
         }
 
-        public virtual string PackageName { get; set; } = "com.dranorio.droid";
+        public virtual string PackageName => ManifestPackage.Value;
 
         public virtual Android.Content.PM.PackageManager PackageManager { get; } = new Android.Content.PM.PackageManager();
 

@@ -29,14 +29,24 @@ namespace Android.Views
 
         public int ChildCount => _children.Count;
 
-        /// <summary>
-        /// Children are not removed here, so this is never raised.
-        /// </summary>
         public event System.EventHandler<ChildViewRemovedEventArgs> ChildViewRemoved;
 
         public void AddView(View child)
         {
             _children.Add(child);
+        }
+
+        public View GetChildAt(int index)
+        {
+            return _children[index];
+        }
+
+        public void RemoveView(View child)
+        {
+            if (_children.Remove(child))
+            {
+                ChildViewRemoved?.Invoke(this, new ChildViewRemovedEventArgs { Child = child });
+            }
         }
 
         protected virtual void OnLayout(bool changed, int l, int t, int r, int b)

@@ -1,5 +1,6 @@
 // Stands in for Google Play services Maps' GoogleMap. Nothing is drawn here: the map keeps its
-// markers, circles, lines, listeners and camera. A camera update moves the camera at once; an animated one
+// markers, circles, lines, listeners and camera; a tap on a marker
+// goes to its click listener. A camera update moves the camera at once; an animated one
 // then reports that it finished. The map has no size, so what it shows is worked out from the camera:
 // the bounds it was last fitted to, or a span of 360 / 2^zoom degrees around its target.
 using System;
@@ -15,12 +16,17 @@ namespace Android.Gms.Maps
         private readonly List<Polyline> _polylines = new List<Polyline>();
 
         /// <summary>
-        /// Nobody taps the map here, so no marker is ever clicked.
+        /// As in Mono.Android, the event and SetOnMarkerClickListener share the map's one marker
+        /// click listener: the one set last gets the taps.
         /// </summary>
         public event EventHandler<MarkerClickEventArgs> MarkerClick
         {
-            add { }
-            remove { }
+            add
+            {
+                _markerClick += value;
+                _markerClickListener = null;
+            }
+            remove { _markerClick -= value; }
         }
 
         /// <summary>
@@ -90,7 +96,21 @@ namespace Android.Gms.Maps
 
         public void SetOnMarkerClickListener(IOnMarkerClickListener listener)
         {
+            _markerClickListener = listener;
+            _markerClick = null;
+        }
 
+        /// <summary>
+        /// A user's tap on the marker: it goes to the marker click listener.
+        /// </summary>
+        public bool ClickMarker(Marker marker)
+        {
+            if (_markerClickListener != null)
+            {
+                return _markerClickListener.OnMarkerClick(marker);
+            }
+            _markerClick?.Invoke(this, new MarkerClickEventArgs(marker));
+            return _markerClick != null;
         }
 
         private static LatLngBounds SpanAround(CameraPosition camera)
@@ -102,6 +122,8 @@ namespace Android.Gms.Maps
 
         private LatLngBounds _fittedBounds;
         private IOnCameraIdleListener _cameraIdleListener;
+        private IOnMarkerClickListener _markerClickListener;
+        private EventHandler<MarkerClickEventArgs> _markerClick;
 
         public interface ICancelableCallback
         {

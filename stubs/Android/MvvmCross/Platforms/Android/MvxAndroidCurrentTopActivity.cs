@@ -1,5 +1,6 @@
-// Stands in for MvvmCross's Android tracker of the activity on top: an activity that runs here
-// sets itself, and clears itself when it finishes.
+// Stands in for MvvmCross's Android tracker of the activity on top: the presenter sets the
+// activity it shows, and the one below when that one closes; the splash activity sets itself
+// while the app starts.
 using global::Android.App;
 
 namespace MvvmCross.Platforms.Android

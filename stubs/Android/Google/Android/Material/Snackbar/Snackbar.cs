@@ -1,9 +1,12 @@
-// Stands in for Material's Snackbar. A banner is screen output: showing it prints its text. It
-// stays until dismissed, or until its duration in milliseconds has passed.
+// Stands in for Material's Snackbar. A banner is screen output: showing it prints its text and, as
+// on Android, adds its view (a layout with the text) to the view it was made for, here the
+// activity's content view. It stays until dismissed, or until its duration in milliseconds has
+// passed.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Android.Views;
+using Android.Widget;
 using Java.Lang;
 
 namespace Google.Android.Material.Snackbar
@@ -16,17 +19,20 @@ namespace Google.Android.Material.Snackbar
         private const int DismissEventManual = 3;
 
         private readonly List<Callback> _callbacks = new List<Callback>();
+        private readonly ViewGroup _parent;
         private readonly ICharSequence _text;
         private readonly int _duration;
         private Callback _callback;
 
         private Snackbar(View parent, ICharSequence text, int duration)
         {
+            _parent = parent as ViewGroup;
             _text = text;
             _duration = duration;
+            ((ViewGroup)View).AddView(new TextView { Text = text.ToString() });
         }
 
-        public View View { get; } = new ViewGroup();
+        public View View { get; } = new SnackbarLayout();
 
         public bool IsShown { get; private set; }
 
@@ -52,6 +58,7 @@ namespace Google.Android.Material.Snackbar
         public void Show()
         {
             IsShown = true;
+            _parent?.AddView(View);
             Console.WriteLine($"Snackbar: {_text}");
             if (_duration > 0)
             {
@@ -74,9 +81,14 @@ namespace Google.Android.Material.Snackbar
                 }
                 IsShown = false;
             }
+            _parent?.RemoveView(View);
 
             _callback?.OnDismissed(this, dismissEvent);
             _callbacks.ForEach(callback => callback.OnDismissed(this, dismissEvent));
+        }
+
+        public class SnackbarLayout : ViewGroup
+        {
         }
 
         public class Callback : Java.Lang.Object

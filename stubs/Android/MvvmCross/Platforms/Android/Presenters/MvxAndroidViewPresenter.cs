@@ -2,14 +2,17 @@
 // the screen as the list of shown views. It finds the view of a view model in the view assemblies,
 // takes the view's presentation attribute (or the default for its kind: activity, fragment or
 // dialog) and hands the request to the show action registered for that attribute type, or for its
-// nearest registered base type. Activities stack up; a fragment replaces what its host's container
-// held unless it goes to the back stack; dialogs and tab pages are added to their host.
+// nearest registered base type. Activities stack up: as Android starts an activity, the view's class
+// is created with its view model set (its lifecycle methods are not run) and is the activity on top
+// until it is closed. A fragment replaces what its host's container held unless it goes to the back
+// stack; dialogs and tab pages are added to their host.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using AndroidX.Fragment.App;
+using MvvmCross.Binding.BindingContext;
 using MvvmCross.Logging;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using MvvmCross.Presenters.Attributes;
@@ -99,7 +102,10 @@ namespace MvvmCross.Platforms.Android.Presenters
 
         protected virtual Task<bool> ShowActivity(Type view, MvxActivityPresentationAttribute attribute, MvxViewModelRequest request)
         {
-            _shownViews.Add(new MvxShownView(view, request.ViewModelInstance, attribute, null, 0));
+            var activity = (global::Android.App.Activity)Activator.CreateInstance(view);
+            ((IMvxBindingContextOwner)activity).BindingContext.DataContext = request.ViewModelInstance;
+            _shownViews.Add(new MvxShownView(view, request.ViewModelInstance, attribute, null, 0) { Activity = activity });
+            TopActivity.Activity = activity;
             return Task.FromResult(true);
         }
 
@@ -165,7 +171,13 @@ namespace MvvmCross.Platforms.Android.Presenters
         protected void Remove(MvxShownView shown)
         {
             _shownViews.RemoveAll(v => v == shown || v.IsIn(shown));
+            if (shown.Activity != null && TopActivity.Activity == shown.Activity)
+            {
+                TopActivity.Activity = CurrentActivity?.Activity;
+            }
         }
+
+        private static MvxAndroidCurrentTopActivity TopActivity => (MvxAndroidCurrentTopActivity)Mvx.IoCProvider.Resolve<IMvxAndroidCurrentTopActivity>();
 
         private Func<Type, MvxBasePresentationAttribute, MvxViewModelRequest, Task<bool>> ShowActionFor(MvxBasePresentationAttribute attribute)
         {

@@ -1,5 +1,6 @@
 // Part of the stand-in for MvvmCross's Android presenter: one view on screen, with the host it was
-// shown in (none for an activity) and the container of the host that holds it.
+// shown in (none for an activity) and the container of the host that holds it; for an activity,
+// the activity itself.
 using System;
 using MvvmCross.Presenters.Attributes;
 using MvvmCross.ViewModels;
@@ -26,6 +27,8 @@ namespace MvvmCross.Platforms.Android.Presenters
         public MvxShownView Host { get; }
 
         public int ContainerId { get; }
+
+        public global::Android.App.Activity Activity { get; set; }
 
         public bool IsIn(MvxShownView ancestor)
         {
