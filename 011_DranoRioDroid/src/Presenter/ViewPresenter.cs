@@ -1,4 +1,5 @@
 using DranoRio.Droid.Presenter.Attributes;
+using DranoRio.Droid.Views.WalkView;
 using MvvmCross.Platforms.Android.Presenters;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using MvvmCross.ViewModels;
@@ -13,6 +14,7 @@ namespace DranoRio.Droid.Presenter
     /// <summary>
     /// The MvvmCross presenter with nested fragments: a view marked MvxNestedFragmentPresentation
     /// is shown inside the live fragment of its host view type (StationView's station_content).
+    /// The walk shows one page at a time in FragmentView's two frames.
     /// </summary>
     public class ViewPresenter : MvxAndroidViewPresenter
     {
@@ -24,6 +26,35 @@ namespace DranoRio.Droid.Presenter
         {
             base.RegisterAttributeTypes();
             Register<MvxNestedFragmentPresentationAttribute>(ShowNestedFragment);
+        }
+
+        /// <summary>
+        /// A page shown in content_frame or walk_content_frame of FragmentView closes the page in
+        /// the other frame, which the layout would show over it or leave over it; the closed
+        /// views' view models end their view lifecycle as for a closed view.
+        /// </summary>
+        protected override async Task<bool> ShowFragment(Type view, MvxFragmentPresentationAttribute attribute, MvxViewModelRequest request)
+        {
+            if (!await base.ShowFragment(view, attribute, request))
+                return false;
+
+            var page = ShownViews.Last();
+            var frames = new[] { Resource.Id.content_frame, Resource.Id.walk_content_frame };
+            if (page.Host?.ViewType != typeof(FragmentView) || !frames.Contains(page.ContainerId))
+                return true;
+
+            foreach (var other in ShownViews.Where(v => v.Host == page.Host && frames.Contains(v.ContainerId) && v.ContainerId != page.ContainerId).ToList())
+            {
+                var closed = ShownViews.Where(v => v == other || v.IsIn(other)).ToList();
+                await Close(other.ViewModel);
+                foreach (var shown in closed)
+                {
+                    shown.ViewModel.ViewDisappearing();
+                    shown.ViewModel.ViewDisappeared();
+                    shown.ViewModel.ViewDestroy();
+                }
+            }
+            return true;
         }
 
         /// <summary>

@@ -1,5 +1,7 @@
+using System;
 using System.Linq;
 using System.Threading.Tasks;
+using DranoRio.Droid.Views.WalkView.Fragments;
 using DranoRio.Enumeration.Enums;
 using DranoRio.Framework.Navigation.Parameters;
 using DranoRio.Services.Interfaces;
@@ -11,6 +13,8 @@ using DranoRio.ViewModels.WalkView.Fragments;
 using DranoRio.ViewModels.WalkView.Fragments.Station;
 using DranoRio.ViewModels.WalkView.Fragments.Station.Media;
 using DranoRio.ViewModels.WalkView.Fragments.Target;
+using MediaManager.Library;
+using MediaManager.Player;
 using MvvmCross;
 using Xunit;
 using static DranoRio.Tests.Jobs.WalkRun;
@@ -124,12 +128,38 @@ namespace DranoRio.Tests.Jobs
 
             Assert.EndsWith("media/station-1.png", Shown<StationImageViewModel>(_app).CurrentSelected.File.RemoteUrl);
             var audio = Shown<StationAudioViewModel>(_app);
-            await audio.MediaManager.Play(audio.MediaItemToPlay);
+            IMediaItem played = null;
+            audio.MediaManager.MediaItemChanged += (sender, e) => played = e.MediaItem;
+            await audio.PlayPauseCommand.ExecuteAsync();
             Assert.True(audio.IsPlaying);
+            Assert.Equal(("Marktplatz", _app.Server.BaseUrl + "media/audio.mp3"), (played.Title, played.MediaUri));
+            await Until(() => audio.MediaManager.Position > TimeSpan.Zero);
             await audio.PlayPauseCommand.ExecuteAsync();
             Assert.False(audio.IsPlaying);
+            await audio.StopCommand.ExecuteAsync();
+            Assert.Equal((MediaPlayerState.Stopped, TimeSpan.Zero), (audio.MediaManager.State, audio.MediaManager.Position));
             await Shown<StationVideoViewModel>(_app).NavigateToVideoClient.ExecuteAsync();
             Assert.Equal("https://video.example/embed/marktplatz", Shown<WebClientViewModel>(_app).RequestUrl);
+        }
+
+        /// <summary>
+        /// The walk's page on screen is the one asked for last: after the station pager, each drawer
+        /// page is left alone in FragmentView, and the station chosen again leaves the pager alone.
+        /// </summary>
+        [Fact]
+        public async Task The_page_asked_for_last_is_the_walks_only_page()
+        {
+            var walk = await StartAsync(_app, 12, stationId: 101);
+            Type[] Pages() => _app.Views.Presenter.ShownViews.Where(v => v.Host?.ViewModel == walk && v.ContainerId != 0).Select(v => v.ViewType).ToArray();
+
+            foreach (var (command, page) in new[] { (walk.NavigateInformationCommand, typeof(InformationView)),
+                (walk.NavigateChangeTargetStationCommand, typeof(SelectTargetView)), (walk.NavigateCompletedCommand, typeof(FinishView)) })
+            {
+                walk.NavigateViewTargetStationCommand.Execute(null);
+                await Until(() => Pages().SequenceEqual(new[] { typeof(StationPagerView) }));
+                command.Execute(null);
+                await Until(() => Pages().SequenceEqual(new[] { page }));
+            }
         }
 
         [Theory]

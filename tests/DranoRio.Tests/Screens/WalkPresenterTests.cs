@@ -68,9 +68,7 @@ namespace DranoRio.Tests.Screens
             Assert.Equal((walk, Resource.Id.content_frame), (select.Host, select.ContainerId));
             Assert.Equal((select, Resource.Id.ViewPager, select, Resource.Id.ViewPager), (list.Host, list.ContainerId, map.Host, map.ContainerId));
             Assert.Equal(walk, language.Host);
-            Assert.Contains(pager, _presenter.ShownViews);
-            // Its tab messages would reach a station without a target in later tests.
-            station.ViewModel.ViewDestroy();
+            Assert.DoesNotContain(pager, _presenter.ShownViews);
         }
     }
 }

@@ -4,6 +4,7 @@ using MediaManager;
 using MediaManager.Library;
 using MediaManager.Media;
 using MediaManager.Playback;
+using MediaManager.Player;
 using MediaManager.Volume;
 using MvvmCross.Commands;
 using MvvmCross.IoC;
@@ -72,7 +73,9 @@ namespace DranoRio.ViewModels.WalkView.Fragments.Station.Media
         public bool IsPlaying => MediaManager.IsPlaying();
         public bool IsMuted => MediaManager.Volume.Muted;
 
-        public IMvxAsyncCommand PlayPauseCommand => new MvxAsyncCommand(async () => await MediaManager.PlayPause());
+        // A stopped player is handed the station's item to play; otherwise play and pause toggle.
+        public IMvxAsyncCommand PlayPauseCommand => new MvxAsyncCommand(async () =>
+            await (MediaManager.State == MediaPlayerState.Stopped ? MediaManager.Play(MediaItemToPlay) : MediaManager.PlayPause()));
         public MvxCommand ToggleVolumeCommand => new MvxCommand(() => { MediaManager.Volume.Muted = !MediaManager.Volume.Muted; });
         public IMvxAsyncCommand StopCommand => new MvxAsyncCommand(async () => await MediaManager.Stop());
         /// <summary>
