@@ -1,19 +1,23 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
-using Android.App;
+using Acr.Settings;
 using Android.Content;
-using Android.Locations;
+using Android.Provider;
 using Android.Views;
-using DranoRio.Framework.Messages;
-using DranoRio.Services.Interfaces;
+using DranoRio.Services.Interfaces.Remote;
 using DranoRio.Tests.Core;
 using DranoRio.Utils.Extensions;
+using DranoRio.ViewModels.Search;
 using DranoRio.ViewModels.WalkView.Fragments;
 using DranoRio.ViewModels.WalkView.Fragments.Station;
 using DranoRio.ViewModels.WalkView.Fragments.Target;
 using FenbeFen.Plugin.Referrer;
-using FenbeFen.Plugin.SettingsDialog;
 using MvvmCross;
-using MvvmCross.Plugin.Messenger;
+using MvvmCross.Platforms.Android;
+using MvvmCross.Plugin.Location;
 using Xamarin.Essentials;
 using Xunit;
 using static DranoRio.Tests.Jobs.WalkRun;
@@ -49,25 +53,43 @@ namespace DranoRio.Tests.Jobs
             }
         }
 
+        /// <summary>
+        /// J24: the map search's location request (its layout's button), answered with the settings
+        /// dialog's positive button.
+        /// </summary>
         [Fact]
         public async Task With_location_off_the_settings_dialog_opens_and_with_it_on_positions_arrive()
         {
-            var device = (LocationManager)Application.Context.GetSystemService(Context.LocationService);
-            var location = Mvx.IoCProvider.Resolve<ILocationService>();
-            var dialog = (FenbeFen.Plugin.SettingsDialog.Droid.SettingsDialog)Mvx.IoCProvider.Resolve<ISettingsDialog>();
-            LocationMessage position = null;
-            using var token = Mvx.IoCProvider.Resolve<IMvxMessenger>().Subscribe<LocationMessage>(m => position = m);
-            MoveTo("51.0504,13.7373");
+            await Mvx.IoCProvider.Resolve<IBrandingService>().StoreDefault();
+            CrossSettings.Current.Set(MvxSettingsLocationWatcher.EnabledKey, "false");
+            MoveTo("51.05,13.74");
+            var since = _app.Views.Shown.Count;
+            await (await _app.Views.StartScreen()).NavigateMapSearchCommand.ExecuteAsync();
+            var map = Appear(await _app.Views.WaitFor<MapSearchViewModel>(since));
+            var top = (MvxAndroidCurrentTopActivity)Mvx.IoCProvider.Resolve<IMvxAndroidCurrentTopActivity>();
+            var shown = top.Activity;
+            var activity = new StartedActivity();
+            top.Activity = activity;
+            try
+            {
+                Console.SetIn(new StringReader("y\n"));
+                await map.LocationService.RequestPermissionCommand.ExecuteAsync();
 
-            device.IsLocationEnabled = false;
-            await location.RequestPermissionCommand.ExecuteAsync();
-            Assert.True(dialog.Alert.IsShowing);
-            device.IsLocationEnabled = true;
-            location.Start();
-            location.Stop();
+                Assert.Equal("DisabledTitle".Localize(source: "LocationService"), _app.Banner(activity));
+                Assert.Equal(Settings.ActionLocationSourceSettings, Assert.Single(activity.Started).Action);
+                Assert.Empty(map.Walks);
 
-            Assert.False(dialog.Alert.IsShowing);
-            Assert.Equal(13.7373, position.Location.Longitude);
+                CrossSettings.Current.Set(MvxSettingsLocationWatcher.EnabledKey, "true");
+                await Until(() => map.Walks.Count > 0);
+                Assert.Equal(new[] { 12 }, map.Walks.Select(w => w.Uid));
+            }
+            finally
+            {
+                top.Activity = shown;
+                CrossSettings.Current.Set(MvxSettingsLocationWatcher.EnabledKey, "true");
+                map.ViewDisappearing();
+                map.ViewDestroy();
+            }
         }
 
         /// <summary>J26: the map offers a station only while the position is within its radius.</summary>
@@ -108,6 +130,13 @@ namespace DranoRio.Tests.Jobs
         public async Task The_install_referrer_is_none_when_the_store_knows_none()
         {
             Assert.Null(await Mvx.IoCProvider.Resolve<IReferrer>().Get());
+        }
+
+        private class StartedActivity : AndroidX.Fragment.App.FragmentActivity
+        {
+            public List<Intent> Started { get; } = new List<Intent>();
+
+            public override void StartActivity(Intent intent) => Started.Add(intent);
         }
     }
 }

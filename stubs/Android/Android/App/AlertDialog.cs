@@ -1,5 +1,8 @@
 // Stands in for Mono.Android's Android.App.AlertDialog. A dialog is screen output: showing it
-// prints its title and message.
+// prints its title, message and buttons, and the user's answer is read from standard input, as the
+// Acr dialogs stand-in reads its answers: the line presses the button whose text it is ("y", "yes"
+// or "ok" press the positive one). The dialog is then dismissed. No input, or an answer that names
+// no button, presses none. Choice items are not kept.
 using System;
 using Android.Content;
 
@@ -7,13 +10,18 @@ namespace Android.App
 {
     public class AlertDialog : Dialog
     {
-        private readonly string _title;
-        private readonly string _message;
+        private const int ButtonPositive = -1;
+        private const int ButtonNegative = -2;
 
-        private AlertDialog(string title, string message)
+        private string _title;
+        private string _message;
+        private string _positiveText;
+        private EventHandler<DialogClickEventArgs> _onPositive;
+        private string _negativeText;
+        private EventHandler<DialogClickEventArgs> _onNegative;
+
+        private AlertDialog()
         {
-            _title = title;
-            _message = message;
         }
 
         public bool IsShowing { get; private set; }
@@ -22,6 +30,24 @@ namespace Android.App
         {
             IsShowing = true;
             Console.WriteLine($"Dialog: {_title}: {_message}");
+            if (_positiveText != null || _negativeText != null)
+            {
+                Console.WriteLine($"  [{_positiveText}] / [{_negativeText}]");
+                var answer = Console.In.ReadLine()?.Trim() ?? string.Empty;
+                if (answer.Equals(_negativeText, StringComparison.OrdinalIgnoreCase))
+                {
+                    _onNegative?.Invoke(this, new DialogClickEventArgs(ButtonNegative));
+                }
+                else if (answer.Length > 0
+                    && (answer.Equals(_positiveText, StringComparison.OrdinalIgnoreCase)
+                        || answer.Equals("y", StringComparison.OrdinalIgnoreCase)
+                        || answer.Equals("yes", StringComparison.OrdinalIgnoreCase)
+                        || answer.Equals("ok", StringComparison.OrdinalIgnoreCase)))
+                {
+                    _onPositive?.Invoke(this, new DialogClickEventArgs(ButtonPositive));
+                }
+            }
+            Dismiss();
         }
 
         public void Dismiss()
@@ -33,6 +59,10 @@ namespace Android.App
         {
             private string _title;
             private string _message;
+            private string _positiveText;
+            private EventHandler<DialogClickEventArgs> _onPositive;
+            private string _negativeText;
+            private EventHandler<DialogClickEventArgs> _onNegative;
 
             public Builder(Context context)
             {
@@ -62,17 +92,29 @@ namespace Android.App
 
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler)
             {
+                _positiveText = text;
+                _onPositive = handler;
                 return this;
             }
 
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler)
             {
+                _negativeText = text;
+                _onNegative = handler;
                 return this;
             }
 
             public AlertDialog Create()
             {
-                return new AlertDialog(_title, _message);
+                return new AlertDialog
+                {
+                    _title = _title,
+                    _message = _message,
+                    _positiveText = _positiveText,
+                    _onPositive = _onPositive,
+                    _negativeText = _negativeText,
+                    _onNegative = _onNegative
+                };
             }
         }
     }

@@ -1,6 +1,8 @@
 // Stands in for MvvmCross's Location plugin watcher on a device. The device's position is the
-// setting PositionKey ("latitude,longitude", invariant): it is reported on Start and each time the
-// setting changes while started. With no position set, Start reports PositionUnavailable.
+// setting PositionKey ("latitude,longitude", invariant), and its location switch the setting
+// EnabledKey (on unless "false"): the position is reported on Start and each time either setting
+// changes while started. With no position set, or location switched off, PositionUnavailable is
+// reported instead.
 using System;
 using System.Globalization;
 using Acr.Settings;
@@ -11,6 +13,7 @@ namespace MvvmCross.Plugin.Location
     public class MvxSettingsLocationWatcher : IMvxLocationWatcher
     {
         public const string PositionKey = "device.location.position";
+        public const string EnabledKey = "device.location.enabled";
 
         private Action<MvxGeoLocation> _success;
         private Action<MvxLocationError> _error;
@@ -18,6 +21,8 @@ namespace MvvmCross.Plugin.Location
         public event EventHandler<MvxValueEventArgs<MvxLocationPermission>> OnPermissionChanged;
 
         public bool Started { get; private set; }
+
+        public static bool IsEnabled => !string.Equals(CrossSettings.Current.Get<string>(EnabledKey), "false", StringComparison.OrdinalIgnoreCase);
 
         public void Start(MvxLocationOptions options, Action<MvxGeoLocation> success, Action<MvxLocationError> error)
         {
@@ -36,7 +41,7 @@ namespace MvvmCross.Plugin.Location
 
         private void SettingChanged(object sender, SettingChangeEventArgs e)
         {
-            if (e.Key == PositionKey)
+            if (e.Key == PositionKey || e.Key == EnabledKey)
             {
                 Report();
             }
@@ -44,7 +49,7 @@ namespace MvvmCross.Plugin.Location
 
         private void Report()
         {
-            var parts = CrossSettings.Current.Get<string>(PositionKey)?.Split(',');
+            var parts = IsEnabled ? CrossSettings.Current.Get<string>(PositionKey)?.Split(',') : null;
             if (parts == null || parts.Length < 2
                 || !double.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var latitude)
                 || !double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var longitude))
