@@ -1,6 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Acr.Settings;
+using Android.Widget;
+using DranoRio.Droid;
+using DranoRio.Droid.Views.Search.Filter;
+using DranoRio.Enumeration.Attributes;
+using DranoRio.Enumeration.Extensions;
 using DranoRio.Models.Entities.Walks;
 using DranoRio.Services.Interfaces.Remote;
 using DranoRio.Tests.Core;
@@ -102,6 +110,56 @@ namespace DranoRio.Tests.Jobs
                 filter.Categories.Single(c => c.Categorie == DranoRio.Enumeration.Enums.WalkCategorie.CITY_GUIDE).IsSearchEnabled = true;
                 filter.ViewDisappeared();
             }
+        }
+
+        [Fact]
+        public async Task J05_languages_chosen_in_the_filter_limit_the_next_search_to_walks_in_them()
+        {
+            var explore = await Explore(null);
+            var all = explore.Walks.Select(w => w.Entity.Uid).ToList();
+            var requests = new StringWriter();
+            _app.Server.Log = TextWriter.Synchronized(requests);
+            try
+            {
+                var filter = await ChooseLanguages(explore, (int)DranoRio.Enumeration.Enums.Language.EN);
+                Assert.True(filter.HasFilterChanged);
+                Assert.Contains("locale=en", requests.ToString().Split('\n').Last(l => l.Contains("/walks?")));
+                Assert.Equal(new[] { 12 }, explore.Walks.Select(w => w.Entity.Uid));
+
+                await ChooseLanguages(explore, (int)DranoRio.Enumeration.Enums.Language.EN);
+                Assert.Equal(all, explore.Walks.Select(w => w.Entity.Uid));
+            }
+            finally
+            {
+                _app.Server.Log = null;
+                CrossSettings.Current.Set(DranoRio.Enumeration.Enums.Filter.FILTER_LANGUAGE.GetAttribute<SettingAttribute>().StorageKey, new List<string>());
+            }
+        }
+
+        /// <summary>
+        /// Opens the filter, taps its languages text, toggles the position in the list and closes
+        /// the sheet; returns once the search has loaded again.
+        /// </summary>
+        private async Task<SearchFilterViewModel> ChooseLanguages(ExploreViewModel explore, int position)
+        {
+            var since = _app.Views.Shown.Count;
+            var closed = explore.NavigateFilterCommand.ExecuteAsync();
+            var filter = await _app.Views.WaitFor<SearchFilterViewModel>(since);
+            filter.ViewAppearing();
+            var languages = new TextView { Id = Resource.Id.filter_languages };
+            var layout = new FrameLayout();
+            layout.AddView(languages);
+            new SearchFilterView { ViewModel = filter }.OnViewCreated(layout, null);
+
+            Console.SetIn(new StringReader(position + "\n"));
+            languages.PerformClick();
+            Assert.Equal(filter.LanguageFilter.Preview, languages.Text);
+
+            await filter.CloseCommand.ExecuteAsync();
+            filter.ViewDisappeared();
+            await closed;
+            await explore.LoadWalksTask.Task;
+            return filter;
         }
 
         [Fact]

@@ -1,8 +1,10 @@
 // Stands in for Mono.Android's Android.App.AlertDialog. A dialog is screen output: showing it
-// prints its title, message and buttons, and the user's answer is read from standard input, as the
-// Acr dialogs stand-in reads its answers: the line presses the button whose text it is ("y", "yes"
-// or "ok" press the positive one). The dialog is then dismissed. No input, or an answer that names
-// no button, presses none. Choice items are not kept.
+// prints its title and message, its multi-choice items (position, checked mark, text) and its
+// buttons, and the user's answer is read from standard input, as the Acr dialogs stand-in reads
+// its answers. With items, one line names the positions to toggle (separated by commas or spaces),
+// each toggle going to the items' handler; with buttons, the next line presses the button whose text
+// it is ("y", "yes" or "ok" press the positive one). The dialog is then dismissed. No input, or an
+// answer that names no button, toggles nothing and presses none. Single-choice items are not kept.
 using System;
 using Android.Content;
 
@@ -15,6 +17,9 @@ namespace Android.App
 
         private string _title;
         private string _message;
+        private string[] _items;
+        private bool[] _checkedItems;
+        private EventHandler<DialogMultiChoiceClickEventArgs> _onItemToggled;
         private string _positiveText;
         private EventHandler<DialogClickEventArgs> _onPositive;
         private string _negativeText;
@@ -30,6 +35,21 @@ namespace Android.App
         {
             IsShowing = true;
             Console.WriteLine($"Dialog: {_title}: {_message}");
+            if (_items != null)
+            {
+                for (var i = 0; i < _items.Length; i++)
+                {
+                    Console.WriteLine($"  {i} [{(_checkedItems[i] ? "x" : " ")}] {_items[i]}");
+                }
+                foreach (var position in (Console.In.ReadLine() ?? string.Empty).Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    if (int.TryParse(position, out var which) && which >= 0 && which < _items.Length)
+                    {
+                        _checkedItems[which] = !_checkedItems[which];
+                        _onItemToggled?.Invoke(this, new DialogMultiChoiceClickEventArgs(which, _checkedItems[which]));
+                    }
+                }
+            }
             if (_positiveText != null || _negativeText != null)
             {
                 Console.WriteLine($"  [{_positiveText}] / [{_negativeText}]");
@@ -59,6 +79,9 @@ namespace Android.App
         {
             private string _title;
             private string _message;
+            private string[] _items;
+            private bool[] _checkedItems;
+            private EventHandler<DialogMultiChoiceClickEventArgs> _onItemToggled;
             private string _positiveText;
             private EventHandler<DialogClickEventArgs> _onPositive;
             private string _negativeText;
@@ -90,6 +113,14 @@ namespace Android.App
                 return this;
             }
 
+            public Builder SetMultiChoiceItems(string[] items, bool[] checkedItems, EventHandler<DialogMultiChoiceClickEventArgs> handler)
+            {
+                _items = items;
+                _checkedItems = checkedItems;
+                _onItemToggled = handler;
+                return this;
+            }
+
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler)
             {
                 _positiveText = text;
@@ -110,6 +141,9 @@ namespace Android.App
                 {
                     _title = _title,
                     _message = _message,
+                    _items = _items,
+                    _checkedItems = _checkedItems,
+                    _onItemToggled = _onItemToggled,
                     _positiveText = _positiveText,
                     _onPositive = _onPositive,
                     _negativeText = _negativeText,

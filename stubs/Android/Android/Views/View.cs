@@ -1,5 +1,6 @@
 // Stands in for Mono.Android's Android.Views.View: an id and layout parameters; nothing is
 // drawn, so a view has no size and no window. Every view belongs to the application context.
+// PerformClick is a user's tap and raises Click.
 using Android.Content.Res;
 using Android.OS;
 
@@ -50,13 +51,15 @@ namespace Android.Views
 
         public bool ClipToOutline { get; set; }
 
+        public event System.EventHandler Click;
+
         /// <summary>
-        /// Nobody taps a view here, so it is never raised.
+        /// A user's tap on the view: raises Click; false when no handler is set.
         /// </summary>
-        public event System.EventHandler Click
+        public bool PerformClick()
         {
-            add { }
-            remove { }
+            Click?.Invoke(this, System.EventArgs.Empty);
+            return Click != null;
         }
 
         public IBinder WindowToken => null;
