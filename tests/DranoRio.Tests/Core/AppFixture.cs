@@ -72,6 +72,26 @@ namespace DranoRio.Tests.Core
         }
 
         /// <summary>
+        /// What the program prints while the action runs (the dialogs shown, the intents started),
+        /// with the lines of <paramref name="input"/> as the user's answers.
+        /// </summary>
+        public async Task<string> Output(Func<Task> action, string input = "")
+        {
+            var (screen, printed) = (Console.Out, new StringWriter());
+            Console.SetOut(printed);
+            Console.SetIn(new StringReader(input));
+            try
+            {
+                await action();
+            }
+            finally
+            {
+                Console.SetOut(screen);
+            }
+            return printed.ToString();
+        }
+
+        /// <summary>
         /// Closes the banner shown, so that a banner read later is a new one.
         /// </summary>
         public void DismissBanner() => Mvx.IoCProvider.Resolve<INotificationService>().Dismiss();

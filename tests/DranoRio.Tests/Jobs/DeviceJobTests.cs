@@ -1,10 +1,6 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Acr.Settings;
-using Android.Content;
 using Android.Provider;
 using Android.Views;
 using DranoRio.Services.Interfaces.Remote;
@@ -16,7 +12,6 @@ using DranoRio.ViewModels.WalkView.Fragments.Station;
 using DranoRio.ViewModels.WalkView.Fragments.Target;
 using FenbeFen.Plugin.Referrer;
 using MvvmCross;
-using MvvmCross.Platforms.Android;
 using MvvmCross.Plugin.Location;
 using Xamarin.Essentials;
 using Xunit;
@@ -66,17 +61,12 @@ namespace DranoRio.Tests.Jobs
             var since = _app.Views.Shown.Count;
             await (await _app.Views.StartScreen()).NavigateMapSearchCommand.ExecuteAsync();
             var map = Appear(await _app.Views.WaitFor<MapSearchViewModel>(since));
-            var top = (MvxAndroidCurrentTopActivity)Mvx.IoCProvider.Resolve<IMvxAndroidCurrentTopActivity>();
-            var shown = top.Activity;
-            var activity = new StartedActivity();
-            top.Activity = activity;
             try
             {
-                Console.SetIn(new StringReader("y\n"));
-                await map.LocationService.RequestPermissionCommand.ExecuteAsync();
+                var output = await _app.Output(() => map.LocationService.RequestPermissionCommand.ExecuteAsync(), "y\n");
 
-                Assert.Equal("DisabledTitle".Localize(source: "LocationService"), _app.Banner(activity));
-                Assert.Equal(Settings.ActionLocationSourceSettings, Assert.Single(activity.Started).Action);
+                Assert.Equal("DisabledTitle".Localize(source: "LocationService"), _app.Banner());
+                Assert.Equal(Settings.ActionLocationSourceSettings, Assert.Single(output.Split('\n'), l => l.StartsWith("StartActivity")).Split(' ')[1]);
                 Assert.Empty(map.Walks);
 
                 CrossSettings.Current.Set(MvxSettingsLocationWatcher.EnabledKey, "true");
@@ -85,7 +75,6 @@ namespace DranoRio.Tests.Jobs
             }
             finally
             {
-                top.Activity = shown;
                 CrossSettings.Current.Set(MvxSettingsLocationWatcher.EnabledKey, "true");
                 map.ViewDisappearing();
                 map.ViewDestroy();
@@ -130,13 +119,6 @@ namespace DranoRio.Tests.Jobs
         public async Task The_install_referrer_is_none_when_the_store_knows_none()
         {
             Assert.Null(await Mvx.IoCProvider.Resolve<IReferrer>().Get());
-        }
-
-        private class StartedActivity : AndroidX.Fragment.App.FragmentActivity
-        {
-            public List<Intent> Started { get; } = new List<Intent>();
-
-            public override void StartActivity(Intent intent) => Started.Add(intent);
         }
     }
 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using Android.App;
 using Android.Content;
 using DranoRio.Enumeration.Enums;
 using DranoRio.Framework.Navigation.Parameters;
@@ -14,7 +13,6 @@ using DranoRio.ViewModels.Web;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
-using MvvmCross.Platforms.Android;
 using Xamarin.Essentials;
 using Xunit;
 
@@ -171,29 +169,10 @@ namespace DranoRio.Tests.Jobs
         public async Task J18_rating_opens_the_store_page_of_the_app()
         {
             var menu = await Menu();
-            var top = (MvxAndroidCurrentTopActivity)Mvx.IoCProvider.Resolve<IMvxAndroidCurrentTopActivity>();
-            var shown = top.Activity;
-            var activity = new StartedActivity();
-            top.Activity = activity;
-            try
-            {
-                menu.RateAppCommand.Execute(null);
-            }
-            finally
-            {
-                top.Activity = shown;
-            }
 
-            var intent = Assert.Single(activity.Started);
-            Assert.Equal(Intent.ActionView, intent.Action);
-            Assert.Equal("market://details?id=DranoRio.Droid", intent.DataString);
-        }
+            var output = await _app.Output(() => Task.Run(() => menu.RateAppCommand.Execute(null)));
 
-        private class StartedActivity : AndroidX.Fragment.App.FragmentActivity
-        {
-            public List<Intent> Started { get; } = new List<Intent>();
-
-            public override void StartActivity(Intent intent) => Started.Add(intent);
+            Assert.Contains($"StartActivity: {Intent.ActionView} market://details?id=DranoRio.Droid", output);
         }
 }
 }
