@@ -6,6 +6,7 @@
 // it is ("y", "yes" or "ok" press the positive one). The dialog is then dismissed. No input, or an
 // answer that names no button, toggles nothing and presses none. Single-choice items are not kept.
 using System;
+using Acr.UserDialogs;
 using Android.Content;
 
 namespace Android.App
@@ -58,11 +59,7 @@ namespace Android.App
                 {
                     _onNegative?.Invoke(this, new DialogClickEventArgs(ButtonNegative));
                 }
-                else if (answer.Length > 0
-                    && (answer.Equals(_positiveText, StringComparison.OrdinalIgnoreCase)
-                        || answer.Equals("y", StringComparison.OrdinalIgnoreCase)
-                        || answer.Equals("yes", StringComparison.OrdinalIgnoreCase)
-                        || answer.Equals("ok", StringComparison.OrdinalIgnoreCase)))
+                else if (ConsoleUserDialogs.Confirms(answer, _positiveText))
                 {
                     _onPositive?.Invoke(this, new DialogClickEventArgs(ButtonPositive));
                 }
@@ -75,17 +72,12 @@ namespace Android.App
             IsShowing = false;
         }
 
+        /// <summary>
+        /// Sets up the one dialog that Create returns.
+        /// </summary>
         public class Builder : Java.Lang.Object
         {
-            private string _title;
-            private string _message;
-            private string[] _items;
-            private bool[] _checkedItems;
-            private EventHandler<DialogMultiChoiceClickEventArgs> _onItemToggled;
-            private string _positiveText;
-            private EventHandler<DialogClickEventArgs> _onPositive;
-            private string _negativeText;
-            private EventHandler<DialogClickEventArgs> _onNegative;
+            private readonly AlertDialog _dialog = new AlertDialog();
 
             public Builder(Context context)
             {
@@ -98,13 +90,13 @@ namespace Android.App
 
             public Builder SetTitle(string title)
             {
-                _title = title;
+                _dialog._title = title;
                 return this;
             }
 
             public Builder SetMessage(string message)
             {
-                _message = message;
+                _dialog._message = message;
                 return this;
             }
 
@@ -115,40 +107,29 @@ namespace Android.App
 
             public Builder SetMultiChoiceItems(string[] items, bool[] checkedItems, EventHandler<DialogMultiChoiceClickEventArgs> handler)
             {
-                _items = items;
-                _checkedItems = checkedItems;
-                _onItemToggled = handler;
+                _dialog._items = items;
+                _dialog._checkedItems = checkedItems;
+                _dialog._onItemToggled = handler;
                 return this;
             }
 
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler)
             {
-                _positiveText = text;
-                _onPositive = handler;
+                _dialog._positiveText = text;
+                _dialog._onPositive = handler;
                 return this;
             }
 
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler)
             {
-                _negativeText = text;
-                _onNegative = handler;
+                _dialog._negativeText = text;
+                _dialog._onNegative = handler;
                 return this;
             }
 
             public AlertDialog Create()
             {
-                return new AlertDialog
-                {
-                    _title = _title,
-                    _message = _message,
-                    _items = _items,
-                    _checkedItems = _checkedItems,
-                    _onItemToggled = _onItemToggled,
-                    _positiveText = _positiveText,
-                    _onPositive = _onPositive,
-                    _negativeText = _negativeText,
-                    _onNegative = _onNegative
-                };
+                return _dialog;
             }
         }
     }

@@ -12,9 +12,17 @@ namespace Acr.UserDialogs
         {
             Console.WriteLine($"[dialog] {config.Title}: {config.Message} [{config.OkText}] / [{config.CancelText}]");
             var answer = await Task.Run(Console.In.ReadLine).WaitAsync(cancelToken ?? CancellationToken.None);
+            return Confirms(answer, config.OkText);
+        }
+
+        /// <summary>
+        /// Whether the line of input confirms a dialog whose OK button reads <paramref name="okText"/>.
+        /// </summary>
+        public static bool Confirms(string answer, string okText)
+        {
             answer = answer?.Trim();
             return !string.IsNullOrEmpty(answer)
-                && (string.Equals(answer, config.OkText, StringComparison.OrdinalIgnoreCase)
+                && (string.Equals(answer, okText, StringComparison.OrdinalIgnoreCase)
                     || answer.Equals("y", StringComparison.OrdinalIgnoreCase)
                     || answer.Equals("yes", StringComparison.OrdinalIgnoreCase)
                     || answer.Equals("ok", StringComparison.OrdinalIgnoreCase));
