@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using DranoRio.Droid.Views.WalkView;
 using DranoRio.Droid.Views.WalkView.Fragments;
 using DranoRio.Enumeration.Enums;
 using DranoRio.Framework.Navigation.Parameters;
@@ -208,16 +209,20 @@ namespace DranoRio.Tests.Jobs
         }
 
         [Fact]
-        public async Task Changing_the_language_translates_the_walk_and_its_stations()
+        public async Task The_language_chosen_in_its_dialog_translates_the_walk_and_its_stations()
         {
             var walk = await StartAsync(_app, 12, stationId: 101);
-            var changed = ((MvvmCross.Commands.IMvxAsyncCommand)walk.ChangeTranslation).ExecuteAsync();
-            await Until(() => Shown<LanguageSelectorViewModel>(_app) != null);
-            var selector = Shown<LanguageSelectorViewModel>(_app);
 
-            selector.CurrentSelected = System.Array.IndexOf(selector.Translations, "en");
-            await selector.Apply.ExecuteAsync();
-            await changed;
+            foreach (var answer in new[] { "1\nAbbrechen\n", "1\ny\n" })
+            {
+                Assert.Equal("Altstadt-Rundgang", walk.Walk.Translation.Title);
+                var since = _app.Views.Shown.Count;
+                var changed = ((MvvmCross.Commands.IMvxAsyncCommand)walk.ChangeTranslation).ExecuteAsync();
+                var selector = await _app.Views.WaitFor<LanguageSelectorViewModel>(since);
+                var dialog = (Android.App.AlertDialog)new LanguageSelectorView { ViewModel = selector }.OnCreateDialog(null);
+                Assert.Contains("0 [x] Deutsch", await _app.Output(() => Task.Run(dialog.Show), answer));
+                await changed;
+            }
 
             Assert.Equal("Old Town Walk", walk.Walk.Translation.Title);
             Assert.Equal("Market Square", walk.Destination.Translation.Title);

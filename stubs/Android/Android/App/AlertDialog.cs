@@ -1,10 +1,11 @@
 // Stands in for Mono.Android's Android.App.AlertDialog. A dialog is screen output: showing it
-// prints its title and message, its multi-choice items (position, checked mark, text) and its
-// buttons, and the user's answer is read from standard input, as the Acr dialogs stand-in reads
-// its answers. With items, one line names the positions to toggle (separated by commas or spaces),
-// each toggle going to the items' handler; with buttons, the next line presses the button whose text
-// it is ("y", "yes" or "ok" press the positive one). The dialog is then dismissed. No input, or an
-// answer that names no button, toggles nothing and presses none. Single-choice items are not kept.
+// prints its title and message, its single- or multi-choice items (position, checked mark, text)
+// and its buttons, and the user's answer is read from standard input, as the Acr dialogs stand-in
+// reads its answers. With items, one line names positions (separated by commas or spaces): a
+// multi-choice item named is toggled, a single-choice one is chosen and marked, each going to the
+// items' handler; with buttons, the next line presses the button whose text it is ("y", "yes" or
+// "ok" press the positive one). The dialog is then dismissed. No input, or an answer that names no
+// item or button, chooses nothing and presses none.
 using System;
 using Acr.UserDialogs;
 using Android.Content;
@@ -21,6 +22,8 @@ namespace Android.App
         private string[] _items;
         private bool[] _checkedItems;
         private EventHandler<DialogMultiChoiceClickEventArgs> _onItemToggled;
+        private int _checkedItem;
+        private EventHandler<DialogClickEventArgs> _onItemChosen;
         private string _positiveText;
         private EventHandler<DialogClickEventArgs> _onPositive;
         private string _negativeText;
@@ -40,11 +43,20 @@ namespace Android.App
             {
                 for (var i = 0; i < _items.Length; i++)
                 {
-                    Console.WriteLine($"  {i} [{(_checkedItems[i] ? "x" : " ")}] {_items[i]}");
+                    Console.WriteLine($"  {i} [{((_onItemChosen != null ? i == _checkedItem : _checkedItems[i]) ? "x" : " ")}] {_items[i]}");
                 }
                 foreach (var position in (Console.In.ReadLine() ?? string.Empty).Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries))
                 {
-                    if (int.TryParse(position, out var which) && which >= 0 && which < _items.Length)
+                    if (!int.TryParse(position, out var which) || which < 0 || which >= _items.Length)
+                    {
+                        continue;
+                    }
+                    if (_onItemChosen != null)
+                    {
+                        _checkedItem = which;
+                        _onItemChosen(this, new DialogClickEventArgs(which));
+                    }
+                    else
                     {
                         _checkedItems[which] = !_checkedItems[which];
                         _onItemToggled?.Invoke(this, new DialogMultiChoiceClickEventArgs(which, _checkedItems[which]));
@@ -102,6 +114,9 @@ namespace Android.App
 
             public Builder SetSingleChoiceItems(string[] items, int checkedItem, EventHandler<DialogClickEventArgs> handler)
             {
+                _dialog._items = items;
+                _dialog._checkedItem = checkedItem;
+                _dialog._onItemChosen = handler;
                 return this;
             }
 
