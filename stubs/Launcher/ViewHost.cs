@@ -1,6 +1,5 @@
-// Stands in for the shown views, which cannot run here: it sits between the navigation and the
-// app's presenter, prints each view the presenter is asked to show with its view model, and runs
-// the view model's view lifecycle as the shown view would.
+// Stands in for the screen, which cannot be drawn here: it sits between the navigation and the
+// app's presenter and prints each view the presenter is asked to show with its view model.
 using System.IO;
 using System.Threading.Tasks;
 using MvvmCross.Platforms.Android.Presenters;
@@ -20,18 +19,14 @@ namespace Stubs.Launcher
             _output = output;
         }
 
-        public async Task<bool> Show(MvxViewModelRequest request)
+        public Task<bool> Show(MvxViewModelRequest request)
         {
             var view = _presenter.ViewsContainer.GetViewType(request.ViewModelType);
             _output.WriteLine(view == null
                 ? $"show {request.ViewModelType.Name} (its view is not in the build yet)"
                 : $"show {request.ViewModelType.Name} in {view.Name}");
 
-            var shown = await _presenter.Show(request);
-            request.ViewModelInstance.ViewCreated();
-            request.ViewModelInstance.ViewAppearing();
-            request.ViewModelInstance.ViewAppeared();
-            return shown;
+            return _presenter.Show(request);
         }
 
         public Task<bool> Close(IMvxViewModel viewModel)

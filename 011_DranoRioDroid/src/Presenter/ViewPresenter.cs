@@ -30,8 +30,7 @@ namespace DranoRio.Droid.Presenter
 
         /// <summary>
         /// A page shown in content_frame or walk_content_frame of FragmentView closes the page in
-        /// the other frame, which the layout would show over it or leave over it; the closed
-        /// views' view models end their view lifecycle as for a closed view.
+        /// the other frame, which the layout would show over it or leave over it.
         /// </summary>
         protected override async Task<bool> ShowFragment(Type view, MvxFragmentPresentationAttribute attribute, MvxViewModelRequest request)
         {
@@ -44,16 +43,7 @@ namespace DranoRio.Droid.Presenter
                 return true;
 
             foreach (var other in ShownViews.Where(v => v.Host == page.Host && frames.Contains(v.ContainerId) && v.ContainerId != page.ContainerId).ToList())
-            {
-                var closed = ShownViews.Where(v => v == other || v.IsIn(other)).ToList();
                 await Close(other.ViewModel);
-                foreach (var shown in closed)
-                {
-                    shown.ViewModel.ViewDisappearing();
-                    shown.ViewModel.ViewDisappeared();
-                    shown.ViewModel.ViewDestroy();
-                }
-            }
             return true;
         }
 

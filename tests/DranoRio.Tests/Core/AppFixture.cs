@@ -61,12 +61,12 @@ namespace DranoRio.Tests.Core
         public Activity TopActivity => Mvx.IoCProvider.Resolve<IMvxAndroidCurrentTopActivity>().Activity;
 
         /// <summary>
-        /// The title of the banner shown on the activity (by default the one on top), or null: 006
-        /// shows it as a Snackbar in the activity's content view.
+        /// The title of the banner shown on the activity on top, or null: 006 shows it as a Snackbar
+        /// in the activity's content view.
         /// </summary>
-        public string Banner(Activity activity = null)
+        public string Banner()
         {
-            var content = (ViewGroup)(activity ?? TopActivity).FindViewById(Android.Resource.Id.Content);
+            var content = (ViewGroup)TopActivity.FindViewById(Android.Resource.Id.Content);
             var banner = Enumerable.Range(0, content.ChildCount).Select(content.GetChildAt).OfType<Snackbar.SnackbarLayout>().LastOrDefault();
             return ((TextView)banner?.GetChildAt(0))?.Text.Split('\n')[0];
         }

@@ -58,8 +58,6 @@ namespace DranoRio.Tests.Core
         [Fact]
         public async Task Failed_requests_give_no_result_and_only_an_unsuppressed_server_failure_is_shown()
         {
-            _app.DismissBanner();
-
             Assert.Null(await Brandings.GetBrandingByProfile(999));
 
             var baseUrl = CrossSettings.Current.Get<string>(BaseService.BASE_URL_KEY);

@@ -38,8 +38,6 @@ namespace DranoRio.Tests.Faults
             var since = _app.Views.Shown.Count;
             await (await _app.Views.StartScreen()).NavigateMapSearchCommand.ExecuteAsync();
             var map = await _app.Views.WaitFor<MapSearchViewModel>(since);
-            map.ViewCreated();
-            map.ViewAppearing();
             try
             {
                 await Until(() => map.Walks.Select(w => w.Uid).SequenceEqual(new[] { 12 }));
@@ -50,7 +48,7 @@ namespace DranoRio.Tests.Faults
             }
             finally
             {
-                map.ViewDestroy();
+                await map.CloseCommand.ExecuteAsync();
             }
         }
 

@@ -23,10 +23,9 @@ namespace DranoRio.Tests.Jobs
         [Fact]
         public async Task A_tracked_view_reaches_the_server_on_dispatch_with_the_branding_dimension()
         {
-            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<ImprintViewModel>();
             var sent = Imprints();
+            await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<ImprintViewModel>();
 
-            WalkRun.Shown<ImprintViewModel>(_app).ViewAppearing();
             await Task.Delay(200);
             Assert.Equal(sent, Imprints());
 

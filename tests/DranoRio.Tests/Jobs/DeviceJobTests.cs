@@ -60,7 +60,7 @@ namespace DranoRio.Tests.Jobs
             MoveTo("51.05,13.74");
             var since = _app.Views.Shown.Count;
             await (await _app.Views.StartScreen()).NavigateMapSearchCommand.ExecuteAsync();
-            var map = Appear(await _app.Views.WaitFor<MapSearchViewModel>(since));
+            var map = await _app.Views.WaitFor<MapSearchViewModel>(since);
             try
             {
                 var output = await _app.Output(() => map.LocationService.RequestPermissionCommand.ExecuteAsync(), "y\n");
@@ -76,8 +76,7 @@ namespace DranoRio.Tests.Jobs
             finally
             {
                 CrossSettings.Current.Set(MvxSettingsLocationWatcher.EnabledKey, "true");
-                map.ViewDisappearing();
-                map.ViewDestroy();
+                await map.CloseCommand.ExecuteAsync();
             }
         }
 
@@ -90,29 +89,37 @@ namespace DranoRio.Tests.Jobs
             MoveTo(position);
             var walk = await StartAsync(_app, 12);
             await Shown<SelectTargetViewModel>(_app).ShowInitialViewModelsCommand.ExecuteAsync();
-            var map = Appear(Shown<TargetMapViewModel>(_app));
+            var map = Shown<TargetMapViewModel>(_app);
 
             map.NavigateViewNFStationCommand.Execute();
-            map.ViewDestroy();
 
             Assert.Equal(inRange, map.IsUserNearStation);
             Assert.Equal(inRange, walk.Destination.IsVisited);
             Assert.Equal(inRange, Shown<StationPagerViewModel>(_app) != null);
         }
 
-        [Fact]
-        public async Task The_screen_is_kept_on_while_navigating()
+        /// <summary>J27: the walk's window is kept on while navigating, until arriving or the drawer's exit.</summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public async Task The_screen_is_kept_on_while_navigating_until_arriving_or_exiting_the_walk(bool exit)
         {
             MoveTo("51.0600,13.7300");
-            var walk = await StartAsync(_app, 12, stationId: 101);
+            var walk = await StartAsync(_app, 12);
             walk.NavigateTargetStationCommand.Execute(null);
-            var navigate = Appear(Shown<NavigateViewModel>(_app));
+            var window = _app.TopActivity.Window;
+            Assert.Equal(WindowManagerFlags.KeepScreenOn, window.Flags);
 
-            Assert.Equal(WindowManagerFlags.KeepScreenOn, _app.TopActivity.Window.Flags);
-            navigate.ViewDisappearing();
-            navigate.ViewDestroy();
+            if (exit)
+            {
+                walk.MenuItems.Last().ActionLink.Execute(null);
+            }
+            else
+            {
+                MoveTo("51.0504,13.7374");
+            }
 
-            Assert.Equal(0, (int)_app.TopActivity.Window.Flags);
+            await Until(() => window.Flags == 0);
         }
 
         [Fact]

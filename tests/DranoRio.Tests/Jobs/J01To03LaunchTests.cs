@@ -81,7 +81,6 @@ namespace DranoRio.Tests.Jobs
             }
             finally
             {
-                selection.ViewDestroy();
                 await Brandings.StoreDefault();
             }
         }
@@ -115,7 +114,6 @@ namespace DranoRio.Tests.Jobs
             }
             finally
             {
-                selection.ViewDestroy();
                 await Brandings.StoreDefault();
             }
         }

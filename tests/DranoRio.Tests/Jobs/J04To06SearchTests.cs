@@ -53,7 +53,6 @@ namespace DranoRio.Tests.Jobs
         [InlineData("Zeppelin", new int[0])]
         public async Task J04_a_term_from_the_start_screen_lists_the_matching_walks_newest_first_or_tells_of_none(string term, int[] walks)
         {
-            _app.DismissBanner();
             var explore = await Explore(term);
 
             Assert.Equal(walks, explore.Walks.Select(w => w.Entity.Uid));
@@ -67,11 +66,9 @@ namespace DranoRio.Tests.Jobs
             Connectivity.NetworkAccess = NetworkAccess.None;
             // The screens earlier tests left appeared warn first, on the screen then on top.
             _app.DismissBanner();
-            ExploreViewModel explore = null;
             try
             {
-                explore = await Explore("Park");
-                explore.ViewAppearing();
+                var explore = await Explore("Park");
                 Assert.Empty(explore.Walks);
                 Assert.Equal("NoConnectionTitle".Localize(string.Empty, "NetworkService"), _app.Banner());
 
@@ -83,7 +80,6 @@ namespace DranoRio.Tests.Jobs
             finally
             {
                 Connectivity.NetworkAccess = NetworkAccess.Internet;
-                explore?.ViewDisappearing();
             }
         }
 
@@ -95,7 +91,6 @@ namespace DranoRio.Tests.Jobs
 
             var closed = explore.NavigateFilterCommand.ExecuteAsync();
             var filter = await _app.Views.WaitFor<SearchFilterViewModel>(since);
-            filter.ViewAppearing();
             filter.Categories.Single(c => c.Categorie == DranoRio.Enumeration.Enums.WalkCategorie.CITY_GUIDE).IsSearchEnabled = false;
             try
             {
@@ -108,7 +103,6 @@ namespace DranoRio.Tests.Jobs
             finally
             {
                 filter.Categories.Single(c => c.Categorie == DranoRio.Enumeration.Enums.WalkCategorie.CITY_GUIDE).IsSearchEnabled = true;
-                filter.ViewDisappeared();
             }
         }
 
@@ -145,7 +139,6 @@ namespace DranoRio.Tests.Jobs
             var since = _app.Views.Shown.Count;
             var closed = explore.NavigateFilterCommand.ExecuteAsync();
             var filter = await _app.Views.WaitFor<SearchFilterViewModel>(since);
-            filter.ViewAppearing();
             var languages = new TextView { Id = Resource.Id.filter_languages };
             var layout = new FrameLayout();
             layout.AddView(languages);
@@ -156,7 +149,6 @@ namespace DranoRio.Tests.Jobs
             Assert.Equal(filter.LanguageFilter.Preview, languages.Text);
 
             await filter.CloseCommand.ExecuteAsync();
-            filter.ViewDisappeared();
             await closed;
             await explore.LoadWalksTask.Task;
             return filter;
@@ -172,8 +164,6 @@ namespace DranoRio.Tests.Jobs
 
             await start.NavigateMapSearchCommand.ExecuteAsync();
             var map = await _app.Views.WaitFor<MapSearchViewModel>(since);
-            map.ViewCreated();
-            map.ViewAppearing();
             try
             {
                 while (map.LoadWalksTask == null)
@@ -186,8 +176,7 @@ namespace DranoRio.Tests.Jobs
             }
             finally
             {
-                map.ViewDisappearing();
-                map.ViewDestroy();
+                await map.CloseCommand.ExecuteAsync();
             }
         }
     }

@@ -33,7 +33,7 @@ namespace DranoRio.Tests.Jobs
         private async Task<ScannerViewModel> Scan(string code, int since)
         {
             await Brandings.StoreDefault();
-            // A screen dismisses its banner as it disappears; the earlier scanners here never did.
+            // The earlier scanners here stay open, and with them a banner that would be repeated.
             _app.DismissBanner();
             var start = await _app.Views.StartScreen();
             await start.NavigateQRSearchCommand.ExecuteAsync();
@@ -157,15 +157,16 @@ namespace DranoRio.Tests.Jobs
             await start.NavigateExploreCommand.ExecuteAsync(null);
             await (await _app.Views.WaitFor<ListSearchViewModel>(since)).ShowInitialViewModelsCommand.ExecuteAsync();
             var explore = await _app.Views.WaitFor<ExploreViewModel>(since);
-            var favourites = await _app.Views.WaitFor<FavouriteViewModel>(since);
             await explore.LoadWalksTask.Task;
 
             var star = explore.Walks.Single(w => w.Entity.Uid == 16);
             star.PrimaryCommand.Execute(star.Entity);
             await WalkRun.Until(() => star.Entity.IsFavourite);
-            favourites.ViewAppearing();
+            since = _app.Views.Shown.Count;
+            await start.NavigateFavouriteCommand.ExecuteAsync();
+            await (await _app.Views.WaitFor<ListSearchViewModel>(since)).ShowInitialViewModelsCommand.ExecuteAsync();
+            var favourites = await _app.Views.WaitFor<FavouriteViewModel>(since);
             await favourites.LoadWalksTask.Task;
-            Assert.True(star.Entity.IsFavourite);
             Assert.Contains(16, favourites.Walks.Select(w => w.Entity.Uid));
 
             var unstar = favourites.Walks.Single(w => w.Entity.Uid == 16);
@@ -173,7 +174,6 @@ namespace DranoRio.Tests.Jobs
             await WalkRun.Until(() => favourites.Walks.All(w => w.Entity.Uid != 16));
             Assert.DoesNotContain(16, favourites.Walks.Select(w => w.Entity.Uid));
             Assert.DoesNotContain(16, await Mvx.IoCProvider.Resolve<IListStorageService>().Read(StorageList.FAVOURITES));
-            favourites.ViewDisappearing();
         }
 
         [Fact]
@@ -182,9 +182,7 @@ namespace DranoRio.Tests.Jobs
             var since = _app.Views.Shown.Count;
             await Scan("dradenex://scan?walk=16&from=history", since);
             (await _app.Views.WaitFor<WalkPreviewViewModel>(since)).StartCommand.Execute(null);
-            var walk = await _app.Views.WaitFor<FragmentViewModel>(since);
-            walk.ViewAppearing();
-            walk.ViewDisappearing();
+            await _app.Views.WaitFor<FragmentViewModel>(since);
             var start = await _app.Views.StartScreen();
 
             await start.NavigateHistoryCommand.ExecuteAsync();

@@ -47,8 +47,6 @@ namespace DranoRio.Tests.Jobs
         /// </summary>
         private async Task<(EmailViewModel, Task<bool>)> Email(RemoteMailType type)
         {
-            // A screen dismisses its banner as it disappears; the earlier ones here never did.
-            _app.DismissBanner();
             var since = _app.Views.Shown.Count;
             Task<bool> closed;
             if (type == RemoteMailType.SUPPORT)
@@ -73,11 +71,11 @@ namespace DranoRio.Tests.Jobs
         public async Task J12_a_filled_form_is_posted_as_its_mail_type(RemoteMailType type, string header, string otherHeader)
         {
             var (email, closed) = await Email(type);
-            var (before, view) = (Mails().Length, _app.TopActivity);
+            var before = Mails().Length;
             email.Message = "Die Brücke ist gesperrt.";
             email.Sender = "gast@example.org";
 
-            await ((IMvxAsyncCommand)email.SendCommand).ExecuteAsync();
+            var output = await _app.Output(() => ((IMvxAsyncCommand)email.SendCommand).ExecuteAsync());
 
             var mail = File.ReadAllText(Mails().Last());
             Assert.Equal(before + 1, Mails().Length);
@@ -85,7 +83,7 @@ namespace DranoRio.Tests.Jobs
             Assert.Contains(otherHeader, mail);
             Assert.Contains("From: gast@example.org", mail);
             Assert.EndsWith("Die Brücke ist gesperrt.", mail.TrimEnd());
-            Assert.Equal("SuccessTitle".Localize(nameof(EmailViewModel)), _app.Banner(view));
+            Assert.Contains("Snackbar: " + "SuccessTitle".Localize(nameof(EmailViewModel)), output);
             Assert.Contains(email, _app.Views.Closed);
             Assert.True(closed == null || await closed);
         }
@@ -116,10 +114,8 @@ namespace DranoRio.Tests.Jobs
                 var since = _app.Views.Shown.Count;
                 (await Menu()).ShowImprintCommand.Execute(null);
                 var imprint = await _app.Views.WaitFor<ImprintViewModel>(since);
-                imprint.ViewAppearing();
 
                 Assert.Equal("Stadt Musterhausen, Marktplatz 1, 12345 Musterhausen", imprint.Branding.LegalNotice);
-                imprint.ViewDisappearing();
                 // The page view is tracked; it is sent here so no later test finds it queued.
                 Assert.Contains("dimension1=5", await WalkRun.HitAsync(_app, "url=%2Fimprint"));
             }
@@ -144,7 +140,6 @@ namespace DranoRio.Tests.Jobs
             var page = await _app.Views.WaitFor<WebPageViewModel>(since);
             var reloads = 0;
             page.Client.ReloadInteraction.Requested += (s, e) => reloads++;
-            page.ViewAppearing();
             try
             {
                 Assert.Equal("https://www.tourplanner.example", page.Client.RequestUrl);
@@ -161,7 +156,6 @@ namespace DranoRio.Tests.Jobs
             finally
             {
                 Connectivity.NetworkAccess = NetworkAccess.Internet;
-                page.ViewDisappearing();
             }
         }
 

@@ -16,39 +16,26 @@ using MvvmCross.ViewModels;
 namespace DranoRio.Tests.Jobs
 {
     /// <summary>
-    /// Starts a walk as the preview does and plays the shown views' lifecycle; sets the device
-    /// position; reads the tracking hits the server recorded.
+    /// Starts a walk as the preview does; sets the device position; reads the tracking hits the
+    /// server recorded.
     /// </summary>
     public static class WalkRun
     {
         public static async Task<FragmentViewModel> StartAsync(AppFixture app, int walkId, string locale = "de", int? stationId = null, int? brandingId = null)
         {
-            // The walk views of an earlier walk are finished, as leaving it destroys them.
-            foreach (var shown in app.Views.Shown.Where(vm => vm.GetType().Namespace.StartsWith("DranoRio.ViewModels.WalkView")).ToList())
+            // An earlier walk is left, which closes its views, so that they are found shown no more.
+            foreach (var earlier in app.Views.Shown.OfType<FragmentViewModel>().ToList())
             {
-                shown.ViewDisappearing();
-                shown.ViewDisappeared();
-                shown.ViewDestroy(true);
-                app.Views.Shown.Remove(shown);
+                await app.Views.Close(earlier);
             }
+            app.Views.Shown.RemoveAll(vm => vm.GetType().Namespace.StartsWith("DranoRio.ViewModels.WalkView"));
             var walk = await Mvx.IoCProvider.Resolve<IRemoteService>().GetWalkByID(walkId, locale, true, brandingId);
             await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<FragmentViewModel, WalkStartParameters>(
                 new WalkStartParameters(walk, walk.Navigation.GetStationById(stationId ?? 0), true));
-            var fragment = Shown<FragmentViewModel>(app);
-            fragment.ViewAppearing();
-            return fragment;
+            return Shown<FragmentViewModel>(app);
         }
 
         public static T Shown<T>(AppFixture app) where T : IMvxViewModel => app.Views.Shown.OfType<T>().LastOrDefault();
-
-        /// <summary>Runs a shown view's lifecycle up to appeared.</summary>
-        public static T Appear<T>(T viewModel) where T : IMvxViewModel
-        {
-            viewModel.ViewCreated();
-            viewModel.ViewAppearing();
-            viewModel.ViewAppeared();
-            return viewModel;
-        }
 
         public static void MoveTo(string position) => CrossSettings.Current.Set(MvxSettingsLocationWatcher.PositionKey, position);
 

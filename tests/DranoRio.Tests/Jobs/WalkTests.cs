@@ -53,7 +53,6 @@ namespace DranoRio.Tests.Jobs
             Assert.Equal(new[] { 104, 105 }, walk.Walk.Navigation.DisabledStations.Select(s => s.Uid));
             await Shown<SelectTargetViewModel>(_app).ShowInitialViewModelsCommand.ExecuteAsync();
 
-            Shown<TargetListViewModel>(_app).ViewAppearing();
             Shown<TargetListViewModel>(_app).SelectedStationViewCommand.Execute(walk.Walk.Stations[0]);
 
             Assert.Equal(102, Shown<StationPagerViewModel>(_app).CurrentViewedStation.Uid);
@@ -67,11 +66,10 @@ namespace DranoRio.Tests.Jobs
             MoveTo("51.0530,13.7411");
             var walk = await StartAsync(_app, 12);
             await Shown<SelectTargetViewModel>(_app).ShowInitialViewModelsCommand.ExecuteAsync();
-            var map = Appear(Shown<TargetMapViewModel>(_app));
+            var map = Shown<TargetMapViewModel>(_app);
 
             Assert.Equal(102, map.NFStation.Uid);
             map.NavigateViewNFStationCommand.Execute();
-            map.ViewDestroy();
 
             Assert.True(walk.Destination.IsVisited);
             Assert.Equal(102, Shown<StationPagerViewModel>(_app).CurrentViewedStation.Uid);
@@ -85,13 +83,12 @@ namespace DranoRio.Tests.Jobs
             MoveTo("51.0600,13.7300");
             var walk = await StartAsync(_app, 12);
             walk.NavigateTargetStationCommand.Execute(null);
-            var navigate = Appear(Shown<NavigateViewModel>(_app));
+            var navigate = Shown<NavigateViewModel>(_app);
 
             await Until(() => navigate.Direction != null);
             Assert.InRange(navigate.Direction.Distance, 1000, 3000);
             MoveTo("51.0504,13.7374");
             await Until(() => Shown<StationPagerViewModel>(_app) != null);
-            navigate.ViewDestroy();
 
             Assert.True(walk.Destination.IsVisited);
             Assert.Contains("e_c=Navigation&e_a=Complete", await HitAsync(_app, "e_a=Complete"));
@@ -116,7 +113,7 @@ namespace DranoRio.Tests.Jobs
         {
             await StartAsync(_app, 12, stationId: 101);
             await Shown<StationPagerViewModel>(_app).NativateToStation.ExecuteAsync();
-            var station = Appear(Shown<StationViewModel>(_app));
+            var station = Shown<StationViewModel>(_app);
             Assert.Equal(4, station.VisibleContentAreas.Count);
             Assert.Equal("Marktplatz", Shown<StationInformationViewModel>(_app).Target.Station.Translation.Title);
 
@@ -171,8 +168,7 @@ namespace DranoRio.Tests.Jobs
         {
             var walk = await StartAsync(_app, 12, stationId: 101);
             walk.NavigateQRScanCommand.Execute(null);
-            var scan = Appear(Shown<ScanViewModel>(_app));
-            _app.DismissBanner();
+            var scan = Shown<ScanViewModel>(_app);
 
             Assert.Equal(handled, await scan.ProcessMetaValue(code));
 
@@ -200,7 +196,7 @@ namespace DranoRio.Tests.Jobs
         {
             var walk = await StartAsync(_app, 12, stationId: 101);
             walk.NavigateInformationCommand.Execute(null);
-            var information = Appear(Shown<InformationViewModel>(_app));
+            var information = Shown<InformationViewModel>(_app);
 
             information.NavigateWebViewCommand.Execute(null);
 

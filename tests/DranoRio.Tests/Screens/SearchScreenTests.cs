@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using DranoRio.Droid;
 using DranoRio.Droid.Views.Search;
@@ -12,6 +11,7 @@ using DranoRio.ViewModels.Search;
 using DranoRio.ViewModels.Search.Filter;
 using DranoRio.ViewModels.Search.List;
 using DranoRio.ViewModels.Search.Preview;
+using MvvmCross;
 using MvvmCross.ViewModels;
 using Xunit;
 
@@ -36,7 +36,7 @@ namespace DranoRio.Tests.Screens
         {
             var presenter = _app.Views.Presenter;
             var before = presenter.ShownViews.Count;
-            Task<bool> Show(Type viewModel) => presenter.Show(new MvxViewModelRequest((IMvxViewModel)RuntimeHelpers.GetUninitializedObject(viewModel)));
+            Task<bool> Show(Type viewModel) => presenter.Show(new MvxViewModelRequest((IMvxViewModel)Mvx.IoCProvider.IoCConstruct(viewModel)));
             string Where(Type view) => presenter.ShownViews.Skip(before).Where(v => v.ViewType == view).Select(v => v.Host?.ViewType.Name + ":" + v.ContainerId).Single();
 
             foreach (var viewModel in new[] { typeof(ScannerViewModel), typeof(WalkPreviewViewModel), typeof(MapSearchViewModel), typeof(SearchFilterViewModel),

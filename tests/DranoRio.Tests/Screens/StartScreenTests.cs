@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using DranoRio.Droid;
 using DranoRio.Droid.Views.Branding;
@@ -11,6 +10,8 @@ using DranoRio.Droid.Views.Offline;
 using DranoRio.Droid.Views.Preferences;
 using DranoRio.Droid.Views.Preferences.Fragments;
 using DranoRio.Droid.Views.Web;
+using DranoRio.Enumeration.Enums;
+using DranoRio.Framework.Navigation.Parameters;
 using DranoRio.Tests.Core;
 using DranoRio.ViewModels.Branding;
 using DranoRio.ViewModels.Branding.Preview;
@@ -20,6 +21,7 @@ using DranoRio.ViewModels.Offline;
 using DranoRio.ViewModels.Preferences;
 using DranoRio.ViewModels.Preferences.Fragments;
 using DranoRio.ViewModels.Web;
+using MvvmCross;
 using MvvmCross.ViewModels;
 using Xunit;
 
@@ -45,7 +47,14 @@ namespace DranoRio.Tests.Screens
         {
             var presenter = _app.Views.Presenter;
             var before = presenter.ShownViews.Count;
-            Task<bool> Show(Type viewModel) => presenter.Show(new MvxViewModelRequest((IMvxViewModel)RuntimeHelpers.GetUninitializedObject(viewModel)));
+            // As the navigation prepares them: the start screen's tiles, the form's mail type.
+            IMvxViewModel Prepared(IMvxViewModel viewModel)
+            {
+                viewModel.Prepare();
+                (viewModel as EmailViewModel)?.Prepare(new MailParameters(RemoteMailType.SUPPORT, "", "", false));
+                return viewModel;
+            }
+            Task<bool> Show(Type viewModel) => presenter.Show(new MvxViewModelRequest(Prepared((IMvxViewModel)Mvx.IoCProvider.IoCConstruct(viewModel))));
             string Where(Type view) => presenter.ShownViews.Skip(before).Where(v => v.ViewType == view).Select(v => v.Host?.ViewType.Name + ":" + v.ContainerId).Single();
 
             foreach (var viewModel in new[] { typeof(StartViewModel), typeof(SubMenuViewModel), typeof(BrandingViewModel), typeof(BrandingListViewModel), typeof(BrandingScanViewModel),

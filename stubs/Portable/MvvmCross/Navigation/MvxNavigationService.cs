@@ -91,13 +91,16 @@ namespace MvvmCross.Navigation
             => Presenter == null || await Presenter.Close(viewModel);
 
         /// <summary>
-        /// The result is set before the view closes, since a closing view cancels a result still
-        /// awaited.
+        /// The result is taken from the view model before its view closes, so that the closing view
+        /// does not cancel it, and is set once the view is closed.
         /// </summary>
-        public Task<bool> Close<TResult>(IMvxViewModelResult<TResult> viewModel, TResult result, CancellationToken cancellationToken = default)
+        public async Task<bool> Close<TResult>(IMvxViewModelResult<TResult> viewModel, TResult result, CancellationToken cancellationToken = default)
         {
-            viewModel.CloseCompletionSource?.TrySetResult(result);
-            return Close((IMvxViewModel)viewModel, cancellationToken);
+            var completion = viewModel.CloseCompletionSource;
+            viewModel.CloseCompletionSource = null;
+            var closed = await Close((IMvxViewModel)viewModel, cancellationToken);
+            completion?.TrySetResult(result);
+            return closed;
         }
 
         private IMvxViewModel Build(Type viewModelType) => _viewModelLoader.LoadViewModel(viewModelType);

@@ -5,7 +5,10 @@
 // nearest registered base type. Activities stack up: as Android starts an activity, the view's class
 // is created with its view model set (its lifecycle methods are not run) and is the activity on top
 // until it is closed. A fragment replaces what its host's container held unless it goes to the back
-// stack; dialogs and tab pages are added to their host.
+// stack; dialogs and tab pages are added to their host. The presenter runs the view model's view
+// lifecycle where Android runs the view's: each view shown is created, appearing and appeared; each
+// view removed (closed, replaced in its container, or inside a view being closed) is disappearing,
+// disappeared and destroyed, the views inside first. An activity covered by another is not paused.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -104,8 +107,8 @@ namespace MvvmCross.Platforms.Android.Presenters
         {
             var activity = (global::Android.App.Activity)Activator.CreateInstance(view);
             ((IMvxBindingContextOwner)activity).BindingContext.DataContext = request.ViewModelInstance;
-            _shownViews.Add(new MvxShownView(view, request.ViewModelInstance, attribute, null, 0) { Activity = activity });
             TopActivity.Activity = activity;
+            Add(new MvxShownView(view, request.ViewModelInstance, attribute, null, 0) { Activity = activity });
             return Task.FromResult(true);
         }
 
@@ -123,7 +126,7 @@ namespace MvvmCross.Platforms.Android.Presenters
                     Remove(old);
                 }
             }
-            _shownViews.Add(new MvxShownView(view, request.ViewModelInstance, attribute, host, attribute.FragmentContentId));
+            Add(new MvxShownView(view, request.ViewModelInstance, attribute, host, attribute.FragmentContentId));
             return Task.FromResult(true);
         }
 
@@ -135,7 +138,7 @@ namespace MvvmCross.Platforms.Android.Presenters
                 Log($"No activity to show {view.Name} over");
                 return Task.FromResult(false);
             }
-            _shownViews.Add(new MvxShownView(view, request.ViewModelInstance, attribute, host, 0));
+            Add(new MvxShownView(view, request.ViewModelInstance, attribute, host, 0));
             return Task.FromResult(true);
         }
 
@@ -146,7 +149,7 @@ namespace MvvmCross.Platforms.Android.Presenters
             {
                 return Task.FromResult(false);
             }
-            _shownViews.Add(new MvxShownView(view, request.ViewModelInstance, attribute, host, attribute.ViewPagerResourceId));
+            Add(new MvxShownView(view, request.ViewModelInstance, attribute, host, attribute.ViewPagerResourceId));
             return Task.FromResult(true);
         }
 
@@ -168,9 +171,32 @@ namespace MvvmCross.Platforms.Android.Presenters
             return host;
         }
 
+        /// <summary>
+        /// Puts the view on the screen: its view model's view is created and appears.
+        /// </summary>
+        private void Add(MvxShownView shown)
+        {
+            _shownViews.Add(shown);
+            shown.ViewModel.ViewCreated();
+            shown.ViewModel.ViewAppearing();
+            shown.ViewModel.ViewAppeared();
+        }
+
+        /// <summary>
+        /// Takes the view and the views inside it off the screen, and their view models' views
+        /// disappear and are destroyed, the views inside first, while the closing activity is still
+        /// on top.
+        /// </summary>
         protected void Remove(MvxShownView shown)
         {
-            _shownViews.RemoveAll(v => v == shown || v.IsIn(shown));
+            var removed = _shownViews.Where(v => v == shown || v.IsIn(shown)).Reverse().ToList();
+            _shownViews.RemoveAll(removed.Contains);
+            foreach (var view in removed)
+            {
+                view.ViewModel.ViewDisappearing();
+                view.ViewModel.ViewDisappeared();
+                view.ViewModel.ViewDestroy(true);
+            }
             if (shown.Activity != null && TopActivity.Activity == shown.Activity)
             {
                 TopActivity.Activity = CurrentActivity?.Activity;
