@@ -3,12 +3,13 @@
 // takes the view's presentation attribute (or the default for its kind: activity, fragment or
 // dialog) and hands the request to the show action registered for that attribute type, or for its
 // nearest registered base type. Activities stack up: as Android starts an activity, the view's class
-// is created with its view model set (its lifecycle methods are not run) and is the activity on top
-// until it is closed. A fragment replaces what its host's container held unless it goes to the back
-// stack; dialogs and tab pages are added to their host. The presenter runs the view model's view
-// lifecycle where Android runs the view's: each view shown is created, appearing and appeared; each
-// view removed (closed, replaced in its container, or inside a view being closed) is disappearing,
-// disappeared and destroyed, the views inside first. An activity covered by another is not paused.
+// is created with its view model set (its own methods, such as OnCreate, are not run) and is the
+// activity on top until it is closed. A fragment replaces what its host's container held unless it
+// goes to the back stack; dialogs and tab pages are added to their host. The presenter runs the
+// view model's view lifecycle where Android runs the view's: each view shown is created, appearing
+// and appeared; each view removed (closed, replaced in its container, or inside a view being
+// closed) is disappearing, disappeared and destroyed, the views inside first. An activity covered
+// by another is not paused.
 using System;
 using System.Collections.Generic;
 using System.Linq;
