@@ -7,6 +7,7 @@
 // "ok" press the positive one). The dialog is then dismissed. No input, or an answer that names no
 // item or button, chooses nothing and presses none.
 using System;
+using System.Linq;
 using Acr.UserDialogs;
 using Android.Content;
 
@@ -22,7 +23,6 @@ namespace Android.App
         private string[] _items;
         private bool[] _checkedItems;
         private EventHandler<DialogMultiChoiceClickEventArgs> _onItemToggled;
-        private int _checkedItem;
         private EventHandler<DialogClickEventArgs> _onItemChosen;
         private string _positiveText;
         private EventHandler<DialogClickEventArgs> _onPositive;
@@ -43,7 +43,7 @@ namespace Android.App
             {
                 for (var i = 0; i < _items.Length; i++)
                 {
-                    Console.WriteLine($"  {i} [{((_onItemChosen != null ? i == _checkedItem : _checkedItems[i]) ? "x" : " ")}] {_items[i]}");
+                    Console.WriteLine($"  {i} [{(_checkedItems[i] ? "x" : " ")}] {_items[i]}");
                 }
                 foreach (var position in (Console.In.ReadLine() ?? string.Empty).Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries))
                 {
@@ -53,7 +53,8 @@ namespace Android.App
                     }
                     if (_onItemChosen != null)
                     {
-                        _checkedItem = which;
+                        Array.Clear(_checkedItems);
+                        _checkedItems[which] = true;
                         _onItemChosen(this, new DialogClickEventArgs(which));
                     }
                     else
@@ -115,7 +116,7 @@ namespace Android.App
             public Builder SetSingleChoiceItems(string[] items, int checkedItem, EventHandler<DialogClickEventArgs> handler)
             {
                 _dialog._items = items;
-                _dialog._checkedItem = checkedItem;
+                _dialog._checkedItems = Enumerable.Range(0, items.Length).Select(i => i == checkedItem).ToArray();
                 _dialog._onItemChosen = handler;
                 return this;
             }
