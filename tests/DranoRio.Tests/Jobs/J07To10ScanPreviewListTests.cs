@@ -167,6 +167,7 @@ namespace DranoRio.Tests.Jobs
             await (await _app.Views.WaitFor<ListSearchViewModel>(since)).ShowInitialViewModelsCommand.ExecuteAsync();
             var favourites = await _app.Views.WaitFor<FavouriteViewModel>(since);
             await favourites.LoadWalksTask.Task;
+            Assert.True(star.Entity.IsFavourite);
             Assert.Contains(16, favourites.Walks.Select(w => w.Entity.Uid));
 
             var unstar = favourites.Walks.Single(w => w.Entity.Uid == 16);
