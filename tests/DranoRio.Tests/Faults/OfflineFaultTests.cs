@@ -4,12 +4,15 @@ using System.Threading;
 using System.Threading.Tasks;
 using DranoRio.Services.Interfaces;
 using DranoRio.Services.Interfaces.Offline;
+using DranoRio.Services.Interfaces.Remote;
 using DranoRio.Tests.Core;
+using DranoRio.Utils.Exceptions.Offline;
 using DranoRio.ViewModels.Offline;
 using MvvmCross.Commands;
 using MvvmCross.Logging;
 using Shiny;
 using Shiny.Jobs;
+using Xamarin.Essentials;
 using Xunit;
 using Storage = DranoRio.Enumeration.Enums.Storage;
 
@@ -58,6 +61,35 @@ namespace DranoRio.Tests.Faults
             Assert.False(await _storage.UpdateBrandingAsync(5, new CancellationToken(true)));
 
             Assert.Equal(new[] { "5" }, Directory.GetDirectories(_resolver.RootPath(Storage.BRANDINGS, true)).Select(Path.GetFileName));
+        }
+
+        /// <summary>
+        /// Walk 14 in English comes from the answer cache with no network, then the branding check
+        /// fails while the walk is still being written into its temporary folder.
+        /// </summary>
+        [Fact]
+        public async Task A_download_failing_on_the_branding_check_without_network_leaves_only_the_stored_walk()
+        {
+            var brandings = ShinyHost.Resolve<IBrandingService>();
+            await brandings.Store(await brandings.GetBrandingByProfile(5));
+            await _storage.RemoveAllAsync();
+            await _storage.StoreAsync(14, "de");
+            await _storage.StoreAsync(14, "en");
+            await _storage.RemoveAsync(14, "en");
+            Connectivity.NetworkAccess = NetworkAccess.None;
+            try
+            {
+                await Assert.ThrowsAsync<OfflineStoreException>(() => _storage.StoreAsync(14, "en"));
+            }
+            finally
+            {
+                Connectivity.NetworkAccess = NetworkAccess.Internet;
+                await brandings.StoreDefault();
+            }
+
+            // A store task still running after the failure would write its folder a moment later.
+            await Task.Delay(300);
+            Assert.Equal(new[] { "de" }, Directory.GetDirectories(_resolver.LocalPath(Storage.WALKS, 14, null, true)).Select(Path.GetFileName));
         }
 
         [Fact]

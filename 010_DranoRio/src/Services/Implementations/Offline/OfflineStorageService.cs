@@ -94,6 +94,7 @@ namespace DranoRio.Services.Implementations.Offline
             // IsStoredBrandingInUse and RemoveTmpFiles use to tell these folders apart from final
             // ones.
             var tmpPrefix = Path.GetRandomFileName();
+            var tasks = new List<Task<bool>>();
 
             try
             {
@@ -105,7 +106,6 @@ namespace DranoRio.Services.Implementations.Offline
                     throw new ArgumentNullException();
                 }
 
-                var tasks = new List<Task<bool>>();
                 // The walk entry is seeded with 0 so that early branding reports are averaged
                 // against it rather than shown alone.
                 var overallProgress = new ConcurrentDictionary<Enums.Storage, float> {[Enums.Storage.WALKS] = 0f};
@@ -168,8 +168,10 @@ namespace DranoRio.Services.Implementations.Offline
             }
             catch (Exception ex)
             {
-                // Temporary files are removed on every failure path, so only final folders remain
+                // Tasks already started are waited for, whatever their outcome, and then the
+                // temporary files are removed on every failure path, so only final folders remain
                 // after an exception.
+                await Task.WhenAll(tasks).ContinueWith(_ => { });
                 RemoveTmpFiles(id, lang, tmpPrefix);
                 LogService.ErrorException($"Unable to store offline version for {id}:{lang}", ex);
                 throw new OfflineStoreException(id, lang, $"Unable to store offline version for {id}:{lang} - check inner exception for more information", ex);
