@@ -86,9 +86,6 @@ namespace DranoRio.Tests.Jobs
         }
 
         /// <summary>
-        /// The linked station's walk belongs to branding 5, so that branding is stored first.
-        /// </summary>
-        /// <summary>
         /// Later, from the settings: a scanned walk of branding 5 switches to that branding and
         /// closes the selection with the walk to open.
         /// </summary>
@@ -118,6 +115,9 @@ namespace DranoRio.Tests.Jobs
             }
         }
 
+        /// <summary>
+        /// The linked station's walk belongs to branding 5, so that branding is stored first.
+        /// </summary>
         [Fact]
         public async Task J02_a_first_launch_after_a_linked_install_opens_the_linked_station()
         {
