@@ -18,6 +18,18 @@ namespace DranoRio.Droid.Utils.Listeners
             _positionChanged = positionChanged;
         }
 
+        /// <summary>
+        /// Lays the list out in a horizontal row that comes to rest one whole item at a time, and
+        /// hands the position of the item shown to the command.
+        /// </summary>
+        public static void AttachTo(RecyclerView pages, ICommand positionChanged)
+        {
+            var layoutManager = new LinearLayoutManager(pages.Context, LinearLayoutManager.Horizontal, false);
+            pages.SetLayoutManager(layoutManager);
+            new PagerSnapHelper().AttachToRecyclerView(pages);
+            pages.AddOnScrollListener(new PagePositionListener(layoutManager, positionChanged));
+        }
+
         public override void OnScrollStateChanged(RecyclerView recyclerView, int newState)
         {
             base.OnScrollStateChanged(recyclerView, newState);

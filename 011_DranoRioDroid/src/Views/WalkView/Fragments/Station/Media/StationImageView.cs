@@ -1,7 +1,6 @@
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
-using AndroidX.RecyclerView.Widget;
 using DranoRio.Droid.Presenter.Attributes;
 using DranoRio.Droid.Utils.Listeners;
 using DranoRio.Utils.Extensions;
@@ -28,10 +27,7 @@ namespace DranoRio.Droid.Views.WalkView.Fragments.Station.Media
             base.OnViewCreated(view, savedInstanceState);
 
             var pages = view.FindViewById<MvxRecyclerView>(Resource.Id.station_images);
-            var layoutManager = new LinearLayoutManager(Activity, LinearLayoutManager.Horizontal, false);
-            pages.SetLayoutManager(layoutManager);
-            new PagerSnapHelper().AttachToRecyclerView(pages);
-            pages.AddOnScrollListener(new PagePositionListener(layoutManager, ViewModel.PositionChangedCommand));
+            PagePositionListener.AttachTo(pages, ViewModel.PositionChangedCommand);
             pages.ScrollToPosition(ViewModel.Position);
         }
     }
