@@ -1,5 +1,5 @@
-// Stands in for the screen, which cannot be drawn here: it sits between the navigation and the
-// app's presenter and prints each view the presenter is asked to show with its view model.
+// Sits between the navigation and the app's presenter, which keeps the screen, and prints each view
+// the presenter is asked to show with its view model.
 using System.IO;
 using System.Threading.Tasks;
 using MvvmCross.Platforms.Android.Presenters;
@@ -23,7 +23,7 @@ namespace Stubs.Launcher
         {
             var view = _presenter.ViewsContainer.GetViewType(request.ViewModelType);
             _output.WriteLine(view == null
-                ? $"show {request.ViewModelType.Name} (its view is not in the build yet)"
+                ? $"show {request.ViewModelType.Name} (no view shows it)"
                 : $"show {request.ViewModelType.Name} in {view.Name}");
 
             return _presenter.Show(request);
