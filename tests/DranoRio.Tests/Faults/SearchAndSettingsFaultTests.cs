@@ -6,10 +6,8 @@ using DranoRio.Enumeration.Attributes;
 using DranoRio.Enumeration.Enums;
 using DranoRio.Enumeration.Extensions;
 using DranoRio.Services.Implementations;
-using DranoRio.Services.Interfaces.Remote;
 using DranoRio.Tests.Core;
 using DranoRio.ViewModels.Preferences.Fragments;
-using DranoRio.ViewModels.Search;
 using MvvmCross;
 using Shiny;
 using Shiny.Jobs;
@@ -33,11 +31,7 @@ namespace DranoRio.Tests.Faults
         [Fact]
         public async Task The_map_loads_the_walks_again_once_the_user_has_moved_on()
         {
-            await Mvx.IoCProvider.Resolve<IBrandingService>().StoreDefault();
-            MoveTo("51.05,13.74");
-            var since = _app.Views.Shown.Count;
-            await (await _app.Views.StartScreen()).NavigateMapSearchCommand.ExecuteAsync();
-            var map = await _app.Views.WaitFor<MapSearchViewModel>(since);
+            var map = await OpenMapAsync(_app);
             try
             {
                 await Until(() => map.Walks.Select(w => w.Uid).SequenceEqual(new[] { 12 }));

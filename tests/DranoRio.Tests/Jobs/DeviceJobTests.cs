@@ -3,10 +3,8 @@ using System.Threading.Tasks;
 using Acr.Settings;
 using Android.Provider;
 using Android.Views;
-using DranoRio.Services.Interfaces.Remote;
 using DranoRio.Tests.Core;
 using DranoRio.Utils.Extensions;
-using DranoRio.ViewModels.Search;
 using DranoRio.ViewModels.WalkView.Fragments;
 using DranoRio.ViewModels.WalkView.Fragments.Station;
 using DranoRio.ViewModels.WalkView.Fragments.Target;
@@ -55,12 +53,8 @@ namespace DranoRio.Tests.Jobs
         [Fact]
         public async Task With_location_off_the_settings_dialog_opens_and_with_it_on_positions_arrive()
         {
-            await Mvx.IoCProvider.Resolve<IBrandingService>().StoreDefault();
             CrossSettings.Current.Set(MvxSettingsLocationWatcher.EnabledKey, "false");
-            MoveTo("51.05,13.74");
-            var since = _app.Views.Shown.Count;
-            await (await _app.Views.StartScreen()).NavigateMapSearchCommand.ExecuteAsync();
-            var map = await _app.Views.WaitFor<MapSearchViewModel>(since);
+            var map = await OpenMapAsync(_app);
             try
             {
                 var output = await _app.Output(() => map.LocationService.RequestPermissionCommand.ExecuteAsync(), "y\n");

@@ -18,7 +18,6 @@ using DranoRio.ViewModels.Search;
 using DranoRio.ViewModels.Search.Filter;
 using DranoRio.ViewModels.Search.List;
 using MvvmCross;
-using MvvmCross.Plugin.Location;
 using Xamarin.Essentials;
 using Xunit;
 
@@ -157,19 +156,10 @@ namespace DranoRio.Tests.Jobs
         [Fact]
         public async Task J06_the_map_shows_the_walks_within_the_radius_of_the_position()
         {
-            await Mvx.IoCProvider.Resolve<IBrandingService>().StoreDefault();
-            CrossSettings.Current.Set(MvxSettingsLocationWatcher.PositionKey, "51.05,13.74");
-            var since = _app.Views.Shown.Count;
-            var start = await _app.Views.StartScreen();
-
-            await start.NavigateMapSearchCommand.ExecuteAsync();
-            var map = await _app.Views.WaitFor<MapSearchViewModel>(since);
+            var map = await WalkRun.OpenMapAsync(_app);
             try
             {
-                while (map.LoadWalksTask == null)
-                {
-                    await Task.Delay(20);
-                }
+                await WalkRun.Until(() => map.LoadWalksTask != null);
                 await map.LoadWalksTask.Task;
 
                 Assert.Equal(new[] { 12 }, map.Walks.Select(w => w.Uid));

@@ -6,6 +6,7 @@ using Acr.Settings;
 using DranoRio.Framework.Navigation.Parameters;
 using DranoRio.Services.Interfaces.Remote;
 using DranoRio.Tests.Core;
+using DranoRio.ViewModels.Search;
 using DranoRio.ViewModels.WalkView;
 using FenbeFen.Plugin.Matomo;
 using MvvmCross;
@@ -36,6 +37,16 @@ namespace DranoRio.Tests.Jobs
         }
 
         public static T Shown<T>(AppFixture app) where T : IMvxViewModel => app.Views.Shown.OfType<T>().LastOrDefault();
+
+        /// <summary>The start screen's map search with no branding, at a position near walk 12.</summary>
+        public static async Task<MapSearchViewModel> OpenMapAsync(AppFixture app)
+        {
+            await Mvx.IoCProvider.Resolve<IBrandingService>().StoreDefault();
+            MoveTo("51.05,13.74");
+            var since = app.Views.Shown.Count;
+            await (await app.Views.StartScreen()).NavigateMapSearchCommand.ExecuteAsync();
+            return await app.Views.WaitFor<MapSearchViewModel>(since);
+        }
 
         public static void MoveTo(string position) => CrossSettings.Current.Set(MvxSettingsLocationWatcher.PositionKey, position);
 
