@@ -8,6 +8,7 @@ using Android.Text.Style;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
+using FenbeFen.Libraries.Droid.Compat;
 
 namespace DranoRio.Droid.Components.Controls
 {
@@ -39,7 +40,7 @@ namespace DranoRio.Droid.Components.Controls
             {
                 _htmlText = value;
 
-                var text = new SpannableString(Html.FromHtml(value ?? string.Empty, FromHtmlOptions.ModeLegacy));
+                var text = new SpannableString((value ?? string.Empty).FromHtml());
                 foreach (URLSpan link in text.GetSpans(0, text.Length(), Java.Lang.Class.FromType(typeof(URLSpan))))
                 {
                     text.SetSpan(new HyperlinkSpan(this, link.URL), text.GetSpanStart(link), text.GetSpanEnd(link), text.GetSpanFlags(link));
