@@ -1,20 +1,15 @@
-// Stands in for Google Play services Maps' GoogleMap. Nothing is drawn here: the map keeps its
-// markers, circles, lines, listeners and camera; a tap on a marker
+// Stands in for Google Play services Maps' GoogleMap. Nothing is drawn here: the map hands out the
+// markers, circles and lines added to it and keeps its listeners and camera; a tap on a marker
 // goes to its click listener. A camera update moves the camera at once; an animated one
 // then reports that it finished. The map has no size, so what it shows is worked out from the camera:
 // the bounds it was last fitted to, or a span of 360 / 2^zoom degrees around its target.
 using System;
-using System.Collections.Generic;
 using Android.Gms.Maps.Model;
 
 namespace Android.Gms.Maps
 {
     public class GoogleMap : Java.Lang.Object
     {
-        private readonly List<Marker> _markers = new List<Marker>();
-        private readonly List<Circle> _circles = new List<Circle>();
-        private readonly List<Polyline> _polylines = new List<Polyline>();
-
         /// <summary>
         /// As in Mono.Android, the event and SetOnMarkerClickListener share the map's one marker
         /// click listener: the one set last gets the taps.
@@ -46,23 +41,17 @@ namespace Android.Gms.Maps
 
         public Marker AddMarker(MarkerOptions options)
         {
-            var marker = new Marker(options, m => _markers.Remove(m));
-            _markers.Add(marker);
-            return marker;
+            return new Marker(options);
         }
 
         public Circle AddCircle(CircleOptions options)
         {
-            var circle = new Circle(options, c => _circles.Remove(c));
-            _circles.Add(circle);
-            return circle;
+            return new Circle(options);
         }
 
         public virtual Polyline AddPolyline(PolylineOptions options)
         {
-            var polyline = new Polyline(options, p => _polylines.Remove(p));
-            _polylines.Add(polyline);
-            return polyline;
+            return new Polyline(options);
         }
 
         public void MoveCamera(CameraUpdate update)

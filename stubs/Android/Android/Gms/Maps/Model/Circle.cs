@@ -1,15 +1,11 @@
 // Stands in for Google Play services Maps' Circle: a circle on a map, until it is removed.
-using System;
 
 namespace Android.Gms.Maps.Model
 {
     public class Circle : Java.Lang.Object
     {
-        private readonly Action<Circle> _remove;
-
-        internal Circle(CircleOptions options, Action<Circle> remove)
+        internal Circle(CircleOptions options)
         {
-            _remove = remove;
             Center = options.Center;
             Radius = options.Radius;
             StrokeColor = options.StrokeColor;
@@ -29,7 +25,6 @@ namespace Android.Gms.Maps.Model
 
         public void Remove()
         {
-            _remove(this);
         }
     }
 }

@@ -1,15 +1,11 @@
 // Stands in for Google Play services Maps' Marker: a marker on a map, until it is removed.
-using System;
 
 namespace Android.Gms.Maps.Model
 {
     public class Marker : Java.Lang.Object
     {
-        private readonly Action<Marker> _remove;
-
-        internal Marker(MarkerOptions options, Action<Marker> remove)
+        internal Marker(MarkerOptions options)
         {
-            _remove = remove;
             Position = options.Position;
             Title = options.Title;
             Snippet = options.Snippet;
@@ -34,7 +30,6 @@ namespace Android.Gms.Maps.Model
 
         public void Remove()
         {
-            _remove(this);
         }
     }
 }

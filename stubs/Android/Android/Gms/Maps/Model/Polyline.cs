@@ -1,16 +1,12 @@
 // Stands in for Google Play services Maps' Polyline: a line on a map, shown until it is removed.
-using System;
 using System.Collections.Generic;
 
 namespace Android.Gms.Maps.Model
 {
     public class Polyline : Java.Lang.Object
     {
-        private readonly Action<Polyline> _remove;
-
-        internal Polyline(PolylineOptions options, Action<Polyline> remove)
+        internal Polyline(PolylineOptions options)
         {
-            _remove = remove;
             Points = new List<LatLng>(options.Points);
             Width = options.Width;
             Color = options.Color;
@@ -27,7 +23,6 @@ namespace Android.Gms.Maps.Model
         public void Remove()
         {
             Visible = false;
-            _remove(this);
         }
     }
 }
