@@ -1,6 +1,5 @@
-// Stands in for AndroidX.RecyclerView's RecyclerView: a list of item views made by its adapter,
-// spaced by its item decorations. Nothing is laid out or scrolled here.
-using System.Collections.Generic;
+// Stands in for AndroidX.RecyclerView's RecyclerView: a list whose layout manager, item decorations
+// and scroll listeners are taken and not kept, as nothing is laid out or scrolled here.
 using Android.Graphics;
 using Android.Views;
 
@@ -11,9 +10,6 @@ namespace AndroidX.RecyclerView.Widget
         public const int ScrollStateIdle = 0;
         public const int ScrollStateDragging = 1;
         public const int ScrollStateSettling = 2;
-
-        private readonly List<ItemDecoration> _itemDecorations = new List<ItemDecoration>();
-        private readonly List<OnScrollListener> _scrollListeners = new List<OnScrollListener>();
 
         public bool HasFixedSize { get; set; }
 
@@ -30,7 +26,6 @@ namespace AndroidX.RecyclerView.Widget
 
         public void AddOnScrollListener(OnScrollListener listener)
         {
-            _scrollListeners.Add(listener);
         }
 
         public virtual Adapter GetAdapter()
@@ -40,7 +35,6 @@ namespace AndroidX.RecyclerView.Widget
 
         public void AddItemDecoration(ItemDecoration decor)
         {
-            _itemDecorations.Add(decor);
         }
 
         /// <summary>
