@@ -35,8 +35,9 @@ namespace Android.App
 
         public bool IsShowing { get; private set; }
 
-        public void Show()
+        public override void Show()
         {
+            base.Show();
             IsShowing = true;
             Console.WriteLine($"Dialog: {_title}: {_message}");
             if (_items != null)

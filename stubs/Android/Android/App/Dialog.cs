@@ -20,7 +20,7 @@ namespace Android.App
             _onShowListener = listener;
         }
 
-        public void Show()
+        public virtual void Show()
         {
             _onShowListener?.OnShow(this);
         }

@@ -32,7 +32,7 @@ namespace AndroidX.Fragment.App
         public bool IsHidden { get; set; }
 
         /// <summary>
-        /// A view pager sets this on the page that comes into view, and clears it on the others.
+        /// On a device a view pager sets this on the page that comes into view; nothing sets it here.
         /// </summary>
         public virtual bool UserVisibleHint { get; set; } = true;
 
