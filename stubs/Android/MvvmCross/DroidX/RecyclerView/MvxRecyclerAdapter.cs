@@ -20,11 +20,6 @@ namespace MvvmCross.DroidX.RecyclerView
 
         public override int ItemCount => ItemsSource?.Cast<object>().Count() ?? 0;
 
-        public object GetItem(int viewPosition)
-        {
-            return ItemsSource?.Cast<object>().ElementAtOrDefault(viewPosition);
-        }
-
         public override void OnBindViewHolder(AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder holder, int position)
         {
         }
