@@ -1,6 +1,6 @@
 // Stands in for AndroidX.Preference's PreferenceManager. The default shared preferences are the
-// Acr.Settings store, whose changes reach the registered listeners, and a preference screen is read from the app's Resources/xml/<name>.xml,
-// which the build copies beside the program.
+// Acr.Settings store, whose changes reach the registered listeners, and a preference screen is read
+// from the app's Resources/xml/<name>.xml, which the build copies beside the program.
 using System;
 using System.Collections.Generic;
 using System.IO;
