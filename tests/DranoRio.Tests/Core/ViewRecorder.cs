@@ -42,6 +42,30 @@ namespace DranoRio.Tests.Core
         }
 
         /// <summary>
+        /// Shows each view model on the app's presenter, then closes the activities shown, and
+        /// tells where each view was shown: its host view's name and its container, e.g.
+        /// "ListSearchView:0", or ":0" for an activity.
+        /// </summary>
+        public async Task<Func<Type, string>> PlacesOf(params IMvxViewModel[] viewModels)
+        {
+            var before = Presenter.ShownViews.Count;
+            foreach (var viewModel in viewModels)
+            {
+                if (!await Presenter.Show(new MvxViewModelRequest(viewModel)))
+                {
+                    throw new InvalidOperationException(viewModel.GetType().Name + " was not shown");
+                }
+            }
+            var shown = Presenter.ShownViews.Skip(before).ToList();
+            foreach (var activity in shown.Where(v => v.Host == null))
+            {
+                await Presenter.Close(activity.ViewModel);
+            }
+            var places = shown.ToDictionary(v => v.ViewType, v => v.Host?.ViewType.Name + ":" + v.ContainerId);
+            return view => places[view];
+        }
+
+        /// <summary>
         /// The start screen, shown once per run by the app start.
         /// </summary>
         public Task<StartViewModel> StartScreen() => WaitFor<StartViewModel>(0);

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Threading.Tasks;
 using DranoRio.Droid;
@@ -34,31 +33,20 @@ namespace DranoRio.Tests.Screens
         [Fact]
         public async Task The_presenter_shows_each_search_screen_where_its_attributes_say()
         {
-            var presenter = _app.Views.Presenter;
-            var before = presenter.ShownViews.Count;
-            Task<bool> Show(Type viewModel) => presenter.Show(new MvxViewModelRequest((IMvxViewModel)Mvx.IoCProvider.IoCConstruct(viewModel)));
-            string Where(Type view) => presenter.ShownViews.Skip(before).Where(v => v.ViewType == view).Select(v => v.Host?.ViewType.Name + ":" + v.ContainerId).Single();
+            var placeOf = await _app.Views.PlacesOf(new[] { typeof(ScannerViewModel), typeof(WalkPreviewViewModel), typeof(MapSearchViewModel), typeof(SearchFilterViewModel),
+                typeof(ListSearchViewModel), typeof(ExploreViewModel), typeof(FavouriteViewModel), typeof(HistoryViewModel), typeof(StationPreviewViewModel), typeof(WalkListPreviewViewModel) }
+                .Select(viewModel => (IMvxViewModel)Mvx.IoCProvider.IoCConstruct(viewModel)).ToArray());
 
-            foreach (var viewModel in new[] { typeof(ScannerViewModel), typeof(WalkPreviewViewModel), typeof(MapSearchViewModel), typeof(SearchFilterViewModel),
-                typeof(ListSearchViewModel), typeof(ExploreViewModel), typeof(FavouriteViewModel), typeof(HistoryViewModel), typeof(StationPreviewViewModel), typeof(WalkListPreviewViewModel) })
-            {
-                Assert.True(await Show(viewModel), viewModel.Name);
-            }
-
-            Assert.Equal(":0", Where(typeof(ScannerView)));
-            Assert.Equal("ScannerView:0", Where(typeof(WalkPreviewView)));
-            Assert.Equal("MapSearchView:0", Where(typeof(SearchFilterView)));
-            Assert.Equal(":0", Where(typeof(ListSearchView)));
+            Assert.Equal(":0", placeOf(typeof(ScannerView)));
+            Assert.Equal("ScannerView:0", placeOf(typeof(WalkPreviewView)));
+            Assert.Equal("MapSearchView:0", placeOf(typeof(SearchFilterView)));
+            Assert.Equal(":0", placeOf(typeof(ListSearchView)));
             foreach (var tab in new[] { typeof(ExploreView), typeof(FavouriteView), typeof(HistoryView) })
             {
-                Assert.Equal("ListSearchView:" + Resource.Id.ViewPager_Search, Where(tab));
+                Assert.Equal("ListSearchView:" + Resource.Id.ViewPager_Search, placeOf(tab));
             }
-            Assert.Equal("ListSearchView:0", Where(typeof(StationPreviewView)));
-            Assert.Equal("ListSearchView:0", Where(typeof(WalkListPreviewView)));
-            foreach (var activity in presenter.ShownViews.Skip(before).Where(v => v.Host == null).ToList())
-            {
-                await presenter.Close(activity.ViewModel);
-            }
+            Assert.Equal("ListSearchView:0", placeOf(typeof(StationPreviewView)));
+            Assert.Equal("ListSearchView:0", placeOf(typeof(WalkListPreviewView)));
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Threading.Tasks;
 using DranoRio.Droid;
@@ -45,8 +44,6 @@ namespace DranoRio.Tests.Screens
         [Fact]
         public async Task The_presenter_shows_each_start_screen_where_its_attributes_say()
         {
-            var presenter = _app.Views.Presenter;
-            var before = presenter.ShownViews.Count;
             // As the navigation prepares them: the start screen's tiles, the form's mail type.
             IMvxViewModel Prepared(IMvxViewModel viewModel)
             {
@@ -54,29 +51,21 @@ namespace DranoRio.Tests.Screens
                 (viewModel as EmailViewModel)?.Prepare(new MailParameters(RemoteMailType.SUPPORT, "", "", false));
                 return viewModel;
             }
-            Task<bool> Show(Type viewModel) => presenter.Show(new MvxViewModelRequest(Prepared((IMvxViewModel)Mvx.IoCProvider.IoCConstruct(viewModel))));
-            string Where(Type view) => presenter.ShownViews.Skip(before).Where(v => v.ViewType == view).Select(v => v.Host?.ViewType.Name + ":" + v.ContainerId).Single();
 
-            foreach (var viewModel in new[] { typeof(StartViewModel), typeof(SubMenuViewModel), typeof(BrandingViewModel), typeof(BrandingListViewModel), typeof(BrandingScanViewModel),
+            var placeOf = await _app.Views.PlacesOf(new[] { typeof(StartViewModel), typeof(SubMenuViewModel), typeof(BrandingViewModel), typeof(BrandingListViewModel), typeof(BrandingScanViewModel),
                 typeof(BrandingPreviewViewModel), typeof(MainPreferenceViewModel), typeof(PreferenceViewModel), typeof(OfflineManagerViewModel), typeof(OfflineDataViewModel),
-                typeof(EmailViewModel), typeof(ImprintViewModel), typeof(WebPageViewModel) })
-            {
-                Assert.True(await Show(viewModel), viewModel.Name);
-            }
+                typeof(EmailViewModel), typeof(ImprintViewModel), typeof(WebPageViewModel) }
+                .Select(viewModel => Prepared((IMvxViewModel)Mvx.IoCProvider.IoCConstruct(viewModel))).ToArray());
 
-            Assert.Equal("StartView:0", Where(typeof(SubMenuView)));
-            Assert.Equal("BrandingView:" + Resource.Id.ViewPager_Branding, Where(typeof(BrandingListView)));
-            Assert.Equal("BrandingView:" + Resource.Id.ViewPager_Branding, Where(typeof(BrandingScanView)));
-            Assert.Equal("BrandingView:0", Where(typeof(BrandingPreviewView)));
-            Assert.Equal("MainPreferenceView:" + Resource.Id.preference_content, Where(typeof(PreferenceView)));
-            Assert.Equal("OfflineManagerView:0", Where(typeof(OfflineDataView)));
+            Assert.Equal("StartView:0", placeOf(typeof(SubMenuView)));
+            Assert.Equal("BrandingView:" + Resource.Id.ViewPager_Branding, placeOf(typeof(BrandingListView)));
+            Assert.Equal("BrandingView:" + Resource.Id.ViewPager_Branding, placeOf(typeof(BrandingScanView)));
+            Assert.Equal("BrandingView:0", placeOf(typeof(BrandingPreviewView)));
+            Assert.Equal("MainPreferenceView:" + Resource.Id.preference_content, placeOf(typeof(PreferenceView)));
+            Assert.Equal("OfflineManagerView:0", placeOf(typeof(OfflineDataView)));
             foreach (var activity in new[] { typeof(StartView), typeof(BrandingView), typeof(MainPreferenceView), typeof(EmailView), typeof(ImprintView), typeof(WebPageView) })
             {
-                Assert.Equal(":0", Where(activity));
-            }
-            foreach (var activity in presenter.ShownViews.Skip(before).Where(v => v.Host == null).ToList())
-            {
-                await presenter.Close(activity.ViewModel);
+                Assert.Equal(":0", placeOf(activity));
             }
         }
     }
