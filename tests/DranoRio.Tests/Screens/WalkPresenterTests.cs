@@ -26,10 +26,12 @@ namespace DranoRio.Tests.Screens
     [Collection("App")]
     public class WalkPresenterTests
     {
+        private readonly AppFixture _app;
         private readonly ViewPresenter _presenter;
 
         public WalkPresenterTests(AppFixture app)
         {
+            _app = app;
             _presenter = app.Views.Presenter;
         }
 
@@ -42,6 +44,8 @@ namespace DranoRio.Tests.Screens
         [Fact]
         public async Task Walk_pages_are_shown_in_the_frames_their_attributes_name()
         {
+            // The pages read the walk that is on.
+            await Jobs.WalkRun.StartAsync(_app, 12);
             var walk = await Show<FragmentViewModel>();
             var pager = await Show<StationPagerViewModel>();
             var station = await Show<StationViewModel>();
