@@ -28,8 +28,8 @@ namespace DranoRio.Tests.Faults
         }
 
         /// <summary>
-        /// Choosing a target opens the selector on its list, the pager's roadmap on its map, and
-        /// each opens even while the other is current.
+        /// A walk started without a target opens the selector on its list, and the roadmap opens it
+        /// on its map even while the target change is current.
         /// </summary>
         [Fact]
         public async Task Target_change_and_roadmap_open_the_selector_on_the_list_and_on_the_map()

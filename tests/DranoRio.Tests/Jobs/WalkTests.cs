@@ -162,8 +162,8 @@ namespace DranoRio.Tests.Jobs
 
         [Theory]
         [InlineData("dradenex://open?walk=12&station=103", true, 103, null)]
-        [InlineData("dradenex://open?walk=12", false, 101, "WalkAlreadyStarted")]
-        [InlineData("dradenex://open?nothing=1", false, 101, "Format")]
+        [InlineData("dradenex://open?walk=12", false, 101, "Bereits gestartet")]
+        [InlineData("dradenex://open?nothing=1", false, 101, "Unbekannter Code")]
         public async Task The_in_walk_scan_jumps_to_a_station_of_this_walk_and_refuses_the_same_walk_or_a_bad_code(string code, bool handled, int destination, string banner)
         {
             var walk = await StartAsync(_app, 12, stationId: 101);
@@ -173,7 +173,7 @@ namespace DranoRio.Tests.Jobs
             Assert.Equal(handled, await scan.ProcessMetaValue(code));
 
             Assert.Equal(destination, walk.Destination.Uid);
-            Assert.Equal(banner == null, _app.Banner() == null);
+            Assert.Equal(banner, _app.Banner());
         }
 
         [Fact]
