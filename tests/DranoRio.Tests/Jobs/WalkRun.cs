@@ -29,7 +29,10 @@ namespace DranoRio.Tests.Jobs
             {
                 await app.Views.Close(earlier);
             }
-            app.Views.Shown.RemoveAll(vm => vm.GetType().Namespace.StartsWith("DranoRio.ViewModels.WalkView"));
+            lock (app.Views.Shown)
+            {
+                app.Views.Shown.RemoveAll(vm => vm.GetType().Namespace.StartsWith("DranoRio.ViewModels.WalkView"));
+            }
             var walk = await Mvx.IoCProvider.Resolve<IRemoteService>().GetWalkByID(walkId, locale, true, brandingId);
             await Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<FragmentViewModel, WalkStartParameters>(
                 new WalkStartParameters(walk, walk.Navigation.GetStationById(stationId ?? 0), true));
