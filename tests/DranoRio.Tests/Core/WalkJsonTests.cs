@@ -63,6 +63,7 @@ namespace DranoRio.Tests.Core
 
             Assert.Empty((JArray)json["stations"]);
             Assert.Empty(walk.Stations);
+            Assert.Empty(walk.Navigation.DisabledStations);
         }
 
         [Theory]
@@ -93,6 +94,15 @@ namespace DranoRio.Tests.Core
         }
 
         [Fact]
+        public void A_station_without_images_has_no_preview()
+        {
+            var station = JObject.Parse(Station(12, false));
+            station["translation"]["media"]["images"] = new JArray();
+
+            Assert.Null(station.ToObject<DranoRio.Models.Entities.Stations.Station>().Translation.Preview);
+        }
+
+        [Fact]
         public void Walk_translation_reads_a_stored_preview_asset()
         {
             var json = "{\"language\":\"en\",\"title\":\"Old town\",\"description\":\"Tour\"," +
@@ -102,6 +112,20 @@ namespace DranoRio.Tests.Core
 
             Assert.Equal("walks/7/en", translation.Preview.LocalPath);
             Assert.Equal(System.Environment.SpecialFolder.LocalApplicationData, translation.Preview.SpecialFolder);
+        }
+
+        /// <summary>A preview saved as a bare local path, the older format, resolves to that file.</summary>
+        [Fact]
+        public void Walk_translation_reads_a_preview_saved_as_a_local_path()
+        {
+            var file = System.IO.Path.GetTempFileName();
+            var json = "{\"language\":\"en\",\"title\":\"Old town\",\"description\":\"Tour\",\"preview\":" + JsonConvert.ToString(file) + "}";
+
+            var preview = JsonConvert.DeserializeObject<Translation>(json).Preview;
+            var resource = preview.Resource;
+            System.IO.File.Delete(file);
+
+            Assert.Equal(file, resource);
         }
     }
 }

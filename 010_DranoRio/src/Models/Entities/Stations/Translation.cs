@@ -13,9 +13,8 @@ namespace DranoRio.Models.Entities.Stations
         public Translation(string locale) : base(locale) { }
         public Media Media { get; set; }
         /// <summary>
-        /// Throws when Media or Images is null or when there are no images; the first image is the
-        /// preview.
+        /// The first image is the preview; null when there is no media or no image.
         /// </summary>
-        public override Asset Preview => Media.Images[0].File;
+        public override Asset Preview => Media?.Images?.Count > 0 ? Media.Images[0].File : null;
     }
 }

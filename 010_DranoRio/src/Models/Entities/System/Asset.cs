@@ -17,9 +17,9 @@ namespace DranoRio.Models.Entities.System
         public Environment.SpecialFolder SpecialFolder { get; set; } = Environment.SpecialFolder.MyDocuments;
         /// <summary>
         /// LocalPath acts as a folder under SpecialFolder here, but as the full path for internal
-        /// "res:" assets.
+        /// "res:" assets and for a plain local path, which has no remote URL to name the file.
         /// </summary>
-        public string AbsoluteResourcePath => Path.Combine(Environment.GetFolderPath(SpecialFolder), LocalPath ?? string.Empty, FileName);
+        public string AbsoluteResourcePath => Path.Combine(Environment.GetFolderPath(SpecialFolder), LocalPath ?? string.Empty, IsInternal || RemoteUrl != null ? FileName : string.Empty);
         public string LocalResource => IsLocal ? IsInternal ? LocalPath : AbsoluteResourcePath : null;
         public string Resource => IsLocal ? LocalResource : RemoteUrl;
         /// <summary>
@@ -29,9 +29,10 @@ namespace DranoRio.Models.Entities.System
         public bool IsLocal => IsInternal || File.Exists(AbsoluteResourcePath);
         public bool IsInternal => LocalPath?.StartsWith("res:") ?? false;
         /// <summary>
-        /// Throws when the chosen source is null or not an absolute URI.
+        /// Throws when the chosen source is not an absolute URI; a plain local path names the file
+        /// itself.
         /// </summary>
-        public string FileName => Path.GetFileName(new Uri(IsInternal ? LocalPath : RemoteUrl).LocalPath);
+        public string FileName => Path.GetFileName(IsInternal || RemoteUrl != null ? new Uri(IsInternal ? LocalPath : RemoteUrl).LocalPath : LocalPath);
 
         public Asset() { }
 
@@ -62,7 +63,7 @@ namespace DranoRio.Models.Entities.System
 
         public override int GetHashCode()
         {
-            return Resource.GetHashCode();
+            return Resource?.GetHashCode() ?? 0;
         }
     }
 }

@@ -68,9 +68,9 @@ namespace DranoRio.Models.Entities.Walks.Locations
                     if (index < Stations.Count)
                         return Stations.ToList().GetRange(index, Stations.Count - index).ToArray();
                 }
-                // Fixed entry locks everything but the first station until it is viewed; First
-                // throws on an empty list.
-                if (Settings.IsFixedEntryEnabled && !Stations.First().IsViewed)
+                // Fixed entry locks everything but the first station until it is viewed; with no
+                // stations loaded none is locked.
+                if (Settings.IsFixedEntryEnabled && Stations.Count > 0 && !Stations.First().IsViewed)
                 {
                     return Stations.ToList().GetRange(1, Stations.Count - 1).ToArray();
                 }
