@@ -13,6 +13,7 @@ using DranoRio.ViewModels.Web;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
+using MvvmCross.ViewModels;
 using Xamarin.Essentials;
 using Xunit;
 
@@ -157,6 +158,20 @@ namespace DranoRio.Tests.Jobs
             {
                 Connectivity.NetworkAccess = NetworkAccess.Internet;
             }
+        }
+
+        [Fact]
+        public void J17_a_web_page_rebuilt_from_its_saved_state_requests_its_page_again()
+        {
+            var page = Mvx.IoCProvider.IoCConstruct<WebPageViewModel>();
+            page.Prepare("https://www.tourplanner.example");
+            var bundle = new MvxBundle();
+            page.SaveState(bundle);
+
+            var rebuilt = Mvx.IoCProvider.IoCConstruct<WebPageViewModel>();
+            rebuilt.ReloadState(bundle);
+
+            Assert.Equal("https://www.tourplanner.example", rebuilt.Client.RequestUrl);
         }
 
         [Fact]

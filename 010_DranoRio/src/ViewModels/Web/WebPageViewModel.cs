@@ -61,5 +61,21 @@ namespace DranoRio.ViewModels.Web
 
             base.ViewDestroy(viewFinishing);
         }
+
+        protected override void SaveStateToBundle(IMvxBundle bundle)
+        {
+            base.SaveStateToBundle(bundle);
+
+            Client.SaveState(bundle);
+        }
+
+        protected override void ReloadFromBundle(IMvxBundle state)
+        {
+            base.ReloadFromBundle(state);
+
+            // Prepare does not run for a page rebuilt from saved state, so the client's URL comes
+            // back from the bundle.
+            Client.ReloadState(state);
+        }
     }
 }
