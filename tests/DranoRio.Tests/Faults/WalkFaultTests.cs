@@ -5,12 +5,19 @@ using System.Threading.Tasks;
 using DranoRio.Enumeration.Enums;
 using DranoRio.Enumeration.Types;
 using DranoRio.Framework.Messages;
+using DranoRio.Models.Entities.Walks;
 using DranoRio.Services.Interfaces;
 using DranoRio.Tests.Core;
+using DranoRio.ViewModels.WalkView;
 using DranoRio.ViewModels.WalkView.Fragments;
+using DranoRio.ViewModels.WalkView.Fragments.Station.Media;
+using MediaManager.Library;
 using MvvmCross;
+using MvvmCross.Navigation;
 using MvvmCross.Plugin.Messenger;
 using MvvmCross.ViewModels;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using static DranoRio.Tests.Jobs.WalkRun;
 
@@ -50,6 +57,37 @@ namespace DranoRio.Tests.Faults
         {
             Assert.Equal(parsed, WalkFragmentViews.TryParse(name, out var view));
             Assert.Equal(parsed, view != null);
+        }
+
+        /// <summary>A walk whose language is not among its translations: Apply with nothing chosen keeps it.</summary>
+        [Fact]
+        public async Task The_language_dialog_applied_with_nothing_chosen_returns_no_locale()
+        {
+            var json = JObject.Parse(JsonConvert.SerializeObject((await StartAsync(_app, 12)).Walk));
+            json["translations"] = new JArray(json["translations"][1]);
+            var since = _app.Views.Shown.Count;
+            var chosen = Mvx.IoCProvider.Resolve<IMvxNavigationService>().Navigate<LanguageSelectorViewModel, Walk, string>(json.ToObject<Walk>());
+
+            await (await _app.Views.WaitFor<LanguageSelectorViewModel>(since)).Apply.ExecuteAsync();
+
+            Assert.Null(await chosen);
+        }
+
+        /// <summary>The station's audio page, kept while its view is recreated, still follows the player.</summary>
+        [Fact]
+        public async Task The_audio_page_follows_the_player_after_its_view_is_recreated()
+        {
+            var audio = Mvx.IoCProvider.IoCConstruct<StationAudioViewModel>();
+            audio.Prepare();
+            audio.Prepare(new MediaItem(_app.Server.BaseUrl + "media/audio.mp3"));
+            audio.ViewDestroy(false);
+            var changed = new List<string>();
+            audio.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+            await audio.PlayPauseCommand.ExecuteAsync();
+            audio.ViewDestroy();
+
+            Assert.Contains(nameof(audio.IsPlaying), changed);
         }
 
         [Fact]

@@ -62,10 +62,10 @@ namespace DranoRio.ViewModels.WalkView
         }
 
         /// <summary>
-        /// Close the screen with the selected locale as result.
+        /// Close the screen with the selected locale as result, or none when nothing is selected.
         /// </summary>
         public IMvxAsyncCommand Apply => new MvxAsyncCommand(async () =>
-            await NavigationService.Close(this, Walk.Translations.ElementAt(CurrentSelected).Locale));
+            await NavigationService.Close(this, Walk.Translations.ElementAtOrDefault(CurrentSelected)?.Locale));
 
         /// <summary>
         /// Close the screen without a result.

@@ -17,7 +17,7 @@ namespace DranoRio.ViewModels.WalkView.Fragments.Station.Media
 {
     /// <summary>
     /// Audio player screen bound to the shared media manager; its handlers are attached in Prepare
-    /// and removed in ViewDestroy.
+    /// and removed in ViewDestroy once the view is finishing.
     /// </summary>
     public class StationAudioViewModel : BaseViewModel, IMvxViewModel<IMediaItem>
     {
@@ -147,18 +147,22 @@ namespace DranoRio.ViewModels.WalkView.Fragments.Station.Media
 
         public override void ViewDestroy(bool viewFinishing = true)
         {
-            // Stops and clears the notification on every destroy, including recreates, so playback
-            // never outlives the view.
+            // Stops on every destroy, including recreates, so playback never outlives the view.
             this.MediaManager.Stop();
-            this.MediaManager.Notification.Enabled = false;
-            this.MediaManager.Notification.UpdateNotification();
-            // Handlers are removed using new delegates over the same methods; delegate equality
-            // makes this detach the ones added in Prepare.
-            this.MediaManager.StateChanged -= new StateChangedEventHandler(MediaStateChanged);
-            this.MediaManager.PositionChanged -= new PositionChangedEventHandler(MediaPositionChanged);
-            this.MediaManager.MediaItemFailed -= new MediaItemFailedEventHandler(MediaItemFailed);
-            this.MediaManager.MediaItemChanged -= new MediaItemChangedEventHandler(MediaItemChanged);
-            this.MediaManager.Volume.VolumeChanged -= new VolumeChangedEventHandler(VolumeChanged);
+            // What Prepare set up is undone only when the view is finishing, as Prepare does not
+            // run again for a view model kept across a recreate.
+            if (viewFinishing)
+            {
+                this.MediaManager.Notification.Enabled = false;
+                this.MediaManager.Notification.UpdateNotification();
+                // Handlers are removed using new delegates over the same methods; delegate equality
+                // makes this detach the ones added in Prepare.
+                this.MediaManager.StateChanged -= new StateChangedEventHandler(MediaStateChanged);
+                this.MediaManager.PositionChanged -= new PositionChangedEventHandler(MediaPositionChanged);
+                this.MediaManager.MediaItemFailed -= new MediaItemFailedEventHandler(MediaItemFailed);
+                this.MediaManager.MediaItemChanged -= new MediaItemChangedEventHandler(MediaItemChanged);
+                this.MediaManager.Volume.VolumeChanged -= new VolumeChangedEventHandler(VolumeChanged);
+            }
             base.ViewDestroy(viewFinishing);
         }
         #endregion
