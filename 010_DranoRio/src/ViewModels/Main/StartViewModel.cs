@@ -296,6 +296,7 @@ namespace DranoRio.ViewModels.Main
 
         public void BrandingChanged(BrandingChangedMessage m)
         {
+            Branding = m.Branding;
             RefreshMenu();
         }
 
