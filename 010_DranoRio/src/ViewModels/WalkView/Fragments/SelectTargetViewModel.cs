@@ -48,7 +48,7 @@ namespace DranoRio.ViewModels.WalkView.Fragments
         private async Task ShowInitialViewModels()
         {
             // The list is always shown, and the map is added only when navigation is enabled. The
-            // navigations run in parallel.
+            // map is navigated to once the list is shown, so it is the second page.
             var tasks = new List<Task>
             {
                 NavigationService.Navigate<TargetListViewModel>()
@@ -56,6 +56,7 @@ namespace DranoRio.ViewModels.WalkView.Fragments
 
             if (IsMapViewEnabled)
             {
+                await tasks[0];
                 tasks.Add(NavigationService.Navigate<TargetMapViewModel>());
             }
 
