@@ -210,8 +210,8 @@ namespace DranoRio.Enumeration.Enums
         public static readonly string FACaretRight = "\uf0da";
         public static readonly string FAColumns = "\uf0db";
         public static readonly string FASort = "\uf0dc";
-        public static readonly string FASortAsc = "\uf0dd";
-        public static readonly string FASortDesc = "\uf0de";
+        public static readonly string FASortAsc = "\uf0de";
+        public static readonly string FASortDesc = "\uf0dd";
         public static readonly string FAEnvelope = "\uf0e0";
         public static readonly string FALinkedin = "\uf0e1";
         public static readonly string FAUndo = "\uf0e2";
