@@ -4,7 +4,7 @@ namespace DranoRio.Enumeration.Enums {
     /// <summary>
     /// Each member is named after its Locale code in upper case, so "UK" is the code "uk" and "CA"
     /// is "ca". They are not country codes. Get the string from the Locale attribute, not from the
-    /// member name. Members take implicit values from their position, 0 to 109. Inserting, removing
+    /// member name. Members take implicit values from their position, 0 to 110. Inserting, removing
     /// or reordering an entry changes the integer of every later member. Any integer already stored
     /// or sent for a later member would then map to a different language. Add new languages at the
     /// end. The list is not sorted by code: "sq" comes after "ak" and "ca" after "kk". Do not
@@ -58,7 +58,7 @@ namespace DranoRio.Enumeration.Enums {
         [Locale("da")]
         DA,
         /// <summary>
-        /// English is EN, with the value 22 from its position. Any entry added above it moves this
+        /// English is EN, with the value 23 from its position. Any entry added above it moves this
         /// value.
         /// </summary>
         [Locale("en")]
