@@ -174,8 +174,8 @@ namespace DranoRio.ViewModels.Search.List
         protected virtual async Task<bool> LoadMoreWalks()
         {
             // Skips when the first load is still running or there are no more pages, so pages are
-            // not fetched twice or past the end.
-            if (LoadWalksTask.IsNotCompleted || !CurrentCursor.HasNext)
+            // not fetched twice or past the end; without a cursor there is no next page.
+            if (LoadWalksTask.IsNotCompleted || CurrentCursor?.HasNext != true)
             {
                 return false;
             }
