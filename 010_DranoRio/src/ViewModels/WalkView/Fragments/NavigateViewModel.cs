@@ -285,6 +285,7 @@ namespace DranoRio.ViewModels.WalkView.Fragments
                     if (direction != null)
                     {
                         Direction = direction;
+                        IsDirectionLoadableWithoutConnection = true;
 
                         MessengerService.Publish(new DirectionMessage(this, Enums.DirectionProgressState.COMPLETED));
                     }
@@ -318,7 +319,10 @@ namespace DranoRio.ViewModels.WalkView.Fragments
             base.ViewCreated();
 
             // Subscriptions are made when the view is created and disposed only when the view is
-            // finishing, so they stay active across disappear and appear cycles.
+            // finishing, so they stay active across disappear and appear cycles; a recreated view
+            // replaces the ones it kept.
+            LocationToken?.Dispose();
+            LocationPermissionToken?.Dispose();
             LocationToken = MessengerService.Subscribe<LocationMessage>(OnLocationChange);
             LocationPermissionToken = MessengerService.Subscribe<LocationAuthorizationChangedMessage>(OnLocationPermissionChange);
         }
