@@ -23,6 +23,7 @@ namespace DranoRio.ViewModels.WalkView.Fragments.Target
         private DranoRio.Models.Entities.Stations.Station _nfStation;
         private ObservableCollection<BaseDirectionsResponse> _directions;
         private MvxSubscriptionToken _locationPermissionToken;
+        private int _directionsRequest;
         #endregion
 
         #region -- Public properties --
@@ -134,16 +135,18 @@ namespace DranoRio.ViewModels.WalkView.Fragments.Target
 
         /// <summary>
         /// async void: exceptions from GetRouteAsync are not observed by any caller. Clearing first
-        /// means a refetch replaces rather than appends to the old route.
+        /// means a refetch replaces rather than appends to the old route; parts of an earlier
+        /// request still running are dropped.
         /// </summary>
         private async void UpdateDirections()
         {
             Directions.Clear();
+            var request = ++_directionsRequest;
             // The callback may run once per route part; null parts are dropped so the map only
             // receives real segments.
             await DirectionService.GetRouteAsync(Walk, direction =>
             {
-                if (direction != null)
+                if (direction != null && request == _directionsRequest)
                 {
                     Directions.Add(direction);
                 }
