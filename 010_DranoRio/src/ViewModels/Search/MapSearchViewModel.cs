@@ -198,6 +198,9 @@ namespace DranoRio.ViewModels.Search
 		public override void ViewCreated()
 		{
 			base.ViewCreated();
+			// A recreated view replaces the subscriptions kept from the one before.
+			LocationToken?.Dispose();
+			LocationPermissionToken?.Dispose();
 			LocationToken = Messenger.Subscribe<LocationMessage>(OnLocationChange);
 			LocationPermissionToken = Messenger.Subscribe<LocationAuthorizationChangedMessage>(OnLocationAuthChange);
 		}
