@@ -25,8 +25,9 @@ namespace DranoRio.Models.Entities.Locations
             var radlat2 = Math.PI * location.Latitude / 180;
             var theta = Longitude - location.Longitude;
             var radtheta = Math.PI * theta / 180;
-            // Rounding can push the cosine just past 1 for equal points, making Acos return NaN.
-            var dist = Math.Acos(Math.Sin(radlat1) * Math.Sin(radlat2) + Math.Cos(radlat1) * Math.Cos(radlat2) * Math.Cos(radtheta));
+            // Rounding can push the cosine just past 1 for equal points, so it is capped at 1 to
+            // keep Acos from returning NaN.
+            var dist = Math.Acos(Math.Min(1, Math.Sin(radlat1) * Math.Sin(radlat2) + Math.Cos(radlat1) * Math.Cos(radlat2) * Math.Cos(radtheta)));
             dist *= 180 / Math.PI;
             dist *= 60 * 1.1515;
             dist *= 1.609344;
