@@ -152,9 +152,8 @@ namespace FenbeFen.Plugin.Directions.Request
             
             foreach (var waypoint in Waypoints)
             {
-                // XOR ignores waypoint order and cancels out duplicate pairs, so different routes
-                // can share a hash.
-                result ^= waypoint.GetHashCode();
+                // Order-dependent, so reordered or repeated waypoints give another hash.
+                result = unchecked(result * 31 + waypoint.GetHashCode());
             }
             
             return result;

@@ -9,6 +9,7 @@ namespace DranoRio.Tests.Directions
         private static readonly MapLocation A = new MapLocation(52.5, 13.4);
         private static readonly MapLocation B = new MapLocation(48.1, 11.6);
         private static readonly MapLocation C = new MapLocation(50.1, 8.7);
+        private static readonly MapLocation D = new MapLocation(53.6, 10.0);
 
         [Theory]
         [InlineData(false, false, 0)]
@@ -43,6 +44,15 @@ namespace DranoRio.Tests.Directions
             Assert.Same(A, request.Source);
             Assert.Same(C, request.Destination);
             Assert.Empty(request.Waypoints);
+        }
+
+        [Fact]
+        public void Reordered_or_repeated_waypoints_give_another_cache_key()
+        {
+            var key = new DirectionsRequest(A, B, new List<MapLocation> { C, D }).ToString();
+
+            Assert.NotEqual(key, new DirectionsRequest(A, B, new List<MapLocation> { D, C }).ToString());
+            Assert.NotEqual(new DirectionsRequest(A, B).ToString(), new DirectionsRequest(A, B, new List<MapLocation> { C, C }).ToString());
         }
     }
 }
