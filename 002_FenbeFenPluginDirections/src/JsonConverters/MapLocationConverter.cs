@@ -16,11 +16,11 @@ namespace FenbeFen.Plugin.Directions.JsonConverters
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
             JObject jo = JObject.Load(reader);
-            // Parsing uses invariant format and allows only a sign and decimal point, so exponent
-            // notation fails to parse.
+            // Parsing uses invariant format and allows a sign, decimal point and exponent, as
+            // WriteJson writes coordinates below 0.0001 in exponent notation.
             return new MapLocation(
-                double.Parse(jo["lat"].ToString(), NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign, NumberFormatInfo.InvariantInfo),
-                double.Parse(jo["lng"].ToString(), NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign, NumberFormatInfo.InvariantInfo)
+                double.Parse(jo["lat"].ToString(), NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign | NumberStyles.AllowExponent, NumberFormatInfo.InvariantInfo),
+                double.Parse(jo["lng"].ToString(), NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign | NumberStyles.AllowExponent, NumberFormatInfo.InvariantInfo)
             );
         }
 

@@ -1,4 +1,3 @@
-using System;
 using System.Globalization;
 using FenbeFen.Plugin.Directions.Request;
 using Newtonsoft.Json;
@@ -18,9 +17,11 @@ namespace DranoRio.Tests.Directions
         }
 
         [Fact]
-        public void MapLocation_in_exponent_notation_is_rejected()
+        public void MapLocation_below_0_0001_is_read_back_as_written()
         {
-            Assert.Throws<FormatException>(() => JsonConvert.DeserializeObject<MapLocation>("{\"lat\":\"1E-05\",\"lng\":\"2\"}"));
+            var location = new MapLocation(0.00001, -0.00005);
+
+            Assert.Equal(location, JsonConvert.DeserializeObject<MapLocation>(JsonConvert.SerializeObject(location)));
         }
 
         [Fact]
