@@ -34,28 +34,30 @@ namespace FenbeFen.Plugin.SettingsDialog.Droid
             // silently does nothing.
             if (topActivity == null) return;
 
-            var builder = new AlertDialog.Builder(topActivity);
-            builder.SetCancelable(true);
-            builder.SetTitle(title);
-            builder.SetMessage(message);
-
-            builder.SetPositiveButton("OpenSettings".Localize(), (o, e) =>
+            // Show may be called off the UI thread, so the dialog is built and displayed on it.
+            topActivity.RunOnUiThread(() =>
             {
-                // The callback runs before the settings screen opens, so its work happens while
-                // the app is still in front.
-                settingsAction?.Invoke();
-                OpenSettings(action);
+                var builder = new AlertDialog.Builder(topActivity);
+                builder.SetCancelable(true);
+                builder.SetTitle(title);
+                builder.SetMessage(message);
+
+                builder.SetPositiveButton("OpenSettings".Localize(), (o, e) =>
+                {
+                    // The callback runs before the settings screen opens, so its work happens while
+                    // the app is still in front.
+                    settingsAction?.Invoke();
+                    OpenSettings(action);
+                });
+
+                builder.SetNegativeButton("Cancel".Localize(), (o, e) =>
+                {
+                    Alert.Dismiss();
+                });
+
+                Alert = builder.Create();
+                Alert.Show();
             });
-
-            builder.SetNegativeButton("Cancel".Localize(), (o, e) =>
-            {
-                Alert.Dismiss();
-            });
-
-            Alert = builder.Create();
-
-            // Show may be called off the UI thread, so displaying is marshalled to it.
-            topActivity.RunOnUiThread(() => Alert.Show());
         }
 
         public void Dismiss()
