@@ -15,8 +15,8 @@ namespace FenbeFen.Plugin.Referrer.Droid
 
         public async Task<string> Get()
         {
-            // referrerClient is cleared only in OnInstallReferrerServiceDisconnected, so later
-            // calls return null until that callback has run.
+            // referrerClient is set only while a call is connected, so a call made during another
+            // returns null.
             if (referrerClient != null)
             {
                 Mvx.IoCProvider.Resolve<MvvmCross.Logging.IMvxLog>().Info("Install Referrer: Connection still in use");
@@ -41,6 +41,7 @@ namespace FenbeFen.Plugin.Referrer.Droid
             finally
             {
                 referrerClient?.EndConnection();
+                referrerClient = null;
                 tcs = null;
             }
 

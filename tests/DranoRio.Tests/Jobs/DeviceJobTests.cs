@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using Acr.Settings;
 using Android.Provider;
 using Android.Views;
+using Com.Android.Installreferrer.Api;
 using DranoRio.Tests.Core;
 using DranoRio.Utils.Extensions;
 using DranoRio.ViewModels.WalkView.Fragments;
@@ -117,9 +118,18 @@ namespace DranoRio.Tests.Jobs
         }
 
         [Fact]
-        public async Task The_install_referrer_is_none_when_the_store_knows_none()
+        public async Task The_install_referrer_is_none_when_the_store_knows_none_and_is_read_on_each_call()
         {
             Assert.Null(await Mvx.IoCProvider.Resolve<IReferrer>().Get());
+            CrossSettings.Current.Set(InstallReferrerClient.ReferrerKey, "referrer=an.museum");
+            try
+            {
+                Assert.Equal("an.museum", await Mvx.IoCProvider.Resolve<IReferrer>().Get());
+            }
+            finally
+            {
+                _app.ForgetSettings(InstallReferrerClient.ReferrerKey);
+            }
         }
     }
 }

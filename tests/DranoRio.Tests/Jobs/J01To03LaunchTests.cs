@@ -36,8 +36,7 @@ namespace DranoRio.Tests.Jobs
         private static IBrandingService Brandings => Mvx.IoCProvider.Resolve<IBrandingService>();
 
         /// <summary>
-        /// A null referrer: the install was looked up already (the referrer client answers once
-        /// per process, and only J02 asks it).
+        /// A null referrer: the install was looked up already.
         /// </summary>
         private async Task<StartViewModel> FirstLaunch(string referrer, int since)
         {
