@@ -81,8 +81,8 @@ namespace FenbeFen.Plugin.Notifications.Droid
                     return null;
                 }
 
-                var fragmentManager = (topActivity as FragmentActivity).SupportFragmentManager;
-                var fragments = fragmentManager.Fragments;
+                var fragmentManager = (topActivity as FragmentActivity)?.SupportFragmentManager;
+                var fragments = fragmentManager?.Fragments;
 
                 // A zero duration or a banner the user cannot dismiss stays until closed in code;
                 // otherwise seconds become milliseconds, so 4 gives 4000.
@@ -128,12 +128,19 @@ namespace FenbeFen.Plugin.Notifications.Droid
                     }
                 }
 
-                // Top placement is applied only when the view is a CoordinatorLayout; otherwise
-                // the banner keeps its default position.
-                if (position == Position.Top && snackbarView is CoordinatorLayout)
+                // The view carries its parent's layout parameters: top placement is applied when
+                // that parent is a CoordinatorLayout or a FrameLayout such as the content view;
+                // otherwise the banner keeps its default position.
+                if (position == Position.Top && snackbarView.LayoutParameters is CoordinatorLayout.LayoutParams)
                 {
                     var layout = (CoordinatorLayout.LayoutParams)snackbarView.LayoutParameters;
                     layout.Gravity = (int)GravityFlags.Top;
+                    snackbarView.LayoutParameters = layout;
+                }
+                else if (position == Position.Top && snackbarView.LayoutParameters is FrameLayout.LayoutParams)
+                {
+                    var layout = (FrameLayout.LayoutParams)snackbarView.LayoutParameters;
+                    layout.Gravity = GravityFlags.Top;
                     snackbarView.LayoutParameters = layout;
                 }
 

@@ -1,16 +1,21 @@
 using System.Linq;
 using System.Threading.Tasks;
 using Acr.Settings;
+using Android.App;
 using Android.Provider;
 using Android.Views;
+using Android.Widget;
 using Com.Android.Installreferrer.Api;
 using DranoRio.Tests.Core;
 using DranoRio.Utils.Extensions;
 using DranoRio.ViewModels.WalkView.Fragments;
 using DranoRio.ViewModels.WalkView.Fragments.Station;
 using DranoRio.ViewModels.WalkView.Fragments.Target;
+using FenbeFen.Plugin.Notifications;
+using FenbeFen.Plugin.Notifications.Enums;
 using FenbeFen.Plugin.Referrer;
 using MvvmCross;
+using MvvmCross.Platforms.Android;
 using MvvmCross.Plugin.Location;
 using Xamarin.Essentials;
 using Xunit;
@@ -44,6 +49,29 @@ namespace DranoRio.Tests.Jobs
             finally
             {
                 Connectivity.NetworkAccess = NetworkAccess.Internet;
+            }
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void A_banner_asked_on_top_is_placed_on_top_also_on_an_activity_without_fragments(bool plainActivity)
+        {
+            var top = (MvxAndroidCurrentTopActivity)Mvx.IoCProvider.Resolve<IMvxAndroidCurrentTopActivity>();
+            var activity = top.Activity;
+            top.Activity = plainActivity ? new Activity() : activity;
+            try
+            {
+                Mvx.IoCProvider.Resolve<INotificationService>().Show("A", position: Position.Top);
+
+                Assert.Equal("A", _app.Banner());
+                var content = (ViewGroup)_app.TopActivity.FindViewById(Android.Resource.Id.Content);
+                Assert.Equal(GravityFlags.Top, ((FrameLayout.LayoutParams)content.GetChildAt(content.ChildCount - 1).LayoutParameters).Gravity);
+            }
+            finally
+            {
+                _app.DismissBanner();
+                top.Activity = activity;
             }
         }
 

@@ -14,5 +14,10 @@ namespace Android.Widget
         public FrameLayout(Context context, IAttributeSet attrs)
         {
         }
+
+        public new class LayoutParams : MarginLayoutParams
+        {
+            public GravityFlags Gravity { get; set; }
+        }
     }
 }

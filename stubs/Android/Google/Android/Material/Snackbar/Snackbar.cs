@@ -1,12 +1,14 @@
 // Stands in for Material's Snackbar. A banner is screen output: showing it prints its text and, as
 // on Android, adds its view (a layout with the text) to the view it was made for, here the
-// activity's content view. It stays until dismissed, or until its duration in milliseconds has
-// passed.
+// activity's content view, with that parent's layout parameters (a FrameLayout's, unless the
+// parent is a CoordinatorLayout). It stays until dismissed, or until its duration in
+// milliseconds has passed.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Android.Views;
 using Android.Widget;
+using AndroidX.CoordinatorLayout.Widget;
 using Java.Lang;
 
 namespace Google.Android.Material.Snackbar
@@ -30,6 +32,7 @@ namespace Google.Android.Material.Snackbar
             _text = text;
             _duration = duration;
             ((ViewGroup)View).AddView(new TextView { Text = text.ToString() });
+            View.LayoutParameters = _parent is CoordinatorLayout ? new CoordinatorLayout.LayoutParams() : new FrameLayout.LayoutParams();
         }
 
         public View View { get; } = new SnackbarLayout();
