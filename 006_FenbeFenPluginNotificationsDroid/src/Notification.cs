@@ -25,7 +25,7 @@ namespace FenbeFen.Plugin.Notifications.Droid
 
         public override bool IsShown => Banner.IsShown;
 
-        public override bool IsEqual(INotification compare) => Banner.Equals(compare);
+        public override bool IsEqual(INotification compare) => Banner.Equals((compare as Notification)?.Banner);
 
         public override void Dismiss()
         {

@@ -1,5 +1,8 @@
+using Android.Widget;
+using FenbeFen.Plugin.Notifications.Droid;
 using FenbeFen.Plugin.Notifications.Enums;
 using FenbeFen.Plugin.Notifications.Utilities;
+using Google.Android.Material.Snackbar;
 using Xunit;
 
 namespace DranoRio.Tests.Notifications
@@ -76,6 +79,15 @@ namespace DranoRio.Tests.Notifications
             service.Dismiss(service.Built[0]);
             Assert.True(service.Built[0].Dismissed);
             Assert.False(service.IsNotificationVisible);
+        }
+
+        [Fact]
+        public void A_banner_equals_a_notification_made_of_its_own_snackbar_only()
+        {
+            var snackbar = Snackbar.Make(new FrameLayout(), new Java.Lang.String("A"), Snackbar.LengthIndefinite);
+
+            Assert.True(new Notification(snackbar).IsEqual(new Notification(snackbar)));
+            Assert.False(new Notification(snackbar).IsEqual(new Notification(Snackbar.Make(new FrameLayout(), new Java.Lang.String("A"), Snackbar.LengthIndefinite))));
         }
 
         [Theory]
