@@ -119,9 +119,8 @@ namespace FenbeFen.Plugin.Directions.Request
             if (obj is DirectionsRequest)
             {
                 DirectionsRequest o = obj as DirectionsRequest;
-                // Ends are compared by reference, not with MapLocation.Equals, while waypoints use
-                // Equals in order.
-                if (o.Source == this.Source && o.Destination == this.Destination && o.Type == this.Type)
+                // Ends are compared with MapLocation.Equals, and waypoints with Equals in order.
+                if (Equals(o.Source, this.Source) && Equals(o.Destination, this.Destination) && o.Type == this.Type)
                 {
                     if (Waypoints.Count == 0 && o.Waypoints.Count == 0)
                     {
