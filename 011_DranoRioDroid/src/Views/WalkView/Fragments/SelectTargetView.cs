@@ -62,6 +62,9 @@ namespace DranoRio.Droid.Views.WalkView.Fragments
             // The tabs are created by presenting the child view models. SetTabIcons calls
             // GetTabAt, so this must complete before it runs.
             await ViewModel.ShowInitialViewModelsCommand.ExecuteAsync();
+            // The view may have been destroyed while the command ran; OnDestroyView cleared the tabs.
+            if (TabLayout == null)
+                return;
             SetTabIcons();
             // The start page comes from the view model. Icon alpha for this page is corrected in
             // OnResume.
