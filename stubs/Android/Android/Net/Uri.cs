@@ -15,11 +15,6 @@ namespace Android.Net
             return new Uri(uriString);
         }
 
-        public static Uri FromFile(Java.IO.File file)
-        {
-            return new Uri("file://" + file.AbsolutePath);
-        }
-
         public override string ToString()
         {
             return _uriString;
