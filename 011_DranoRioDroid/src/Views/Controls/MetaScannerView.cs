@@ -79,6 +79,10 @@ namespace DranoRio.Droid.Views.Controls
                 ErrorView.Visibility = ViewStates.Visible;
                 return;
             }
+            // Another call may have started the scanner while this one waited for the permission,
+            // or the fragment was paused, hidden or destroyed meanwhile; OnResume and
+            // OnHiddenChanged ask again.
+            if (IsRequested || !IsResumed || IsHidden) return;
             ErrorView.Visibility = ViewStates.Gone;
 
             if (ZxingFragment == null)

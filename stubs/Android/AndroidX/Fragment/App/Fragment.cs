@@ -32,6 +32,12 @@ namespace AndroidX.Fragment.App
         public bool IsHidden { get; set; }
 
         /// <summary>
+        /// On a device the fragment manager sets this between OnResume and OnPause; nothing sets it
+        /// here.
+        /// </summary>
+        public bool IsResumed { get; set; }
+
+        /// <summary>
         /// On a device a view pager sets this on the page that comes into view; nothing sets it here.
         /// </summary>
         public virtual bool UserVisibleHint { get; set; } = true;
