@@ -57,5 +57,22 @@ namespace DranoRio.Tests.Screens
             Assert.Equal(new[] { StationViewTabBarItem.IMAGES, StationViewTabBarItem.AUDIO, StationViewTabBarItem.IMAGES, StationViewTabBarItem.VIDEO }, requests);
             Assert.Equal(StationViewTabBarItem.VIDEO, listener.CurrentItem);
         }
+
+        /// <summary>
+        /// The next station binds a new list of its areas: its tabs take the place of the old ones.
+        /// </summary>
+        [Fact]
+        public void A_new_list_of_tabs_takes_the_place_of_the_old_one()
+        {
+            var tabs = new MvxTabLayout(new BaseApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer))
+            {
+                ItemSource = new List<TabItem> { new TabItem((int)StationViewTabBarItem.INFORMATION, "tab_information", "tab_information_selected") }
+            };
+
+            tabs.ItemSource = new List<TabItem> { new TabItem((int)StationViewTabBarItem.IMAGES, "tab_image", "tab_image_selected") };
+
+            Assert.Equal(1, tabs.TabCount);
+            Assert.Equal(0, tabs.SelectedTabPosition);
+        }
     }
 }

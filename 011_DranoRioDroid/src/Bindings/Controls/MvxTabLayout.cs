@@ -65,7 +65,8 @@ namespace DranoRio.Droid.Bindings.Controls
                         "Binding to IEnumerable rather than IList - this can be inefficient, especially for large lists");
             }
 
-            // Tabs are appended after any already present; none are removed here.
+            // The tabs of the previous source go first, so a new list takes their place.
+            RemoveAllTabs();
             if (value != null)
             {
                 bool first = true;

@@ -54,6 +54,12 @@ namespace Google.Android.Material.Tabs
             }
         }
 
+        public void RemoveAllTabs()
+        {
+            _tabs.Clear();
+            _selected = null;
+        }
+
         public Tab GetTabAt(int index)
         {
             return index >= 0 && index < _tabs.Count ? _tabs[index] : null;
