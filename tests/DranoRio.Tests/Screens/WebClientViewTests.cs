@@ -45,5 +45,26 @@ namespace DranoRio.Tests.Screens
             Assert.False(viewModel.IsBusy);
             Assert.Equal(!reachable, viewModel.DetectedError);
         }
+
+        /// <summary>
+        /// An image of the page that cannot be loaded does not show the load error.
+        /// </summary>
+        [Fact]
+        public void A_failed_image_of_the_page_does_not_fail_the_page()
+        {
+            var viewModel = new WebClientViewModel();
+            var client = new WebClientView.BaseClient(new WebClientView { ViewModel = viewModel });
+
+            client.OnReceivedError(new WebView(), new ImageRequest(), new WebResourceError(ClientError.Connect, "refused"));
+
+            Assert.False(viewModel.DetectedError);
+        }
+
+        private sealed class ImageRequest : IWebResourceRequest
+        {
+            public Android.Net.Uri Url => Android.Net.Uri.Parse("http://127.0.0.1:1/image.png");
+
+            public bool IsForMainFrame => false;
+        }
     }
 }

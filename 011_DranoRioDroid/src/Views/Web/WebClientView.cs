@@ -648,7 +648,9 @@ namespace DranoRio.Droid.Views.Web
             {
                 base.OnReceivedError(view, request, error);
 
-                ErrorHandling(error.ErrorCode);
+                // An image or script of the page that fails leaves the page itself loaded.
+                if (request.IsForMainFrame)
+                    ErrorHandling(error.ErrorCode);
             }
 
             private void ErrorHandling(ClientError e)

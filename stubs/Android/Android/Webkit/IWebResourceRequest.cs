@@ -4,5 +4,7 @@ namespace Android.Webkit
     public interface IWebResourceRequest
     {
         Android.Net.Uri Url { get; }
+
+        bool IsForMainFrame { get; }
     }
 }

@@ -105,6 +105,8 @@ namespace Android.Webkit
             }
 
             public Android.Net.Uri Url { get; }
+
+            public bool IsForMainFrame => true;
         }
     }
 }
