@@ -54,9 +54,13 @@ namespace DranoRio.Tests.Screens
             Assert.Null(set.FindSetItem(w1));
             Assert.Equal(1, removed);
 
+            var redrawn = 0;
+            set.ClustersChanged += (s, e) => redrawn++;
             walks.Clear();
             Assert.Null(set.FindSetItem(w2));
             Assert.Empty(added[2]);
+            // The markers of the cleared walks are taken off the map.
+            Assert.Equal(1, redrawn);
 
             var next = new ObservableCollection<Walk> { w1 };
             set.ItemsSource = next;

@@ -92,8 +92,10 @@ namespace DranoRio.Droid.Components.UI.Map.ItemSources.Cluster
         protected override void RemoveAll()
         {
             base.RemoveAll();
-            // Items are disposed first, then the manager forgets them.
+            // Items are disposed first, then the manager forgets them and draws the clusters
+            // again without them.
             ClusterManager.ClearItems();
+            ClusterManager.Cluster();
         }
         #endregion
 
