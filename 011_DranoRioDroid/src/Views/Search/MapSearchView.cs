@@ -101,7 +101,11 @@ namespace DranoRio.Droid.Views.Search
         {
             //setup GoogleMap once
             if (_gmap != null)
+            {
+                // Back from OnPause, which turned the location layer off; the binding is not told.
+                _gmap.MyLocationEnabled = ViewModel.IsLocationEnabled;
                 return;
+            }
             _gmap = googleMap;
 
             //add integration for location-radius on map

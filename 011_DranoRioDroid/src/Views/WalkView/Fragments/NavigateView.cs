@@ -203,6 +203,9 @@ namespace DranoRio.Droid.Views.WalkView.Fragments
             _gmap.CameraMoveStarted += OnCameraMoveStarted;
 
             FollowBtn.Click += OnFollowToggle;
+
+            // Turns the location layer back on after OnPause; the binding is not told of a resume.
+            _gmap.MyLocationEnabled = ViewModel.IsLocationEnabled;
         }
 
         private void OnMapItemsInitialized(object sender, GoogleMap e)
@@ -307,7 +310,7 @@ namespace DranoRio.Droid.Views.WalkView.Fragments
 
             if (_gmap is not null)
             {
-                // Turns off the location layer while paused. The binding turns it back on from
+                // Turns off the location layer while paused. AttachMapEvents turns it back on from
                 // IsLocationEnabled.
                 _gmap.MyLocationEnabled = false;
 
