@@ -65,6 +65,9 @@ namespace DranoRio.Droid.Components.Controls
                     Duration = 200,
                     FillAfter = true
                 };
+                // The fade starts from the view's alpha, 0 for a layout declared hidden; as the fade
+                // is drawn times the view's alpha, that is 1 from now on.
+                Alpha = 1;
 
                 anim.AnimationEnd += (sender, e) =>
                 {
