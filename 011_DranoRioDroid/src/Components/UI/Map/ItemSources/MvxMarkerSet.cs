@@ -263,7 +263,7 @@ namespace DranoRio.Droid.Components.UI.Map.ItemSources
         #region Public Methods
         public virtual bool IsSetItemVisible(BaseSetItem item)
         {
-            // A collected or released marker counts as not visible.
+            // A missing or released marker counts as not visible.
             if (item.Marker == null || !item.Marker.PeerReference.IsValid)
                 return false;
 

@@ -34,14 +34,13 @@ namespace DranoRio.Droid.Components.UI.Map.SetItems
         {
             get
             {
-                // The marker is held weakly and reads as null once it has been collected.
-                Marker marker = null;
-                _marker.TryGetTarget(out marker);
-                return marker;
+                // Held strongly: a collected wrapper would leave its marker on the map, as Remove
+                // could not reach it.
+                return _marker;
             }
             set
             {
-                _marker = new System.WeakReference<Marker>(value);
+                _marker = value;
             }
         }
         public virtual LatLng Position
@@ -113,7 +112,7 @@ namespace DranoRio.Droid.Components.UI.Map.SetItems
         #endregion Dispose
 
         #region Fields
-        System.WeakReference<Marker> _marker = null;
+        Marker _marker = null;
         #endregion Fields
 
     }
