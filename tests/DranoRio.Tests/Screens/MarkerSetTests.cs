@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Android.Gms.Maps;
+using DranoRio.Droid.Components.UI.Map.ItemSources;
 using DranoRio.Droid.Components.UI.Map.ItemSources.Cluster;
 using DranoRio.Droid.Components.UI.Map.SetItems;
 using DranoRio.Droid.Components.UI.Map.SetItems.NavigableItems;
@@ -70,6 +71,21 @@ namespace DranoRio.Tests.Screens
 
             var moved = Assert.ThrowsAny<System.Exception>(() => next.Move(0, 0));
             Assert.IsType<MvxException>(moved.GetBaseException());
+        }
+
+        /// <summary>
+        /// A plain marker set's item keeps its marker, so removing the item can take it off the map.
+        /// </summary>
+        [Fact]
+        public void A_marker_is_kept_by_its_item_through_a_garbage_collection()
+        {
+            var walk = NewWalk(1);
+            var set = new NavigableMarkerSet(new GoogleMap(), 2f) { ItemsSource = new[] { walk } };
+
+            System.GC.Collect();
+            System.GC.WaitForPendingFinalizers();
+
+            Assert.NotNull(set.FindSetItem(walk).Marker);
         }
 
         [Fact]

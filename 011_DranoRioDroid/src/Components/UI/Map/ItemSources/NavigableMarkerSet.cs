@@ -19,8 +19,7 @@ namespace DranoRio.Droid.Components.UI.Map.ItemSources
         {
             var options = new MarkerOptions();
             options.SetPosition(new LatLng(item.Navigation.Location.Coordinate.Latitude, item.Navigation.Location.Coordinate.Longitude));
-            // The set item keeps only a weak reference to this marker. Disposing the item removes
-            // it from the map.
+            // The set item keeps this marker. Disposing the item removes it from the map.
             var marker = _map.AddMarker(options);
 
             return NavigableSetItemFactory.Create(item, marker);
