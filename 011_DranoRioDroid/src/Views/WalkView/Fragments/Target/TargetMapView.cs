@@ -67,6 +67,10 @@ namespace DranoRio.Droid.Views.WalkView.Fragments.Target
 
             _zoomMarkerBtn = view.FindViewById<FloatingActionButton>(Resource.Id.zoomMarkerBtn);
 
+            // A view made again for this fragment brings its own MapView; the one of the view
+            // before is destroyed and released first.
+            _mapView?.OnDestroy();
+            _mapView?.Dispose();
             _mapView = (Android.Gms.Maps.MapView)view.FindViewById(Resource.Id.mapView);
 
             // The nested bundle is null on first creation. MapView.OnCreate must run before
@@ -282,8 +286,8 @@ namespace DranoRio.Droid.Views.WalkView.Fragments.Target
         public override void OnDestroy()
         {
 
-            // The MapView lives until the fragment is destroyed, not only its view. It is
-            // destroyed before base, then released.
+            // The MapView of the last view lives until the fragment is destroyed, not only its
+            // view. It is destroyed before base, then released.
             _mapView.OnDestroy();
             base.OnDestroy();
 
