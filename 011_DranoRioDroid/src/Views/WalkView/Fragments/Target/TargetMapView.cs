@@ -25,7 +25,7 @@ namespace DranoRio.Droid.Views.WalkView.Fragments.Target
         FragmentHostViewType = typeof(SelectTargetView),
         TabLayoutResourceId = Resource.Id.themedtablayout,
         ViewPagerResourceId = Resource.Id.ViewPager,
-        Title = "Liste",
+        Title = "Karte",
         AddToBackStack = false
     )]
     public class TargetMapView : BaseFragment<TargetMapViewModel>, Android.Gms.Maps.IOnMapReadyCallback
