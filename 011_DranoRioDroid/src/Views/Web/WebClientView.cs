@@ -398,8 +398,10 @@ namespace DranoRio.Droid.Views.Web
                         // create file browser intent
                         var fileIntent = new Intent(Intent.ActionGetContent);
                         fileIntent.AddCategory(Intent.CategoryOpenable);
-                        // Combining two types in one MIME string is passed through as given.
-                        fileIntent.SetType("image/*,audio/*");
+                        // An intent takes one MIME type: any, narrowed to images and audio by
+                        // the extra.
+                        fileIntent.SetType("*/*");
+                        fileIntent.PutExtra(Intent.ExtraMimeTypes, new string[] { "image/*", "audio/*" });
                         // set chooser intent
                         var chooserIntent = new Intent(Intent.ActionChooser);
                         chooserIntent.PutExtra(Intent.ExtraIntent, fileIntent);

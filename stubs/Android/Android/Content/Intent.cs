@@ -11,6 +11,7 @@ namespace Android.Content
         public const string CategoryOpenable = "android.intent.category.OPENABLE";
         public const string ExtraInitialIntents = "android.intent.extra.INITIAL_INTENTS";
         public const string ExtraIntent = "android.intent.extra.INTENT";
+        public const string ExtraMimeTypes = "android.intent.extra.MIME_TYPES";
         public const string ExtraTitle = "android.intent.extra.TITLE";
         public const string ActionView = "android.intent.action.VIEW";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
@@ -61,6 +62,11 @@ namespace Android.Content
         }
 
         public Intent PutExtra(string name, string value)
+        {
+            return this;
+        }
+
+        public Intent PutExtra(string name, string[] value)
         {
             return this;
         }
