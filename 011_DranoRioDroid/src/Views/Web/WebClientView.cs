@@ -384,7 +384,8 @@ namespace DranoRio.Droid.Views.Web
                             if (imageFile != null)
                             {
                                 asw_cam_message = "file:" + imageFile.AbsolutePath;
-                                // A content URI from the FileProvider of the manifest: a file URI may not leave the app.
+                                // A content URI from the manifest's FileProvider, as a file URI
+                                // may not leave the app.
                                 camIntent.PutExtra(MediaStore.ExtraOutput, AndroidX.Core.Content.FileProvider.GetUriForFile(parent, parent.PackageName + ".fileprovider", imageFile));
                             }
                             else
