@@ -1,7 +1,10 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Acr.Settings;
+using DranoRio.Models.Entities.Account;
 using DranoRio.Services.Interfaces;
 using DranoRio.Services.Interfaces.Offline;
 using DranoRio.Services.Interfaces.Remote;
@@ -90,6 +93,30 @@ namespace DranoRio.Tests.Faults
             // A store task still running after the failure would write its folder a moment later.
             await Task.Delay(300);
             Assert.Equal(new[] { "de" }, Directory.GetDirectories(_resolver.LocalPath(Storage.WALKS, 14, null, true)).Select(Path.GetFileName));
+        }
+
+        /// <summary>
+        /// Walk 14's author has branding 5; with its stored copy up to date no new copy is
+        /// downloaded when the walk is stored again.
+        /// </summary>
+        [Fact]
+        public async Task Storing_a_walk_again_keeps_its_stored_branding_that_is_up_to_date()
+        {
+            CrossSettings.Current.Set("__branding", new Branding(new Profile(5, "Stadt Musterhausen"), false));
+            await _storage.RemoveAllAsync();
+            await _storage.StoreAsync(14, "de");
+            var data = _resolver.LocalFilePath(Storage.BRANDINGS, 5, null, true);
+            File.WriteAllText(data, File.ReadAllText(data).Replace("0001-01-01T00:00:00", $"{DateTime.Now:s}"));
+            try
+            {
+                await _storage.StoreAsync(14, "de");
+            }
+            finally
+            {
+                CrossSettings.Current.Set("__branding", ShinyHost.Resolve<IBrandingService>().Default);
+            }
+
+            Assert.True(await _storage.IsLatestBrandingStored(5));
         }
 
         [Fact]

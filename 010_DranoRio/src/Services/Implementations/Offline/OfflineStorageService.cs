@@ -306,7 +306,7 @@ namespace DranoRio.Services.Implementations.Offline
             }
         }
 
-        protected async Task InternalRemovAsync(int id, string lang)
+        protected async Task InternalRemovAsync(int id, string lang, int? keepBrandingUid = null)
         {
             if (!OfflineAvaibilityService.IsStored(id, lang))
             {
@@ -317,8 +317,9 @@ namespace DranoRio.Services.Implementations.Offline
             var author = await OfflineService.LoadWalkAuthorAsync(id, lang);
             // The branding folder is deleted only if no other stored walk, in any locale, still
             // has this author. The skip pair keeps the walk being removed from counting as its own
-            // user.
-            if (Directory.Exists(OfflineResolverService.LocalPath(Enums.Storage.BRANDINGS, author.Uid, null, true)) &&
+            // user, and a store passes the uid of the branding that the walk it stores still uses.
+            if (author.Uid != keepBrandingUid &&
+                    Directory.Exists(OfflineResolverService.LocalPath(Enums.Storage.BRANDINGS, author.Uid, null, true)) &&
                     author.HasActiveBranding &&
                     OfflineAvaibilityService.IsBrandingStored(author.Uid) &&
                     !await IsStoredBrandingInUse(author.Uid, new KeyValuePair<int, string>(id, lang)))
@@ -410,13 +411,14 @@ namespace DranoRio.Services.Implementations.Offline
             // InternalRemovAsync removes the stored walk it would otherwise read the author from.
             var walk = await OfflineService.LoadWalkAsync(id, lang, true, null, tmpPrefix);
 
-            //Remove origin files/folders
-            await InternalRemovAsync(id, lang);
+            //Remove origin files/folders, keeping the branding that the new walk uses
+            await InternalRemovAsync(id, lang, walk.Author.HasActiveBranding ? walk.Author.Uid : (int?)null);
 
             //Move temporary files to origin storage
             Directory.Move(absoluteTmpPath, absoluteLocalPath);
 
-            if (walk.Author.HasActiveBranding)
+            // No temporary branding is downloaded while the stored one is up to date.
+            if (walk.Author.HasActiveBranding && Directory.Exists(OfflineResolverService.LocalPath(Enums.Storage.BRANDINGS, $"{tmpPrefix}_{walk.Author.Uid}", null, true)))
             {
                 FinalizeBrandingStore(walk.Author.Uid, tmpPrefix);
             }
