@@ -120,6 +120,16 @@ namespace DranoRio.Tests.Faults
         }
 
         [Fact]
+        public async Task A_temporary_folder_beside_a_stored_language_is_not_listed()
+        {
+            await _storage.RemoveAllAsync();
+            await _storage.StoreAsync(12, "de");
+            Directory.CreateDirectory(_resolver.LocalPath(Storage.WALKS, 12, "5ald4b3s.avg_en", true));
+
+            Assert.Equal(new[] { "de" }, (await ShinyHost.Resolve<IOfflineService>().LoadAll()).Select(i => i.Translation.Locale));
+        }
+
+        [Fact]
         public async Task Removing_a_stored_walk_asks_with_its_title_and_language()
         {
             await _storage.RemoveAllAsync();

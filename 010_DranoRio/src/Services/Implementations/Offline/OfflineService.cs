@@ -118,6 +118,13 @@ namespace DranoRio.Services.Implementations.Offline
                         {
                             var lang = new DirectoryInfo(translationFolder).Name;
 
+                            // A temporary "{prefix}_{locale}" folder of a store in progress or
+                            // left over is no stored language.
+                            if (lang.Contains('_'))
+                            {
+                                continue;
+                            }
+
                             // Every language folder must hold a readable data.json with a
                             // translation, or listing fails for all walks.
                             var translation = await LoadWalkTranslationAsync(walkUid, lang);
