@@ -1,12 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Threading.Tasks;
 using Acr.Settings;
 using DranoRio.Enumeration.Attributes;
 using DranoRio.Enumeration.Enums;
 using DranoRio.Enumeration.Extensions;
 using DranoRio.Services.Implementations;
+using DranoRio.Services.Interfaces.Remote;
 using DranoRio.Tests.Core;
+using DranoRio.Utils.Exceptions.HttpRequest;
 using DranoRio.ViewModels.Preferences.Fragments;
 using MvvmCross;
 using Shiny;
@@ -16,7 +20,7 @@ using static DranoRio.Tests.Jobs.WalkRun;
 
 namespace DranoRio.Tests.Faults
 {
-    /// <summary>Faults in the map search, the scanned-link timeouts and the download mode setting.</summary>
+    /// <summary>Faults in the walk list and map search, the scanned-link timeouts and the download mode setting.</summary>
     [Collection("App")]
     public class SearchAndSettingsFaultTests
     {
@@ -44,6 +48,15 @@ namespace DranoRio.Tests.Faults
             {
                 await map.CloseCommand.ExecuteAsync();
             }
+        }
+
+        [Fact]
+        public async Task A_failed_walk_list_request_raises_its_failure()
+        {
+            var failure = await Assert.ThrowsAsync<HttpResponseException>(() =>
+                Mvx.IoCProvider.Resolve<IRemoteService>().GetWalks(new Dictionary<string, object> { ["page"] = 0 }));
+
+            Assert.Equal(HttpStatusCode.BadRequest, failure.StatusCode);
         }
 
         /// <summary>

@@ -174,6 +174,12 @@ namespace DranoRio.Services.Implementations.Remote
                     return new PageResult<Walk>(walks, cursor, total);
                 }, null, cancellationToken);
 
+            // A failed request has no page, so its failure is raised for the caller's error handling.
+            if (!response.IsSuccess)
+            {
+                throw response.Exception;
+            }
+
             var pageResult = response.Result;
             return await Task.Run(async () =>
             {
