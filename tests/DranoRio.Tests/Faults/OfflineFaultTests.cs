@@ -1,16 +1,22 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using Acr.Settings;
 using DranoRio.Models.Entities.Account;
+using DranoRio.Models.Entities.UI.Offline;
+using DranoRio.Services.Implementations.Remote;
 using DranoRio.Services.Interfaces;
 using DranoRio.Services.Interfaces.Offline;
 using DranoRio.Services.Interfaces.Remote;
 using DranoRio.Tests.Core;
+using DranoRio.Tests.Jobs;
 using DranoRio.Utils.Exceptions.Offline;
 using DranoRio.ViewModels.Offline;
+using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Logging;
 using Shiny;
@@ -127,6 +133,41 @@ namespace DranoRio.Tests.Faults
             Directory.CreateDirectory(_resolver.LocalPath(Storage.WALKS, 12, "5ald4b3s.avg_en", true));
 
             Assert.Equal(new[] { "de" }, (await ShinyHost.Resolve<IOfflineService>().LoadAll()).Select(i => i.Translation.Locale));
+        }
+
+        /// <summary>
+        /// The update check goes to a server that does not answer, so the update is still running
+        /// when the list is loaded again.
+        /// </summary>
+        [Fact]
+        public async Task A_refresh_of_the_manager_keeps_the_item_of_an_update_still_running()
+        {
+            await _storage.RemoveAllAsync();
+            await _storage.StoreAsync(12, "de");
+            var manager = Mvx.IoCProvider.IoCConstruct<OfflineManagerViewModel>();
+            await manager.RefreshAsync();
+            await manager.RefreshTask.Task;
+            var item = manager.ItemSource.Single();
+            var silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            var backend = CrossSettings.Current.Get<string>(BaseService.BASE_URL_KEY);
+            CrossSettings.Current.Set(BaseService.BASE_URL_KEY, $"http://{silent.LocalEndpoint}/");
+            Console.SetIn(new StringReader("y\n"));
+            var update = ((IMvxAsyncCommand<OfflineManagerItem>)manager.RefreshItemCommand).ExecuteAsync(item);
+            try
+            {
+                await WalkRun.Until(() => item.IsDownloading);
+                await manager.RefreshAsync();
+                await manager.RefreshTask.Task;
+
+                Assert.Same(item, manager.ItemSource.Single());
+            }
+            finally
+            {
+                CrossSettings.Current.Set(BaseService.BASE_URL_KEY, backend);
+                silent.Stop();
+                await update;
+            }
         }
 
         [Fact]

@@ -189,8 +189,10 @@ namespace DranoRio.ViewModels.Offline
             {
                 var result = await OfflineService.LoadAll();
 
-                // Set value to refresh from DB immediately
-                ItemSource = new MvxObservableCollection<OfflineManagerItem>(result);
+                // Set value to refresh from DB immediately. An item still updating is kept, so its
+                // download goes on showing in the list and leaving the view still cancels it.
+                ItemSource = new MvxObservableCollection<OfflineManagerItem>(result.Select(i => ItemSource?.FirstOrDefault(o =>
+                    o.IsDownloading && o.WalkUid == i.WalkUid && o.Translation.Locale == i.Translation.Locale) ?? i));
 
                 // Calculate total offline data size
                 await RefreshOfflineDataSizeAsync();
