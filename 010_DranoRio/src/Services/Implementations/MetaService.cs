@@ -68,8 +68,8 @@ namespace DranoRio.Services.Implementations
             }
 
             var rawParameter = new Dictionary<string, int>();
-            // Substring(1) drops the leading '?'.
-            var properties = uri.Query.Substring(1).Split('&');
+            // Substring(1) drops the leading '?', which a link with no query lacks.
+            var properties = (uri.Query.Length > 0 ? uri.Query.Substring(1) : uri.Query).Split('&');
 
             foreach (var property in properties)
             {
