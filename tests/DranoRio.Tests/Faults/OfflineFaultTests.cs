@@ -15,6 +15,7 @@ using DranoRio.Services.Interfaces.Remote;
 using DranoRio.Tests.Core;
 using DranoRio.Tests.Jobs;
 using DranoRio.Utils.Exceptions.Offline;
+using DranoRio.Utils.Extensions;
 using DranoRio.ViewModels.Offline;
 using MvvmCross;
 using MvvmCross.Commands;
@@ -31,11 +32,13 @@ namespace DranoRio.Tests.Faults
     [Collection("App")]
     public class OfflineFaultTests
     {
+        private readonly AppFixture _app;
         private readonly IOfflineStorageService _storage;
         private readonly IOfflineResolverService _resolver;
 
         public OfflineFaultTests(AppFixture app)
         {
+            _app = app;
             _storage = ShinyHost.Resolve<IOfflineStorageService>();
             _resolver = ShinyHost.Resolve<IOfflineResolverService>();
         }
@@ -167,6 +170,27 @@ namespace DranoRio.Tests.Faults
                 CrossSettings.Current.Set(BaseService.BASE_URL_KEY, backend);
                 silent.Stop();
                 await update;
+            }
+        }
+
+        [Fact]
+        public async Task Updating_a_stored_walk_without_network_warns_of_it()
+        {
+            await _storage.RemoveAllAsync();
+            await _storage.StoreAsync(16, "de");
+            var manager = Mvx.IoCProvider.IoCConstruct<OfflineManagerViewModel>();
+            await manager.RefreshAsync();
+            await manager.RefreshTask.Task;
+            Connectivity.NetworkAccess = NetworkAccess.None;
+            try
+            {
+                await ((IMvxAsyncCommand<OfflineManagerItem>)manager.RefreshItemCommand).ExecuteAsync(manager.ItemSource.Single());
+
+                Assert.Equal("NoConnectionTitle".Localize(string.Empty, "NetworkService"), _app.Banner());
+            }
+            finally
+            {
+                Connectivity.NetworkAccess = NetworkAccess.Internet;
             }
         }
 

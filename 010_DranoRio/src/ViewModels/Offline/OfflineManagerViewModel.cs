@@ -1,6 +1,7 @@
 using Acr.UserDialogs;
 using DranoRio.Models.Entities.UI.Offline;
 using DranoRio.Services.Interfaces.Offline;
+using DranoRio.Utils.Exceptions.Network;
 using DranoRio.Utils.Exceptions.Offline;
 using MvvmCross.Commands;
 using MvvmCross.Logging;
@@ -136,6 +137,11 @@ namespace DranoRio.ViewModels.Offline
                         {
                             NotificationService.Show("DownloadError".Localize(nameof(OfflineDataViewModel)));
                         }
+                    }
+                    catch (NetworkException)
+                    {
+                        // The update check of a walk not flagged yet needs the network.
+                        ShowNetworkWarning();
                     }
                     finally
                     {
