@@ -29,10 +29,9 @@ namespace DranoRio.Models.Entities.System
         public bool IsLocal => IsInternal || File.Exists(AbsoluteResourcePath);
         public bool IsInternal => LocalPath?.StartsWith("res:") ?? false;
         /// <summary>
-        /// Throws when the chosen source is not an absolute URI; a plain local path names the file
-        /// itself.
+        /// Throws when the chosen source is null or not an absolute URI.
         /// </summary>
-        public string FileName => Path.GetFileName(IsInternal || RemoteUrl != null ? new Uri(IsInternal ? LocalPath : RemoteUrl).LocalPath : LocalPath);
+        public string FileName => Path.GetFileName(new Uri(IsInternal ? LocalPath : RemoteUrl).LocalPath);
 
         public Asset() { }
 
