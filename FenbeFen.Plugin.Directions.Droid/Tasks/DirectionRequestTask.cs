@@ -127,9 +127,9 @@ namespace FenbeFen.Plugin.Directions.Droid.Tasks
         {
             switch (type)
             {
-                case TransportType.Car:
+                case TransportType.DRIVING:
                     return "driving";
-                case TransportType.Bus:
+                case TransportType.TRANSIT:
                     return "transit";
             }
             return "walking";

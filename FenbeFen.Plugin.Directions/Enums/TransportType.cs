@@ -8,11 +8,6 @@ namespace FenbeFen.Plugin.Directions.Enums
         WALKING,
         DRIVING,
         TRANSIT,
-        ANY,
-        WALK = WALKING,
-        Walking = WALKING,
-        Driving = DRIVING,
-        Car = DRIVING,
-        Bus = TRANSIT
+        ANY
     }
 }

@@ -48,7 +48,7 @@ namespace DranoRio.Services.Implementations
         /// <summary>
         /// A station without a coordinate has no route: the callback gets null.
         /// </summary>
-        public Task RouteToAsync(Coordinate origin, Station destination, Action<BaseDirectionsResponse> completition, TransportType transport = TransportType.WALK)
+        public Task RouteToAsync(Coordinate origin, Station destination, Action<BaseDirectionsResponse> completition, TransportType transport = TransportType.WALKING)
         {
             var target = destination.Navigation.Location?.Coordinate;
 

@@ -16,7 +16,7 @@ namespace DranoRio.Services.Interfaces {
         /// <summary>
         /// The transport defaults to walking when no value is given.
         /// </summary>
-        Task RouteToAsync(Coordinate origin, Station destination, System.Action<BaseDirectionsResponse> completition, TransportType transport = TransportType.WALK);
+        Task RouteToAsync(Coordinate origin, Station destination, System.Action<BaseDirectionsResponse> completition, TransportType transport = TransportType.WALKING);
     }
 
 }
