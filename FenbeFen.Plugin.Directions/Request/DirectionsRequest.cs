@@ -111,10 +111,6 @@ namespace FenbeFen.Plugin.Directions.Request
             {
                 return false;
             }
-            if(obj == null)
-            {
-                return false;
-            }
 
             if (obj is DirectionsRequest)
             {
