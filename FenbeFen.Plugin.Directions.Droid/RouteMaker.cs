@@ -84,9 +84,7 @@ namespace FenbeFen.Plugin.Directions.Droid
             {
                 return null;
             }
-            var direction = await new PolylineParserTask().ExecuteAsync(result.routes[0]);
-
-            return direction;
+            return await new PolylineParserTask().ExecuteAsync(result.routes[0]);
         }
 
 

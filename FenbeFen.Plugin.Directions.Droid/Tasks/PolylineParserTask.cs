@@ -39,9 +39,7 @@ namespace FenbeFen.Plugin.Directions.Droid.Tasks
                         }
                     }
 
-                    DirectionsResponse response = new DirectionsResponse(locations.ToArray(), dis, time);
-
-                    return response;
+                    return new DirectionsResponse(locations.ToArray(), dis, time);
                 }
                 catch (Exception)
                 {
