@@ -12,7 +12,7 @@ namespace FenbeFen.Plugin.Notifications.Droid
         /// Uses hash 0, any service and the default container when the caller gives no content
         /// details.
         /// </summary>
-        public Notification(Snackbar banner) : this(banner, 0, Service.Any, Container.Default)
+        public Notification(Snackbar banner) : this(banner, 0, Service.ALL, Container.VIEWMODEL)
         {}
 
         public Notification(Snackbar banner, int hash, Service service, Container visibleIn)

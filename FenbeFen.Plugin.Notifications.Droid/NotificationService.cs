@@ -35,7 +35,7 @@ namespace FenbeFen.Plugin.Notifications.Droid
 
         protected override INotification BuildAndShow(string title, string subtitle, Styles style, Service service, bool canUserDismiss, int duration, Position position, Container container)
         {
-            if (container == Container.Default)
+            if (container == Container.VIEWMODEL)
             {
                 return ShowSnackbar(title, subtitle, style, service, canUserDismiss, duration, position);
             }
@@ -148,7 +148,7 @@ namespace FenbeFen.Plugin.Notifications.Droid
 
                 // The content hash covers title and subtitle joined, so "ab"+"c" and "a"+"bc" hash
                 // alike.
-                return new Notification(snackbar, $"{title}{subtitle}".GetHashCode(), service, Container.Default);
+                return new Notification(snackbar, $"{title}{subtitle}".GetHashCode(), service, Container.VIEWMODEL);
             }
         }
 

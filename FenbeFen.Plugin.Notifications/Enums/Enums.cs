@@ -9,9 +9,6 @@ namespace FenbeFen.Plugin.Notifications.Enums {
         /// <summary>An Enum constant representing the information option.</summary>
         [ColorValue("#8ab2d4")]
         INFORMATION = 1,
-        /// <summary>The information option under its short name.</summary>
-        [ColorValue("#8ab2d4")]
-        Info = INFORMATION,
         /// <summary>An Enum constant representing the success option.</summary>
         [ColorValue("#5cb85c")]
         Success = 3,
@@ -37,8 +34,6 @@ namespace FenbeFen.Plugin.Notifications.Enums {
         CUSTOM,
         /// <summary>An Enum constant representing all option.</summary>
         ALL,
-        /// <summary>All option under its short name.</summary>
-        Any = ALL,
         /// <summary>An Enum constant representing the MvvmCross option.</summary>
         MvvmCross,
         /// <summary>An Enum constant representing the in-app banner option.</summary>
@@ -57,8 +52,6 @@ namespace FenbeFen.Plugin.Notifications.Enums {
     public enum Container {
         /// <summary>The notification will be shown only in the current viewmodel.</summary>
         VIEWMODEL,
-        /// <summary>The viewmodel container, the default one.</summary>
-        Default = VIEWMODEL,
         /// <summary>The notification will work over the whole application.</summary>
         APPLICATION
     }

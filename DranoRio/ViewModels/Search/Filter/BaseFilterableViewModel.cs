@@ -156,7 +156,7 @@ namespace DranoRio.ViewModels.Search.Filter
                 }
                 else
                 {
-                    NotificationService.Show(Localize("ErrorTitle"), Localize("ErrorBody"), FenbeFen.Plugin.Notifications.Enums.Styles.Info,
+                    NotificationService.Show(Localize("ErrorTitle"), Localize("ErrorBody"), FenbeFen.Plugin.Notifications.Enums.Styles.INFORMATION,
                         FenbeFen.Plugin.Notifications.Enums.Service.InAppBanner, true, 4);
                 }
 

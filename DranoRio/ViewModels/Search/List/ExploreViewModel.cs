@@ -202,7 +202,7 @@ namespace DranoRio.ViewModels.Search.List
                 }
                 else
                 {
-                    NotificationService.Show(Localize("ErrorTitle"), Localize("ErrorBody"), Info, InAppBanner, true, 4);
+                    NotificationService.Show(Localize("ErrorTitle"), Localize("ErrorBody"), INFORMATION, InAppBanner, true, 4);
                 }
 
                 // Failures return false and keep the list and cursor unchanged, so the next scroll
