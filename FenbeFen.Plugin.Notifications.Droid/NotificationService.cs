@@ -131,13 +131,13 @@ namespace FenbeFen.Plugin.Notifications.Droid
                 // The view carries its parent's layout parameters: top placement is applied when
                 // that parent is a CoordinatorLayout or a FrameLayout such as the content view;
                 // otherwise the banner keeps its default position.
-                if (position == Position.Top && snackbarView.LayoutParameters is CoordinatorLayout.LayoutParams)
+                if (position == Position.TOP && snackbarView.LayoutParameters is CoordinatorLayout.LayoutParams)
                 {
                     var layout = (CoordinatorLayout.LayoutParams)snackbarView.LayoutParameters;
                     layout.Gravity = (int)GravityFlags.Top;
                     snackbarView.LayoutParameters = layout;
                 }
-                else if (position == Position.Top && snackbarView.LayoutParameters is FrameLayout.LayoutParams)
+                else if (position == Position.TOP && snackbarView.LayoutParameters is FrameLayout.LayoutParams)
                 {
                     var layout = (FrameLayout.LayoutParams)snackbarView.LayoutParameters;
                     layout.Gravity = GravityFlags.Top;

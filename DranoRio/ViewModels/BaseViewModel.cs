@@ -98,7 +98,7 @@ namespace DranoRio.ViewModels
                 return;
             }
 
-            NotificationService.Dismiss(Service.Information);
+            NotificationService.Dismiss(Service.NETWORK);
         }
 
         /// <summary>
@@ -107,7 +107,7 @@ namespace DranoRio.ViewModels
         protected virtual void ShowNetworkWarning(int duration = 0)
         {
             NotificationService.Show("NoConnectionTitle".Localize(string.Empty, "NetworkService"), 
-                "NoConnectionBody".Localize(string.Empty, "NetworkService"), Style.Warning, Service.Information, true, duration);
+                "NoConnectionBody".Localize(string.Empty, "NetworkService"), Style.Warning, Service.NETWORK, true, duration);
         }
 
         protected virtual void TrackView()

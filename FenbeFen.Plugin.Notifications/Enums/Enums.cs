@@ -23,7 +23,7 @@ namespace FenbeFen.Plugin.Notifications.Enums {
     /// <summary>Service types.</summary>
     public enum Service {
         /// <summary>An Enum constant representing the network option.</summary>
-        Information,
+        NETWORK,
         /// <summary>An Enum constant representing the camera option.</summary>
         CAMERA,
         /// <summary>An Enum constant representing the location option.</summary>
@@ -45,7 +45,7 @@ namespace FenbeFen.Plugin.Notifications.Enums {
         /// <summary>An Enum constant representing the bottom option.</summary>
         BOTTOM,
         /// <summary>An Enum constant representing the top option.</summary>
-        Top
+        TOP
     }
 
     /// <summary>Contains where notifications should be displayed.</summary>

@@ -62,7 +62,7 @@ namespace DranoRio.Tests.Jobs
             top.Activity = plainActivity ? new Activity() : activity;
             try
             {
-                Mvx.IoCProvider.Resolve<INotificationService>().Show("A", position: Position.Top);
+                Mvx.IoCProvider.Resolve<INotificationService>().Show("A", position: Position.TOP);
 
                 Assert.Equal("A", _app.Banner());
                 var content = (ViewGroup)_app.TopActivity.FindViewById(Android.Resource.Id.Content);
