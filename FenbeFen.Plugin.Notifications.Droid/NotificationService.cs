@@ -81,9 +81,6 @@ namespace FenbeFen.Plugin.Notifications.Droid
                     return null;
                 }
 
-                var fragmentManager = (topActivity as FragmentActivity)?.SupportFragmentManager;
-                var fragments = fragmentManager?.Fragments;
-
                 // A zero duration or a banner the user cannot dismiss stays until closed in code;
                 // otherwise seconds become milliseconds, so 4 gives 4000.
                 var snackbarDuration = duration == 0 || !canUserDismiss ? Snackbar.LengthIndefinite : duration * 1000;
