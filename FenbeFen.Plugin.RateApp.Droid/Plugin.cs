@@ -39,7 +39,6 @@ namespace FenbeFen.Plugin.RateApp.Droid
                 var uri = Uri.Parse( "market://details?id=" + package_name );
                 var intent = new Intent( Intent.ActionView, uri );
                 intent.AddFlags( ActivityFlags.NewTask );
-                intent.AddFlags( ActivityFlags.NewTask );
                 intent.AddFlags( ActivityFlags.NoHistory );
                 intent.AddFlags( ActivityFlags.ExcludeFromRecents );
                 intent.AddCategory( Intent.CategoryDefault );
@@ -49,7 +48,6 @@ namespace FenbeFen.Plugin.RateApp.Droid
             catch(ActivityNotFoundException)
             {
                 var intent = new Intent( Intent.ActionView, Uri.Parse( "http://play.google.com/store/apps/details?id=" + package_name ) );
-                intent.AddFlags( ActivityFlags.NewTask );
                 intent.AddFlags( ActivityFlags.NewTask );
                 intent.AddFlags( ActivityFlags.NoHistory );
                 intent.AddFlags( ActivityFlags.ExcludeFromRecents );
