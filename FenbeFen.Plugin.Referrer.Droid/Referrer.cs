@@ -51,7 +51,7 @@ namespace FenbeFen.Plugin.Referrer.Droid
         public void OnInstallReferrerSetupFinished(int responseCode)
         {
             // Each branch here completes tcs, so the awaiting Get resumes.
-            if (responseCode == 0)
+            if (responseCode == InstallReferrerClient.InstallReferrerResponse.Ok)
             {
                 try
                 {

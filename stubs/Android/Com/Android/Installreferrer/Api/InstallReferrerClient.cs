@@ -10,8 +10,6 @@ namespace Com.Android.Installreferrer.Api
     {
         public const string ReferrerKey = "device.install.referrer";
 
-        private const int ResponseOk = 0;
-
         private InstallReferrerClient()
         {
         }
@@ -25,11 +23,16 @@ namespace Com.Android.Installreferrer.Api
 
         public void StartConnection(IInstallReferrerStateListener listener)
         {
-            listener.OnInstallReferrerSetupFinished(ResponseOk);
+            listener.OnInstallReferrerSetupFinished(InstallReferrerResponse.Ok);
         }
 
         public void EndConnection()
         {
+        }
+
+        public static class InstallReferrerResponse
+        {
+            public const int Ok = 0;
         }
 
         public class Builder : Java.Lang.Object
