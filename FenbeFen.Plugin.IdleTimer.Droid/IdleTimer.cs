@@ -20,7 +20,7 @@ namespace FenbeFen.Plugin.IdleTimer.Droid
             // With no top activity, both calls do nothing.
             if (CurrentActivity != null)
             {
-                CurrentActivity.Window.ClearFlags(WindowManagerFlags.KeepScreenOn);;
+                CurrentActivity.Window.ClearFlags(WindowManagerFlags.KeepScreenOn);
             }
         }
 
