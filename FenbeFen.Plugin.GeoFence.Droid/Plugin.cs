@@ -17,12 +17,12 @@ namespace FenbeFen.Plugin.GeoFence.Droid
     {
         public bool IsInRange(double sourceLat, double sourceLng, double destLat, double destLng, int radius)
         {
-            var destinationLocation = new float[1];
+            var distance = new float[1];
             // Android writes the distance in metres into the first element, so a one-element array
             // is enough.
-            Location.DistanceBetween(sourceLat, sourceLng, destLat, destLng, destinationLocation);
+            Location.DistanceBetween(sourceLat, sourceLng, destLat, destLng, distance);
             // Inclusive check: a point exactly at the radius counts as in range.
-            return destinationLocation[0] <= radius;
+            return distance[0] <= radius;
         }
     }
 }
