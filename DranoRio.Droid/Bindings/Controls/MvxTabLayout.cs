@@ -85,7 +85,7 @@ namespace DranoRio.Droid.Bindings.Controls
             var tab = NewTab();
             // Lowercased because Android resource names are lowercase. Resolves to 0 when no
             // drawable matches.
-            var resourceId = (int) Context.Resources.GetIdentifier(tabItem.Image.ToLower(), "drawable", Context.PackageName);
+            var resourceId = Context.Resources.GetIdentifier(tabItem.Image.ToLower(), "drawable", Context.PackageName);
             tab.SetIcon(resourceId);
             tab.SetTag(tabItem.Tag);
             tab.SetContentDescription(tabItem.Title);
