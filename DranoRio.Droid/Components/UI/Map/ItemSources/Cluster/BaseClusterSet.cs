@@ -65,13 +65,10 @@ namespace DranoRio.Droid.Components.UI.Map.ItemSources.Cluster
             BaseSetItem mapItem = base.AddItem(item);
             if (mapItem != null)
             {
-                if (mapItem != null)
-                {
-                    ClusterManager.AddItem(mapItem);
-                    // Reclusters after every single add, so adding n items runs n passes.
-                    ClusterManager.Cluster();
-                    return mapItem;
-                }
+                ClusterManager.AddItem(mapItem);
+                // Reclusters after every single add, so adding n items runs n passes.
+                ClusterManager.Cluster();
+                return mapItem;
             }
             return null;
         }
@@ -80,11 +77,8 @@ namespace DranoRio.Droid.Components.UI.Map.ItemSources.Cluster
         {
             if (item != null)
             {
-                if (item != null)
-                {
-                    ClusterManager.RemoveItem(item);
-                    ClusterManager.Cluster();
-                }
+                ClusterManager.RemoveItem(item);
+                ClusterManager.Cluster();
             }
             base.RemoveItem(item);
         }
