@@ -169,15 +169,15 @@ namespace DranoRio.Droid.Components.UI.Map.ItemSources
             AddAll(_itemsSource);
         }
 
-        private void AddAll(IEnumerable _itemsSource)
+        private void AddAll(IEnumerable items)
         {
-            if (_itemsSource == null)
+            if (items == null)
                 return;
 
             // SetItemsAdded carries only the items from this call. An empty source still raises
             // it, with an empty array.
             var addedMapItems = new List<BaseSetItem>();
-            foreach (var item in _itemsSource)
+            foreach (var item in items)
             {
                 // An element that is not a K throws InvalidCastException.
                 addedMapItems.Add(AddItem((K)item));
