@@ -40,14 +40,14 @@ namespace DranoRio.Droid.Bindings.Target.ImageView
                 try
                 {
                     // Decoded to at most about 550x550, with up to 3 retries 1000 ms apart.
-                    var b = await ImageService.Instance
+                    var drawable = await ImageService.Instance
                                               .LoadAsset(value)
                                               .DownSample(550, 550, false)
                                               .Error(ex => Mvx.IoCProvider.Resolve<IMvxLog>().Trace(ex.Message))
                                               .Retry(3, 1000)
                                               .AsBitmapDrawableAsync();
 
-                    var weakNativeBitmap = new WeakReference<SelfDisposingBitmapDrawable>(b);
+                    var weakNativeBitmap = new WeakReference<SelfDisposingBitmapDrawable>(drawable);
 
                     // The view may only be changed on the main looper.
                     new Handler(Looper.MainLooper).Post(() =>
