@@ -83,21 +83,20 @@ namespace DranoRio.Droid.Views.WalkView.Fragments
         /// <summary>
         /// Sets the initial look on every menu preparation: the item with id action_transport_walk
         /// is drawn at full alpha (255) and the one with id action_transport_car is dimmed (125).
-        /// Local variable names here do not match the item ids; each item gets the icon of its id.
         /// </summary>
         public override void OnPrepareOptionsMenu(IMenu menu)
         {
-            using (IMenuItem car = menu.FindItem(Resource.Id.action_transport_walk))
+            using (IMenuItem walk = menu.FindItem(Resource.Id.action_transport_walk))
             {
-                using (IMenuItem walk = menu.FindItem(Resource.Id.action_transport_car))
+                using (IMenuItem car = menu.FindItem(Resource.Id.action_transport_car))
                 {
-                    walk.SetIcon(DrawableCompat.Wrap(AndroidX.AppCompat.Content.Res.AppCompatResources.GetDrawable(Activity, Resource.Mipmap.ic_transport_car_foreground)));
-                    walk.Icon.Alpha = 125;
-                    walk.SetTitle("TransportCar".Localize("", "NavigateViewModel"));
+                    car.SetIcon(DrawableCompat.Wrap(AndroidX.AppCompat.Content.Res.AppCompatResources.GetDrawable(Activity, Resource.Mipmap.ic_transport_car_foreground)));
+                    car.Icon.Alpha = 125;
+                    car.SetTitle("TransportCar".Localize("", "NavigateViewModel"));
 
-                    car.SetIcon(DrawableCompat.Wrap(AndroidX.AppCompat.Content.Res.AppCompatResources.GetDrawable(Activity, Resource.Mipmap.ic_transport_walk_foreground)));
-                    car.Icon.Alpha = 255;
-                    car.SetTitle("TransportWalking".Localize("", "NavigateViewModel"));
+                    walk.SetIcon(DrawableCompat.Wrap(AndroidX.AppCompat.Content.Res.AppCompatResources.GetDrawable(Activity, Resource.Mipmap.ic_transport_walk_foreground)));
+                    walk.Icon.Alpha = 255;
+                    walk.SetTitle("TransportWalking".Localize("", "NavigateViewModel"));
                 }
             }
             base.OnPrepareOptionsMenu(menu);
@@ -119,9 +118,9 @@ namespace DranoRio.Droid.Views.WalkView.Fragments
                 // used when the menu is prepared.
                 item.Icon.Alpha = 255;
 
-                using (IMenuItem walk = Menu.FindItem(Resource.Id.action_transport_car))
+                using (IMenuItem car = Menu.FindItem(Resource.Id.action_transport_car))
                 {
-                    walk.Icon.Alpha = 125;
+                    car.Icon.Alpha = 125;
                 }
             }
             else if (item.ItemId == Resource.Id.action_transport_car)
