@@ -297,12 +297,12 @@ namespace DranoRio.Droid.Views.Web
             /// The page's pending upload callback. It must get exactly one OnReceiveValue call per
             /// chooser, or the page cannot open another one.
             /// </summary>
-            private IValueCallback asw_file_path;
+            private IValueCallback _filePathCallback;
             /// <summary>
             /// Holds the "file:" URI of the last camera target, which is returned when the camera
             /// gives back no data.
             /// </summary>
-            private string         asw_cam_message;
+            private string         _cameraPhotoPath;
 
             static readonly int ASW_FILE_REQ = 1;
             static readonly int PERM_REQ     = 642;
@@ -362,7 +362,7 @@ namespace DranoRio.Droid.Views.Web
                     // again.
                     if (CheckPermission((int)Permission.Write) && CheckPermission((int)Permission.Camera))
                     {
-                        asw_file_path = filePathCallback;
+                        _filePathCallback = filePathCallback;
                         // create camera intent
                         var camIntent = new Intent(MediaStore.ActionImageCapture);
                         if (camIntent.ResolveActivity(parent.PackageManager) != null)
@@ -372,9 +372,9 @@ namespace DranoRio.Droid.Views.Web
                             try
                             {
                                 imageFile = CreateImage();
-                                // This runs before asw_cam_message is assigned below, so the extra
+                                // This runs before _cameraPhotoPath is assigned below, so the extra
                                 // carries the previous photo path, or null on the first call.
-                                camIntent.PutExtra("PhotoPath", asw_cam_message);
+                                camIntent.PutExtra("PhotoPath", _cameraPhotoPath);
                             }
                             catch (IOException ex)
                             {
@@ -383,7 +383,7 @@ namespace DranoRio.Droid.Views.Web
 
                             if (imageFile != null)
                             {
-                                asw_cam_message = "file:" + imageFile.AbsolutePath;
+                                _cameraPhotoPath = "file:" + imageFile.AbsolutePath;
                                 // A content URI from the manifest's FileProvider, as a file URI
                                 // may not leave the app.
                                 camIntent.PutExtra(MediaStore.ExtraOutput, AndroidX.Core.Content.FileProvider.GetUriForFile(parent, parent.PackageName + ".fileprovider", imageFile));
@@ -523,7 +523,7 @@ namespace DranoRio.Droid.Views.Web
                     // Cancelling still answers the page with null, so the next chooser can open.
                     if (resultCode == Result.Canceled && requestCode == ASW_FILE_REQ)
                     {
-                        asw_file_path.OnReceiveValue(null);
+                        _filePathCallback.OnReceiveValue(null);
                         return;
                     }
 
@@ -531,16 +531,16 @@ namespace DranoRio.Droid.Views.Web
                     // the prepared file.
                     if ((int) resultCode == -1 && requestCode == ASW_FILE_REQ)
                     {
-                        if (asw_file_path == null)
+                        if (_filePathCallback == null)
                         {
                             return;
                         }
 
                         if (data == null || data.Data == null)
                         {
-                            if (asw_cam_message != null)
+                            if (_cameraPhotoPath != null)
                             {
-                                results = new[] { Android.Net.Uri.Parse(asw_cam_message) };
+                                results = new[] { Android.Net.Uri.Parse(_cameraPhotoPath) };
                             }
                         }
                         else
@@ -552,8 +552,8 @@ namespace DranoRio.Droid.Views.Web
                         }
                     }
                     // Other request codes reach this line too and answer with null.
-                    asw_file_path.OnReceiveValue(results);
-                    asw_file_path = null;
+                    _filePathCallback.OnReceiveValue(results);
+                    _filePathCallback = null;
                 }
                 else
                 {
@@ -562,8 +562,8 @@ namespace DranoRio.Droid.Views.Web
                         Android.Net.Uri results = data == null || (int) resultCode != -1
                                                       ? null
                                                       : data.Data;
-                        asw_file_path.OnReceiveValue(results);
-                        asw_file_path = null;
+                        _filePathCallback.OnReceiveValue(results);
+                        _filePathCallback = null;
                     }
                 }
             }
