@@ -304,7 +304,7 @@ namespace DranoRio.Droid.Views.Web
             /// </summary>
             private string         _cameraPhotoPath;
 
-            static readonly int ASW_FILE_REQ = 1;
+            static readonly int FILE_CHOOSER_REQ = 1;
             static readonly int PERM_REQ     = 642;
 
             #endregion
@@ -417,7 +417,7 @@ namespace DranoRio.Droid.Views.Web
                         }
                         // The activity keeps only one pending callback, so a second chooser
                         // started before this one returns replaces it.
-                        parent.StartActivity(chooserIntent, ASW_FILE_REQ, OnFileChooserResult);
+                        parent.StartActivity(chooserIntent, FILE_CHOOSER_REQ, OnFileChooserResult);
 
                         return true;
                     }
@@ -521,7 +521,7 @@ namespace DranoRio.Droid.Views.Web
 
                     Android.Net.Uri[] results = null;
                     // Cancelling still answers the page with null, so the next chooser can open.
-                    if (resultCode == Result.Canceled && requestCode == ASW_FILE_REQ)
+                    if (resultCode == Result.Canceled && requestCode == FILE_CHOOSER_REQ)
                     {
                         _filePathCallback.OnReceiveValue(null);
                         return;
@@ -529,7 +529,7 @@ namespace DranoRio.Droid.Views.Web
 
                     // -1 is Result.Ok. A successful return without data means the camera wrote to
                     // the prepared file.
-                    if ((int) resultCode == -1 && requestCode == ASW_FILE_REQ)
+                    if ((int) resultCode == -1 && requestCode == FILE_CHOOSER_REQ)
                     {
                         if (_filePathCallback == null)
                         {
@@ -557,7 +557,7 @@ namespace DranoRio.Droid.Views.Web
                 }
                 else
                 {
-                    if (requestCode == ASW_FILE_REQ)
+                    if (requestCode == FILE_CHOOSER_REQ)
                     {
                         Android.Net.Uri results = data == null || (int) resultCode != -1
                                                       ? null
