@@ -26,7 +26,7 @@ namespace DranoRio.Droid.Views.Web
         /// A single pending result callback. It is cleared after its first use, so it fires once
         /// per StartActivity call.
         /// </summary>
-        private Action<int, Result, Intent> _resultCallbackvalue = null;
+        private Action<int, Result, Intent> _resultCallback = null;
         public WebClientView WebFragment { get; private set; }
         public TextView      WebTitle    { get; private set; }
         public ProgressBar   WebProgress { get; private set; }
@@ -98,7 +98,7 @@ namespace DranoRio.Droid.Views.Web
 
         public void StartActivity(Intent intent, int requestCode, Action<int, Result, Intent> resultCallback)
         {
-            _resultCallbackvalue = resultCallback;
+            _resultCallback = resultCallback;
             StartActivityForResult(intent, requestCode);
         }
 
@@ -110,10 +110,10 @@ namespace DranoRio.Droid.Views.Web
         {
             base.OnActivityResult(requestCode, resultCode, data);
 
-            if (_resultCallbackvalue != null)
+            if (_resultCallback != null)
             {
-                _resultCallbackvalue(requestCode, resultCode, data);
-                _resultCallbackvalue = null;
+                _resultCallback(requestCode, resultCode, data);
+                _resultCallback = null;
             }
         }
 
