@@ -150,7 +150,7 @@ namespace DranoRio.Droid.Views.Web
 
             // Mixed content is blocked only from API 21. API 19 and 20 get hardware layers without
             // that setting, and older releases fall back to software rendering.
-            if ((int) Build.VERSION.SdkInt >= 21)
+            if ((int) Build.VERSION.SdkInt >= (int) BuildVersionCodes.Lollipop)
             {
             _webview.Settings.MixedContentMode = MixedContentHandling.NeverAllow;
                 _webview.SetLayerType(LayerType.Hardware, null);
@@ -516,7 +516,7 @@ namespace DranoRio.Droid.Views.Web
             /// </summary>
             private void OnFileChooserResult(int requestCode, Result resultCode, Intent data)
             {
-                if ((int) Build.VERSION.SdkInt >= 21)
+                if ((int) Build.VERSION.SdkInt >= (int) BuildVersionCodes.Lollipop)
                 {
 
                     Android.Net.Uri[] results = null;
@@ -527,9 +527,8 @@ namespace DranoRio.Droid.Views.Web
                         return;
                     }
 
-                    // -1 is Result.Ok. A successful return without data means the camera wrote to
-                    // the prepared file.
-                    if ((int) resultCode == -1 && requestCode == FILE_CHOOSER_REQ)
+                    // A successful return without data means the camera wrote to the prepared file.
+                    if (resultCode == Result.Ok && requestCode == FILE_CHOOSER_REQ)
                     {
                         if (_filePathCallback == null)
                         {
@@ -559,7 +558,7 @@ namespace DranoRio.Droid.Views.Web
                 {
                     if (requestCode == FILE_CHOOSER_REQ)
                     {
-                        Android.Net.Uri results = data == null || (int) resultCode != -1
+                        Android.Net.Uri results = data == null || resultCode != Result.Ok
                                                       ? null
                                                       : data.Data;
                         _filePathCallback.OnReceiveValue(results);
