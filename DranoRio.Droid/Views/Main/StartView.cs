@@ -106,7 +106,7 @@ namespace DranoRio.Droid.Views.Main
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.view_start);
             Searchbar = FindViewById<AppCompatEditText>(Resource.Id.view_search);
-            SplashView = FindViewById<SplashView>(Resource.Id.launcher) as SplashView;
+            SplashView = FindViewById<SplashView>(Resource.Id.launcher);
             MainLayout = FindViewById<View>(Resource.Id.main_layout);
 
             var set = this.CreateBindingSet<StartView, StartViewModel>();

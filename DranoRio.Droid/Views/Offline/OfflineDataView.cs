@@ -14,7 +14,7 @@ namespace DranoRio.Droid.Views.Offline
             base.OnCreateView(inflater, container, savedInstanceState);
             // Inflated with bindings so the layout attaches to OfflineDataViewModel; the base
             // result is not used.
-            return (View) this.BindingInflate(Resource.Layout.view_offline, container, false);
+            return this.BindingInflate(Resource.Layout.view_offline, container, false);
         }
     }
 }

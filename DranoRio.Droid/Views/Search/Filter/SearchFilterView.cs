@@ -24,7 +24,7 @@ namespace DranoRio.Droid.Views.Search.Filter
             // The base view is dropped; the returned view is inflated by MvvmCross so its bindings
             // attach to this view model.
             base.OnCreateView(inflater, container, savedInstanceState);
-            return (View) this.BindingInflate(Resource.Layout.view_searchfilter, container, false);
+            return this.BindingInflate(Resource.Layout.view_searchfilter, container, false);
         }
 
         public override void OnViewCreated(View view, Bundle savedInstanceState)
