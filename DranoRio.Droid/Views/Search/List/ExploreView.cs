@@ -102,7 +102,7 @@ namespace DranoRio.Droid.Views.Search.List
 		{
 			SelectedListItem = e.Position;
 			// A data context that is not a ListEntityWrap<Walk> is passed on as null.
-			ViewModel.SelectedItemChangedCommand.Execute(e.DataContext as Models.Entities.UI.ListEntityWrap<Walk> ?? null);
+			ViewModel.SelectedItemChangedCommand.Execute(e.DataContext as Models.Entities.UI.ListEntityWrap<Walk>);
 		}
 
 		private void InfiniteLoadMore(object sender, EventArgs e)
