@@ -32,7 +32,7 @@ namespace DranoRio.Droid.Views.Search.Preview
             // The base result is ignored; the layout is inflated with MvvmCross binding so it
             // binds to the view model.
             base.OnCreateView(inflater, container, savedInstanceState);
-            return this.BindingInflate(Resource.Layout.dialogview_preview_stations, container, false); ;
+            return this.BindingInflate(Resource.Layout.dialogview_preview_stations, container, false);
         }
         #endregion
     }

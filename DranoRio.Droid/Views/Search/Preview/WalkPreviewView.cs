@@ -32,7 +32,7 @@ namespace DranoRio.Droid.Views.Search.Preview
         {
             // The base view is discarded in favour of the binding-inflated layout.
             base.OnCreateView(inflater, container, savedInstanceState);
-            return this.BindingInflate(Resource.Layout.dialogview_preview_walks, container, false); ;
+            return this.BindingInflate(Resource.Layout.dialogview_preview_walks, container, false);
         }
         #endregion
     }
