@@ -177,8 +177,8 @@ namespace DranoRio.Droid.Views.Main
                             // are known.
                             MainLayout.Post(() =>
                             {
-                                var weak = weakMainLayout.TryGetTarget(out var main);
-                                if ((weak) && (main != null) && (main.PeerReference.IsValid))
+                                var hasMain = weakMainLayout.TryGetTarget(out var main);
+                                if ((hasMain) && (main != null) && (main.PeerReference.IsValid))
                                 {
                                     main.BringToFront();
                                     main.Visibility = ViewStates.Visible;
@@ -199,15 +199,15 @@ namespace DranoRio.Droid.Views.Main
                             var weakSplash = new WeakReference<SplashView>(SplashView);
                             SplashView.Post(() =>
                             {
-                                var weak2 = weakSplash.TryGetTarget(out var launcher);
-                                var weak = weakMainLayout.TryGetTarget(out var main);
-                                if ((weak2) && (launcher != null) && (launcher.PeerReference.IsValid))
+                                var hasLauncher = weakSplash.TryGetTarget(out var launcher);
+                                var hasMain = weakMainLayout.TryGetTarget(out var main);
+                                if ((hasLauncher) && (launcher != null) && (launcher.PeerReference.IsValid))
                                 {
                                     // This checks the splash reference, not the main one.
                                     main.Visibility = ViewStates.Visible;
                                 }
 
-                                if ((weak2) && (launcher != null) && (launcher.PeerReference.IsValid))
+                                if ((hasLauncher) && (launcher != null) && (launcher.PeerReference.IsValid))
                                 {
                                     launcher.BringToFront();
                                     // On older versions the splash plays its own animation in
