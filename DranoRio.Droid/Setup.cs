@@ -36,7 +36,7 @@ using AssetTargetBinding = DranoRio.Droid.Bindings.Target.ImageView.AssetTargetB
 using FitAssetTargetBinding = DranoRio.Droid.Bindings.Target.ImageView.FitToViewAssetTargetBinding;
 using PhotoTargetBinding = DranoRio.Droid.Bindings.Target.ImageView.PhotoViewTargetBinding;
 using DrawableTargetBinding = DranoRio.Droid.Bindings.Target.ImageView.VectorDrawableTargetBinding;
-using BackgoundTargetBinding = DranoRio.Droid.Bindings.Target.ImageButton.BackgroundTargetBinding;
+using BackgroundTargetBinding = DranoRio.Droid.Bindings.Target.ImageButton.BackgroundTargetBinding;
 using ToggleTargetBinding = DranoRio.Droid.Bindings.Target.MaterialButton.ToggleTargetBinding;
 using IconTintTargetBinding = DranoRio.Droid.Bindings.Target.MaterialButton.IconTintTargetBinding;
 using IndicatorColorTargetBinding = DranoRio.Droid.Bindings.Target.TabLayout.IndicatorColorTargetBinding;
@@ -91,7 +91,7 @@ namespace DranoRio.Droid
 
             // ImageButton and MaterialButton each get their own "BackgroundColor" binding class,
             // chosen by the widget type.
-            registry.RegisterCustomBindingFactory<ImageButton>("BackgroundColor", button => new BackgoundTargetBinding(button));
+            registry.RegisterCustomBindingFactory<ImageButton>("BackgroundColor", button => new BackgroundTargetBinding(button));
             registry.RegisterCustomBindingFactory<MaterialButton>("ButtonToggle", button => new ToggleTargetBinding(button));
             registry.RegisterCustomBindingFactory<MaterialButton>("BackgroundColor", button => new Bindings.Target.MaterialButton.BackgroundTargetBinding(button));
             registry.RegisterCustomBindingFactory<MaterialButton>("IconTint", button => new IconTintTargetBinding(button));
