@@ -81,7 +81,7 @@ namespace DranoRio.ViewModels.Offline
 
             try
             {
-                var x = new Progress<float>(
+                var progress = new Progress<float>(
                     percent =>
                     {
                         // The reported progress runs from 0 to 1 and is shown as a percentage, so
@@ -95,7 +95,7 @@ namespace DranoRio.ViewModels.Offline
                 // still running.
                 item.CancellationToken = new CancellationTokenSource();
                 
-                await OfflineStorageService.StoreAsync(Walk.Uid, item.Translation.Locale, x, item.CancellationToken.Token);
+                await OfflineStorageService.StoreAsync(Walk.Uid, item.Translation.Locale, progress, item.CancellationToken.Token);
                 // Set only after StoreAsync returns. A download that fails or is cancelled leaves
                 // the item not stored.
                 item.IsStored = true;
@@ -121,8 +121,8 @@ namespace DranoRio.ViewModels.Offline
 
         protected async Task RemoveAction(OfflineDataItem item)
         {
-            var action = await DialogService.ConfirmAsync(new ConfirmConfig() { Message = "AskRemoveMessage".Localize(string.Empty, nameof(OfflineDataViewModel), item.Translation.Locale.Localize(string.Empty, "Language")),OkText = "ActionYes".Localize() , CancelText ="ActionNo".Localize(), Title = "AskRemoveTitle".Localize(string.Empty, nameof(OfflineDataViewModel))});
-            if (!action)
+            var hasToRemove = await DialogService.ConfirmAsync(new ConfirmConfig() { Message = "AskRemoveMessage".Localize(string.Empty, nameof(OfflineDataViewModel), item.Translation.Locale.Localize(string.Empty, "Language")),OkText = "ActionYes".Localize() , CancelText ="ActionNo".Localize(), Title = "AskRemoveTitle".Localize(string.Empty, nameof(OfflineDataViewModel))});
+            if (!hasToRemove)
                 return;
 
             await OfflineStorageService.RemoveAsync(Walk.Uid, item.Translation.Locale);
