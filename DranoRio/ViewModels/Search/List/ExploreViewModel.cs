@@ -121,13 +121,13 @@ namespace DranoRio.ViewModels.Search.List
         {
             get
             {
-                Dictionary<string, object> f = base.Filter;
+                Dictionary<string, object> filter = base.Filter;
                 if (!string.IsNullOrEmpty(SearchTerm))
                 {
-                    f.Add("term", SearchTerm);
+                    filter.Add("term", SearchTerm);
                 }
 
-                return f;
+                return filter;
             }
         }
 
