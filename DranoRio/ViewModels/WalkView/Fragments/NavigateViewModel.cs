@@ -224,14 +224,14 @@ namespace DranoRio.ViewModels.WalkView.Fragments
         /// <summary>
         ///     Called when [location permission change].
         /// </summary>
-        /// <param name="location">The location.</param>
-        private void OnLocationPermissionChange(LocationAuthorizationChangedMessage location)
+        /// <param name="message">The permission change.</param>
+        private void OnLocationPermissionChange(LocationAuthorizationChangedMessage message)
         {
             RaisePropertyChanged(() => IsLocationEnabled);
 
             // Only a grant triggers a reload; the route can still be outdated from earlier fixes
             // that could not load it.
-            if (location.Permission == MvxLocationPermission.Granted)
+            if (message.Permission == MvxLocationPermission.Granted)
             {
                 UpdateDirection();
             }
