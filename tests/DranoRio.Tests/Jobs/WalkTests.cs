@@ -112,7 +112,7 @@ namespace DranoRio.Tests.Jobs
         public async Task The_station_pages_show_its_information_images_audio_and_video()
         {
             await StartAsync(_app, 12, stationId: 101);
-            await Shown<StationPagerViewModel>(_app).NativateToStation.ExecuteAsync();
+            await Shown<StationPagerViewModel>(_app).NavigateToStationCommand.ExecuteAsync();
             var station = Shown<StationViewModel>(_app);
             Assert.Equal(4, station.VisibleContentAreas.Count);
             Assert.Equal("Marktplatz", Shown<StationInformationViewModel>(_app).Target.Station.Translation.Title);

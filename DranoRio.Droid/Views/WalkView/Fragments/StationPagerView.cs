@@ -53,7 +53,7 @@ namespace DranoRio.Droid.Views.WalkView.Fragments
             // Only on first creation. After recreation with saved state, the pager keeps its
             // position instead of navigating again.
             if (savedInstanceState == null)
-                ViewModel.NativateToStation.ExecuteAsync();
+                ViewModel.NavigateToStationCommand.ExecuteAsync();
         }
 
         public override void OnDestroyView()

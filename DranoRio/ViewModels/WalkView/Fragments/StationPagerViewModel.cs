@@ -198,7 +198,7 @@ namespace DranoRio.ViewModels.WalkView.Fragments
             }
         }
 
-        public IMvxAsyncCommand NativateToStation
+        public IMvxAsyncCommand NavigateToStationCommand
         {
             get
             {
