@@ -156,9 +156,9 @@ namespace DranoRio.ViewModels.Search
 
 		/// <summary>
 		/// Instead of replacing the collection, only the difference is applied, so markers still in
-		/// the result stay on the map. The clear flag is not used here.
+		/// the result stay on the map. The isInitialLoad flag is not used here.
 		/// </summary>
-		protected override void SetUpdateResult(Models.Entities.System.List.PageResult<Walk> result, bool clear = true)
+		protected override void SetUpdateResult(Models.Entities.System.List.PageResult<Walk> result, bool isInitialLoad = true)
 		{
 			if (Walks.Count == 0)
 			{
