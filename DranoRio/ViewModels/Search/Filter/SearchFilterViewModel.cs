@@ -44,7 +44,7 @@ namespace DranoRio.ViewModels.Search.Filter
                 RaisePropertyChanged(() => Distance);
                 // FormattedDistance is derived from Distance and does not raise its own change
                 // notification.
-                RaisePropertyChanged((() => FormattedDistance));
+                RaisePropertyChanged(() => FormattedDistance);
             }
         }
 
