@@ -63,12 +63,12 @@ namespace DranoRio.ViewModels.WalkView.Fragments.Target
         #endregion
 
         #region -- Constructor --
-        public TargetMapViewModel(IMvxMessenger messenger, ILocationService location, IDirectionsService directionsService, IGeoFence geofence) : base(messenger)
+        public TargetMapViewModel(IMvxMessenger messenger, ILocationService locationService, IDirectionsService directionsService, IGeoFence geofence) : base(messenger)
         {
             // Directions are fetched over the network, so the base reacts to connectivity changes
             // through OnNetworkStatusChanged.
             IsNetworkRequired = true;
-            LocationService = location;
+            LocationService = locationService;
             DirectionService = directionsService;
             GeoFenceService = geofence;
         }
