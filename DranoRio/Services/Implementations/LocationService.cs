@@ -24,7 +24,7 @@ namespace DranoRio.Services.Implementations
         /// <summary>
         /// Passed to NotificationService.Show unchanged as the duration argument.
         /// </summary>
-        private const int NOTIFICATION_DURATION_MS = 4;
+        private const int NOTIFICATION_DURATION_SECONDS = 4;
 
         public LocationService(IMvxLocationWatcher watcher, IMvxMessenger messenger, IGeoLocator geoLocator, INotificationService notificationService, IMvxLog logService, ISettingsDialog settingsDialogService, IUserDialogs userDialogService)
         {
@@ -147,7 +147,7 @@ namespace DranoRio.Services.Implementations
             // The banner appears only when location is required, but the settings dialog is always
             // shown.
             if (IsRequired)
-                NotificationService.Show("DisabledTitle".Localize(source: nameof(LocationService)), "DisabledBody".Localize(source: nameof(LocationService)), Styles.Warning, Service.LOCATION, true, NOTIFICATION_DURATION_MS);
+                NotificationService.Show("DisabledTitle".Localize(source: nameof(LocationService)), "DisabledBody".Localize(source: nameof(LocationService)), Styles.Warning, Service.LOCATION, true, NOTIFICATION_DURATION_SECONDS);
             // With the location service on, the user is sent to app permission settings; with it
             // off, to device settings.
             if (GeoLocator.IsServiceEnabled)
