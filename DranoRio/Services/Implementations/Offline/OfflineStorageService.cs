@@ -465,13 +465,13 @@ namespace DranoRio.Services.Implementations.Offline
             if (!OfflineAvaibilityService.IsStored(id, lang)) return false;
 
             //Convert Utc to german time
-            var localTime = DateTime.UtcNow;
+            var utcNow = DateTime.UtcNow;
             // This is the current offset of Europe/Berlin from UTC, for example +2h in summer. It
             // is added to the file time below, so the value passed to the remote check is in
             // Berlin wall time and not in UTC.
-            var timeMoment = TimeZoneInfo.ConvertTimeFromUtc(localTime, TimeZoneInfo.FindSystemTimeZoneById("Europe/Berlin")) - localTime;
+            var berlinOffset = TimeZoneInfo.ConvertTimeFromUtc(utcNow, TimeZoneInfo.FindSystemTimeZoneById("Europe/Berlin")) - utcNow;
 
-            var fileUpdateTime = File.GetLastWriteTimeUtc(OfflineResolverService.LocalFilePath(Enums.Storage.WALKS, id, lang, true)) + timeMoment;
+            var fileUpdateTime = File.GetLastWriteTimeUtc(OfflineResolverService.LocalFilePath(Enums.Storage.WALKS, id, lang, true)) + berlinOffset;
 
             return !await DradeNexService.IsWalkUpdateAvailable(id, lang, fileUpdateTime, cancelToken);
         }
