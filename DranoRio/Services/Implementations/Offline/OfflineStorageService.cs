@@ -371,10 +371,10 @@ namespace DranoRio.Services.Implementations.Offline
             string tmpPrefix)
         {
             //Remove brand
-            var walkPath = OfflineResolverService.LocalPath(Enums.Storage.BRANDINGS, $"{tmpPrefix}_{id}", null, true);
-            if (Directory.Exists(walkPath))
+            var brandingPath = OfflineResolverService.LocalPath(Enums.Storage.BRANDINGS, $"{tmpPrefix}_{id}", null, true);
+            if (Directory.Exists(brandingPath))
             {
-                Directory.Delete(walkPath, true);
+                Directory.Delete(brandingPath, true);
             }
         }
 
