@@ -581,9 +581,9 @@ namespace DranoRio.Services.Implementations.Offline
             // folder. The entity file saved alongside therefore already names the final location,
             // while the download writes into the temporary folder. After the folder is moved, the
             // saved paths and the files on disk agree.
-            var locAsset = (asset as Asset).Clone<Asset>();
-            locAsset.LocalPath = tmpPath;
-            return locAsset;
+            var tmpAsset = (asset as Asset).Clone<Asset>();
+            tmpAsset.LocalPath = tmpPath;
+            return tmpAsset;
         }
     }
 }
