@@ -59,16 +59,16 @@ namespace DranoRio.Services.Implementations.Offline
             Walk walk;
             // Temporary downloads live in a "prefix_lang" folder, for example "tmp_de", next to
             // the normal language folder.
-            var nLang = string.IsNullOrEmpty(tmpPrefix) ? lang : $"{tmpPrefix}_{lang}";
+            var langFolder = string.IsNullOrEmpty(tmpPrefix) ? lang : $"{tmpPrefix}_{lang}";
 
             if (includeStations)
             {
                 // With stations, the whole file is deserialised into the Walk.
-                walk = await FileStorageService.ReadEntityAsync<Walk>(OfflineResolverService.LocalFilePath(Storage.WALKS, walkId, nLang, true));
+                walk = await FileStorageService.ReadEntityAsync<Walk>(OfflineResolverService.LocalFilePath(Storage.WALKS, walkId, langFolder, true));
             }
             else
             {
-                var jsonWalk = await LoadOfflineData(walkId, nLang);
+                var jsonWalk = await LoadOfflineData(walkId, langFolder);
                 // Removing the "stations" property before deserialising keeps stations out of the
                 // result; the file must contain that property or this throws.
                 jsonWalk.SelectToken("stations").Parent.Remove();
