@@ -40,11 +40,11 @@ namespace DranoRio.Services.Implementations
 
         public bool IsTimedOut(string value)
         {
-            if (!_timeout.TryGetValue(value, out var t)) return false;
+            if (!_timeout.TryGetValue(value, out var expiresAt)) return false;
 
             // Stays timed out while the current time is at or before the stored one. Added at
             // 10:00:00 with 15 s, it blocks until 10:00:15.
-            if (DateTime.Now.CompareTo(t) <= 0) return true;
+            if (DateTime.Now.CompareTo(expiresAt) <= 0) return true;
 
             // Expired entries are dropped on the first check after expiry.
             _timeout.Remove(value);
