@@ -73,7 +73,7 @@ namespace DranoRio.Services.Implementations.Offline
         {
             // For example Storage.WALKS, uid 12 and subfolder "de" resolve to
             // root/12/de/data.json.
-            return Path.Combine(LocalPath(storage, uid.ToString(), subfolder ?? string.Empty, absoluteUri), "data.json");
+            return Path.Combine(LocalPath(storage, uid, subfolder ?? string.Empty, absoluteUri), "data.json");
         }
     }
 }
