@@ -93,9 +93,9 @@ namespace DranoRio.ViewModels.Offline
                 item.IsDownloading = true;
                 // The source is kept on the item so ViewDisappearing can cancel a download that is
                 // still running.
-                item.CancellationToken = new CancellationTokenSource();
+                item.CancellationTokenSource = new CancellationTokenSource();
                 
-                await OfflineStorageService.StoreAsync(Walk.Uid, item.Translation.Locale, progress, item.CancellationToken.Token);
+                await OfflineStorageService.StoreAsync(Walk.Uid, item.Translation.Locale, progress, item.CancellationTokenSource.Token);
                 // Set only after StoreAsync returns. A download that fails or is cancelled leaves
                 // the item not stored.
                 item.IsStored = true;
@@ -114,8 +114,8 @@ namespace DranoRio.ViewModels.Offline
                 // Always runs, so the busy flag and the token source are cleared whatever the
                 // outcome.
                 item.IsDownloading = false;
-                item.CancellationToken?.Dispose();
-                item.CancellationToken = null;
+                item.CancellationTokenSource?.Dispose();
+                item.CancellationTokenSource = null;
             }
         }
 
@@ -136,7 +136,7 @@ namespace DranoRio.ViewModels.Offline
 
             // Leaving the page cancels every download still running, and the token of each item is
             // cleared.
-            ItemSource?.ForEach(i => { i.CancellationToken?.Cancel(); i.CancellationToken?.Dispose(); i.CancellationToken = null; });
+            ItemSource?.ForEach(i => { i.CancellationTokenSource?.Cancel(); i.CancellationTokenSource?.Dispose(); i.CancellationTokenSource = null; });
         }
     }
 }

@@ -102,11 +102,11 @@ namespace DranoRio.ViewModels.Offline
 
                         item.IsDownloading = true;
                         // Stored on the item so that leaving the view can cancel this download.
-                        item.CancellationToken = new System.Threading.CancellationTokenSource();
+                        item.CancellationTokenSource = new System.Threading.CancellationTokenSource();
 
                         // Do the update
                         if (await OfflineStorageService.UpdateAsync(item.WalkUid, item.Translation.Locale, progress,
-                            item.CancellationToken.Token))
+                            item.CancellationTokenSource.Token))
                         {
                             // A false result from UpdateAsync means nothing newer was found, not a
                             // failure.
@@ -150,8 +150,8 @@ namespace DranoRio.ViewModels.Offline
                         item.IsDownloading = false;
                         // If leaving the view already cleared the token, the null checks make this
                         // a no-op.
-                        item.CancellationToken?.Dispose();
-                        item.CancellationToken = null;
+                        item.CancellationTokenSource?.Dispose();
+                        item.CancellationTokenSource = null;
                     }
                 }
                 , item => item != null);
@@ -256,9 +256,9 @@ namespace DranoRio.ViewModels.Offline
             // cancellation.
             ItemSource?.ForEach(i =>
             {
-                i.CancellationToken?.Cancel();
-                i.CancellationToken?.Dispose();
-                i.CancellationToken = null;
+                i.CancellationTokenSource?.Cancel();
+                i.CancellationTokenSource?.Dispose();
+                i.CancellationTokenSource = null;
             });
         }
     }

@@ -7,7 +7,7 @@ using System.Threading;
 namespace DranoRio.Models.Entities.UI.Offline
 {
     /// <summary>
-    /// Download state for one translation; CancellationToken must be set by the download code
+    /// Download state for one translation; CancellationTokenSource must be set by the download code
     /// before cancelling has any effect.
     /// </summary>
     public class BaseOfflineDataItem : MvxNotifyPropertyChanged
@@ -17,7 +17,7 @@ namespace DranoRio.Models.Entities.UI.Offline
         private float _downloadProgress;
         private long _size;
 
-        public CancellationTokenSource CancellationToken { get; set; }
+        public CancellationTokenSource CancellationTokenSource { get; set; }
 
         public bool IsDownloading
         {
@@ -66,9 +66,9 @@ namespace DranoRio.Models.Entities.UI.Offline
             {
                 // Cancels only while downloading and only if a token exists that is not yet
                 // cancelled; otherwise nothing happens.
-                if (!CancellationToken?.IsCancellationRequested ?? false)
+                if (!CancellationTokenSource?.IsCancellationRequested ?? false)
                 {
-                    CancellationToken?.Cancel();
+                    CancellationTokenSource?.Cancel();
                 }
             }
         }
