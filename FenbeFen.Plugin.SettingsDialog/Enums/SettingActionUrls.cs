@@ -4,11 +4,9 @@ namespace FenbeFen.Plugin.SettingsDialog.Enums
     public enum SettingActionUrls
     {
         /// <summary>The app's own details screen, where its permissions are granted.</summary>
-        OpenPermissionAppSettings,
-        App = OpenPermissionAppSettings,
+        App,
         /// <summary>The device's location settings, where the location service is switched on.</summary>
-        OpenDeviceSettings,
-        Location = OpenDeviceSettings,
+        Location,
         /// <summary>The wireless and network settings.</summary>
         Networks,
         /// <summary>The privacy settings.</summary>

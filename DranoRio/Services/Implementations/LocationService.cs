@@ -151,9 +151,9 @@ namespace DranoRio.Services.Implementations
             // With the location service on, the user is sent to app permission settings; with it
             // off, to device settings.
             if (GeoLocator.IsServiceEnabled)
-                SettingsDialogService.Show("SettingsDialogTitle".Localize(source: nameof(LocationService)), "SettingsDialogBody".Localize(source: nameof(LocationService)), SettingActionUrls.OpenPermissionAppSettings);
+                SettingsDialogService.Show("SettingsDialogTitle".Localize(source: nameof(LocationService)), "SettingsDialogBody".Localize(source: nameof(LocationService)), SettingActionUrls.App);
             else
-                SettingsDialogService.Show("SettingsDialogTitle".Localize(source: nameof(LocationService)), "SettingsDialogDisabledBody".Localize(source: nameof(LocationService)), SettingActionUrls.OpenDeviceSettings);
+                SettingsDialogService.Show("SettingsDialogTitle".Localize(source: nameof(LocationService)), "SettingsDialogDisabledBody".Localize(source: nameof(LocationService)), SettingActionUrls.Location);
         }
 
         public void HideLocationWarning()
