@@ -61,8 +61,8 @@ namespace DranoRio.Tests.Core
         public Activity TopActivity => Mvx.IoCProvider.Resolve<IMvxAndroidCurrentTopActivity>().Activity;
 
         /// <summary>
-        /// The title of the banner shown on the activity on top, or null: 006 shows it as a Snackbar
-        /// in the activity's content view.
+        /// The title of the banner shown on the activity on top, or null: the notifications plugin
+        /// shows it as a Snackbar in the activity's content view.
         /// </summary>
         public string Banner()
         {

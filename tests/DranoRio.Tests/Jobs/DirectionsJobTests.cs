@@ -13,7 +13,7 @@ using Xunit;
 
 namespace DranoRio.Tests.Jobs
 {
-    /// <summary>J25: routes from DirectionsService through 003's RouteMaker and the Directions server.</summary>
+    /// <summary>J25: routes from DirectionsService through RouteMaker and the Directions server.</summary>
     [Collection("App")]
     public class DirectionsJobTests
     {

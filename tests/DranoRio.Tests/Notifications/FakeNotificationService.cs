@@ -5,7 +5,7 @@ using FenbeFen.Plugin.Notifications.Enums;
 
 namespace DranoRio.Tests.Notifications
 {
-    /// <summary>BaseNotificationService whose banners are recorded, hashed as 006's are.</summary>
+    /// <summary>BaseNotificationService whose banners are recorded, hashed as the notifications plugin's are.</summary>
     public class FakeNotificationService : BaseNotificationService
     {
         public List<FakeNotification> Built { get; } = new List<FakeNotification>();
